@@ -4,7 +4,7 @@ using Xunit;
 
 public class SharedHelperTests
 {
-	public SharedHelperTests() { Host.Reset(); }
+	public SharedHelperTests() { Host.Reset(); ThemeTestHost.UseLocalMode(true); }
 
 	[Fact]
 	public void CmdSenderInLocalModeHandsTheCommandToTheLocalFunctionAndDeliversTheReplyLater()
