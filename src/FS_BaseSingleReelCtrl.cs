@@ -273,8 +273,6 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
                     if (stcSpinVar.bDirectStop == true)
                     {
                         stcSpinVar.nDelayBCnt = 0; //清除計數器
-                        stcSpinVar.bDirectStop = false; //直接停輪要設為false
-                        return;
                     }
 
                     if (stcSpinVar.nDelayBCnt > 0)
@@ -441,6 +439,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
                         {
                             stcSpinVar.nState = (int)enumSpinState.FinishFakeSpin;
                             stcSpinVar.nCounter = 0;
+                            stcSpinVar.nTouchSoundForReelStop = 1; // the stop-sound cue, as the fake path arms it
 
 							// Places the result in the bottom cell (index 4) and a different
 							// filler symbol above it, so they line up after two more symbol
@@ -471,8 +470,8 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
                 // the speeds used on approach must land on that value rather than overshoot it.
                 if (getRealSpinOnStopPosition() == true)
                 {
-                    // The result index is used again, as an index into conAllSymbolSpriteName, so
-                    // the two name lists must share index order for the final sprite to match.
+                    // The result index is used again, as an index into conAllSymbolSpriteName, whose
+                    // sprite must be the one that scrolled in.
                     DirectShowNormalSymbol(stcSpinVar.nRealSpinResultIndex);
 
                     ResetNormalSymbolPosition();
@@ -969,7 +968,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
 
     private void PutResultSymbolInScroll(int result_symbol_index)
     {
-        ctrlReelScript[CENTER_SYMBOL_INDEX + 2].spriteName = conRealSpinSymbolListSpriteName[result_symbol_index];
+        ctrlReelScript[CENTER_SYMBOL_INDEX + 2].spriteName = conRealSpinSymbolListSpriteName[(result_symbol_index == 9) ? 9 + m_ReelNumber : (result_symbol_index == 10) ? 14 : result_symbol_index];
 
         while (1 == 1)
         {
