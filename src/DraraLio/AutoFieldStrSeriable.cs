@@ -177,6 +177,10 @@ namespace DraraLio
                             toCommand(listObj[i], cmd);
                         }                        
                     }
+                    else
+                    {
+                        throw new Exception(String.Format("serialize failed!, unsupport type({0})", objType.ToString()));
+                    }
                 }
                 else
                 {

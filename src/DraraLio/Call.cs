@@ -104,7 +104,7 @@ namespace DraraLio
         }
 
         //每帧执行的委托
-        public void AddUpdate(Action<ICallItem> cb, int exeCounts, object arg = null)
+        public void AddUpdate(Action<ICallItem> cb, int exeCounts = 0, object arg = null)
         {
             if (_IsAdded(cb)) return;
 

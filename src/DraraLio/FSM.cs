@@ -35,12 +35,9 @@ namespace DraraLio
 			}
 		}
         
-        /// <summary>
-        /// The callback is discarded, so m_stageChangeCb stays empty and the loop in Update never
-        /// runs anything.
-        /// </summary>
         public void AddOnStageChangeCb(Action<BaseStage> cb)
         {
+            m_stageChangeCb.Add(cb);
         }
 
         public void Update()

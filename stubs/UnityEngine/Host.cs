@@ -29,6 +29,8 @@ namespace UnityEngine
 		/// <summary>Clears the scene and the clock, for a new run.</summary>
 		public static void Reset()
 		{
+			// The old scene's objects count as destroyed (== null), so lazy singletons make new ones.
+			foreach (var go in s_objects) { go.m_destroyed = true; foreach (var c in go.m_components) c.m_destroyed = true; }
 			s_objects.Clear(); s_behaviours.Clear(); s_awoken.Clear(); s_started.Clear(); s_toDestroy.Clear();
 			s_loading = 0; s_fixedTime = 0; FrameEnded = null;
 			Time.Reset();

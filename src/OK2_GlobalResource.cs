@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene-wide holder of the OceanKing2 managers; Instance is set in Awake.
+/// </summary>
+public class OK2_GlobalResource : MonoBehaviour
+{
+	private static OK2_GlobalResource m_Instance;
+
+	public OK2_FortMgr FortMgr;
+	// Main script ID the local server plays (1..24)
+	public int LocalTestScriptID = 1;
+
+	public static OK2_GlobalResource Instance
+	{
+		get { return m_Instance; }
+	}
+
+	void Awake()
+	{
+		m_Instance = this;
+	}
+}
