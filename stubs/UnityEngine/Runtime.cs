@@ -9,9 +9,10 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; private set; }
+		static double s_time, s_unscaledTime;
+		public static float time { get { return (float)s_time; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return (float)s_unscaledTime; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeSinceLevelLoad { get { return time; } }
@@ -23,11 +24,11 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = frame;
-			unscaledTime += frame;
+			s_unscaledTime += frame;
 			deltaTime = frame * timeScale;
-			time += deltaTime;
+			s_time += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { s_time = s_unscaledTime = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
 	}
 
 	public static class Debug
