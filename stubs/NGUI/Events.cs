@@ -133,7 +133,7 @@ public class UIButton : MonoBehaviour
 	{
 		if (current != null || !isEnabled) return;
 		current = this;
-		EventDelegate.Execute(onClick);
-		current = null;
+		try { EventDelegate.Execute(onClick); }
+		finally { current = null; }
 	}
 }

@@ -81,14 +81,17 @@ public abstract class UITweener : MonoBehaviour
 			{
 				UITweener before = current;
 				current = this;
-				List<EventDelegate> finished = onFinished;
-				onFinished = new List<EventDelegate>();
-				EventDelegate.Execute(finished);
-				foreach (EventDelegate ed in finished)
-					if (!ed.oneShot && !onFinished.Contains(ed)) onFinished.Add(ed);
-				if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-					eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-				current = before;
+				try
+				{
+					List<EventDelegate> finished = onFinished;
+					onFinished = new List<EventDelegate>();
+					EventDelegate.Execute(finished);
+					foreach (EventDelegate ed in finished)
+						if (!ed.oneShot && !onFinished.Contains(ed)) onFinished.Add(ed);
+					if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+						eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+				}
+				finally { current = before; }
 			}
 		}
 		else Sample(mFactor, false);

@@ -1,6 +1,7 @@
 // Stand-in for NGUI 3's widgets (UIRect, UIWidget, UISprite, UILabel, UITexture, UIPanel, UIRoot) and its atlas and
 // font assets (UIAtlas, UISpriteData, UIFont). They keep the state that the code sets and reads; nothing is drawn.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -75,10 +76,16 @@ public class UIPanel : UIRect
 
 public class UIRoot : MonoBehaviour
 {
-	public static List<UIRoot> list = new List<UIRoot>();
+	static List<UIRoot> mList = new List<UIRoot>();
 
-	void OnEnable() { list.Add(this); }
-	void OnDisable() { list.Remove(this); }
+	// The enabled roots of the scene now loaded.
+	public static List<UIRoot> list
+	{
+		get { mList.RemoveAll(r => !Host.AllObjects().Contains(r.gameObject)); return mList; }
+	}
+
+	void OnEnable() { mList.Add(this); }
+	void OnDisable() { mList.Remove(this); }
 }
 
 [System.Serializable]
