@@ -59,11 +59,71 @@ namespace Example
 				case "wait":
 					Host.Run(float.Parse(args[0], CultureInfo.InvariantCulture));
 					break;
+				case "click":
+					Click(string.Join(" ", args));
+					break;
+				case "show":
+					Show();
+					break;
 				default:
 					if (Current == null || !Current.Command(words[0], args))
 						Console.WriteLine("Unknown command: " + line.Trim());
 					break;
 			}
+		}
+
+		/// <summary>An NGUI click on an active object (by path, else by name, else by the end of its path), as
+		/// UICamera delivers it: OnPress(true), OnPress(false) and OnClick. A disabled collider, or a disabled
+		/// UIButton on an object without one, takes no click.</summary>
+		public static void Click(string target)
+		{
+			GameObject go = GameObject.Find(target) ?? Walk().FirstOrDefault(o => o.activeInHierarchy && Path(o).EndsWith("/" + target));
+			if (go == null)
+			{
+				Console.WriteLine("No active object: " + target);
+				return;
+			}
+			Collider col = go.GetComponent<Collider>();
+			UIButton btn = go.GetComponent<UIButton>();
+			if (col != null ? !col.enabled : btn != null && !btn.enabled)
+			{
+				Console.WriteLine("Not clickable now: " + target);
+				return;
+			}
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>Prints the screen: each active, enabled label's text and sprite's name, with its object's path.</summary>
+		public static void Show()
+		{
+			foreach (GameObject go in Walk().Where(o => o.activeInHierarchy))
+			{
+				foreach (UILabel l in go.GetComponents<UILabel>().Where(l => l.enabled))
+					Console.WriteLine(Path(go) + " label: " + l.text.Replace("\n", "\\n"));
+				foreach (UISprite sp in go.GetComponents<UISprite>().Where(sp => sp.enabled))
+					Console.WriteLine(Path(go) + " sprite: " + sp.spriteName);
+			}
+		}
+
+		// Every object of the scene, depth first from the roots.
+		static IEnumerable<GameObject> Walk()
+		{
+			var roots = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).Distinct();
+			return roots.SelectMany(r => Below(r.transform));
+		}
+
+		static IEnumerable<GameObject> Below(Transform t)
+		{
+			yield return t.gameObject;
+			for (int i = 0; i < t.childCount; i++)
+				foreach (GameObject go in Below(t.GetChild(i))) yield return go;
+		}
+
+		static string Path(GameObject go)
+		{
+			return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 		}
 	}
 }
