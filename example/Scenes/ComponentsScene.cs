@@ -49,6 +49,7 @@ namespace Example
 			var effects = Elements.Select(e => Animated(Make(char.ToUpper(e[0]) + e.Substring(1), reel, false), e + "_", true)).ToArray();
 			Reel.ctrlSymbolActiveEarth = effects[0]; Reel.ctrlSymbolActiveFire = effects[1]; Reel.ctrlSymbolActiveWater = effects[2];
 			Reel.ctrlSymbolActiveWood = effects[3]; Reel.ctrlSymbolActiveGold = effects[4];
+			// The sprite-name lists and the reel number, as the game's code hands them in.
 			Reel.setFakeSpinSpriteName(Blur);
 			Reel.setAllSymbolSpriteName(Normal);
 			Reel.setRealSpinSymbolSpriteName(Scroll);
