@@ -61,7 +61,7 @@ namespace Example
 					break;
 				case "deal":
 					// A theme with a local server deals through its own scene; a networked one through its server stand-in.
-					if (Current.Command(words[0], args)) break;
+					if (Current != null && Current.Command(words[0], args)) break;
 					if (ClientNetwork.IsInstanceExist()) ClientNetwork.Instance.Server.Deal(args.Select(int.Parse));
 					else Console.WriteLine("No server to deal to");
 					break;
