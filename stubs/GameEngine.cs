@@ -1,28 +1,16 @@
-// Stand-in for the company's client shell GameEngine: the app's singleton that plays one-shot UI sounds.
-// It makes itself on first use and plays on the engine's silent AudioSource, naming the clip in the log.
+// Stand-in for the company's client shell GameEngine: the app's singleton that plays one-shot UI sounds. It plays
+// them through the scene's igamingslib.SoundManager, naming the clip in the log.
 using UnityEngine;
 
-public class GameEngine : MonoBehaviour
+public class GameEngine
 {
-	static GameEngine s_instance;
+	static readonly GameEngine s_instance = new GameEngine();
 
-	public static GameEngine Instance()
-	{
-		if (s_instance == null)
-		{
-			var go = new GameObject("GameEngine");
-			DontDestroyOnLoad(go);
-			go.AddComponent<AudioSource>();
-			s_instance = go.AddComponent<GameEngine>();
-		}
-		return s_instance;
-	}
+	public static GameEngine Instance() { return s_instance; }
 
 	public void PlaySound(AudioClip clip)
 	{
-		var source = GetComponent<AudioSource>();
-		source.clip = clip;
-		source.Play();
+		igamingslib.SoundManager.Instance().PlaySound(clip);
 		Debug.Log("GameEngine: sound " + clip.name);
 	}
 }

@@ -36,6 +36,7 @@ namespace Example
 			m_atlas = new GameObject("ComponentsAtlas").AddComponent<UIAtlas>();
 			m_stopSound = new AudioClip { name = "reel_stop" };
 			m_directStopSound = new AudioClip { name = "reel_direct_stop" };
+			SlotBars.Sound();
 
 			// The reel: 5 cells in a clipped panel of one cell's height, the blur, dark mask, flash and effects.
 			GameObject reel = Make("Reel", null);

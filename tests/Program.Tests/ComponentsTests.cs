@@ -139,7 +139,7 @@ public class ComponentsTests
 		Assert.True(scene.AgreementPage.activeSelf);
 		Assert.Contains("GameEngine: sound click", Exec("click Confirm"));
 		Assert.False(scene.AgreementPage.activeSelf);
-		Assert.Equal("click", GameEngine.Instance().GetComponent<AudioSource>().clip.name);
+		Assert.Equal("click", GameObject.Find("SoundManager/soundAudioSource").GetComponent<AudioSource>().clip.name);
 
 		Func<bool> reload = () => ((ComponentsScene)Shell.Load("components")).AgreementPage.activeSelf;
 		Assert.False(reload());
