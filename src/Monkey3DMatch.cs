@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Linq;
 
 using UnityEngine;
 using We5CsvReader;
@@ -199,8 +200,9 @@ public class Monkey3D_Join_Recv
             this.dgBetting();
         }
 
-        // A client that sits out at once sends an empty round-end bet so the server is not left
-        // waiting. The message body is never read in this case.
+        // A client that sits out at once sends an empty round-end bet for this round so the server is
+        // not left waiting. Only the round number of the body is read in this case.
+        this.GameData.m_uiRoundNo = data.ReadUint32();
         if ( this.GameData.m_bWaitNextRound )
         {
             _sendLogMsg( "Recv_GAME_BETTING but waitNextRound" );
@@ -211,7 +213,6 @@ public class Monkey3D_Join_Recv
         }
 
         // The field order is round, history, odds and random seed, and it must match the server.
-        this.GameData.m_uiRoundNo = data.ReadUint32();
         this.GameData.m_vecHistoryItem = data.ReadVector<iG04_HistoryItem>();
         this.GameData.m_vecOddsList = data.ReadVector<int>();
         this.GameData.setRandomSeed( data.ReadInt32() );
@@ -371,7 +372,7 @@ public class Monkey3D_Join_Recv
         {
             // 讓畫面與狀態可以保持同步
             this.GameData.m_cBackGround = iBgIdx;
-            this.GameData.m_iRandomSeed = iBgmIdx;
+            this.GameData.m_cBackMusic = iBgmIdx;
 
             Monkey3D_Join_Send.Instance.Send_Drawing_Ack();
             return;
@@ -460,7 +461,7 @@ public class Monkey3D_Join_Recv
 
     /// <summary>
     /// This compares with the round stored by the last betting or join message. m_iRoundNoErr
-    /// limits the server log to one per round once it is set to that round.
+    /// limits the server log to one per round.
     /// </summary>
     private bool _chkRoundNo( uint recvRoundNo, string recvType )
     {
@@ -471,6 +472,7 @@ public class Monkey3D_Join_Recv
             
             if ( GameData.m_iRoundNoErr != iNowRoundNo )
             {
+                GameData.m_iRoundNoErr = (int)iNowRoundNo;
                 _sendLogMsg( "RoundNo Err! nowNo = " + iNowRoundNo + ", recvNo = " + recvRoundNo + ", state = " + System.Enum.GetName( typeof( Monkey3D_Protocol.EM_GAME_STATE ), Monkey3D.Monkey3D_MainGame.Instance.stu ) );
             }
             return false;
@@ -639,6 +641,12 @@ public class Monkey3D_LocalSever
     private uint m_uiRoundNo = 1;
     private List<iG04_HistoryItem> m_vecHistoryItem;
     private List<int> m_vecOddsList;
+    // The round in play: bets are taken until the bet time ends, then the prize is drawn.
+    private bool m_bBetting;
+    private iG04_BetInfo m_betInfo;
+    private iG04_PrizeInfo m_prizeInfo;
+    // The prize type or enemy forced on the next drawing (Monkey3D_Protocol.MONKEY3D_ME_CHEAT), -1 for none.
+    private sbyte m_cCheatKey = -1;
 
     private static Monkey3D_LocalSever m_Instance = new Monkey3D_LocalSever();
     public static Monkey3D_LocalSever Instance
@@ -691,9 +699,7 @@ public class Monkey3D_LocalSever
         iG04_ThemeInfo item = new iG04_ThemeInfo();
         item.m_iBetTime = BETTING_TIME;
         item.m_iMinGate = 0;            // 下限
-        // This line assigns m_iMinGate a second time, so it ends at 300000 and the line above has
-        // no effect.
-        item.m_iMinGate = 300000;       // 上限
+        item.m_iMaxGate = 300000;       // 上限
         item.m_iMinBet = 0;             // 最小押注
         item.m_iMaxBet = 0;             // 最大押注
         item.m_iMainMinBet = 1;         // 主遊戲單注最小押注
@@ -711,8 +717,8 @@ public class Monkey3D_LocalSever
     /// </summary>
     public void OnRecvClientCommand( Command cmd )
     {
-        // The fake loop is join, then bet, then drawing ack, then result, then back to betting.
-        // The stop-betting and drawing builders are never called from here.
+        // The fake loop is join, then betting (its timer sends stop-betting and the drawing), then
+        // drawing ack, then result, then the next round's betting.
         switch ( cmd.type )
         {
         case (uint)ProtocolID.MONKEY3D_U2G_JOIN_ROOM_REQ:
@@ -730,7 +736,15 @@ public class Monkey3D_LocalSever
             break;
         case (uint)ProtocolID.MONKEY3D_U2G_GAME_RESULTING_ACK:
             this._showLog( "MONKEY3D_U2G_GAME_RESULTING_ACK", false );
+            this._nextRound();
             this.m_cmdSender.SendToClientCommand( this._Send_GameBetting() );
+            break;
+        case (uint)ProtocolID.MONKEY3D_U2G_CHEAT_REQ:
+            this.m_cCheatKey = cmd.ReadInt8();
+            this._showLog( "MONKEY3D_U2G_CHEAT_REQ " + this.m_cCheatKey, false );
+            break;
+        case (uint)ProtocolID.MONKEY3D_U2G_CLIENT_LOG:
+            this._showLog( "MONKEY3D_U2G_CLIENT_LOG " + cmd.ReadString( Gt2.Serialization.StringType.WIDE_UTF8 ), false );
             break;
         }
     }
@@ -758,6 +772,11 @@ public class Monkey3D_LocalSever
     // MONKEY3D_G2U_GAME_BETTING
     private Command _Send_GameBetting()
     {
+        // The round's bets are taken until the bet time ends.
+        this.m_bBetting = true;
+        this.m_betInfo = new iG04_BetInfo();
+        iG_AfterCall.Instance.call( BETTING_TIME, this._stopBetting );
+
         Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_GAME_BETTING );
         cmd.WriteUint32( this.m_uiRoundNo );
         cmd.WriteVector<iG04_HistoryItem>( this.m_vecHistoryItem );
@@ -772,6 +791,7 @@ public class Monkey3D_LocalSever
     private Command _Send_GameStopBetting()
     {
         Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_GAME_STOP_BETTING );
+        cmd.WriteUint32( this.m_uiRoundNo );
         this._showLog( "MONKEY3D_G2U_GAME_STOP_BETTING" );
         return cmd;
     }
@@ -779,9 +799,23 @@ public class Monkey3D_LocalSever
     // MONKEY3D_G2U_BET_ACK
     private Command _Send_BetAck( Command cmd )
     {
-        // The reply carries no body, so a client reading a round number from it would run past its
-        // end.
+        // The bet replaces the player's bet of this round while betting is open.
+        cmd.ReadUint32();
+        iG04_BetInfo betInfo = cmd.ReadObject<iG04_BetInfo>();
+        cmd.ReadInt32();
+        sbyte cBetState = cmd.ReadInt8();
+        sbyte cAck = Monkey3D_Protocol.EM_BET_REQ_ERROR_CODE.EM_BET_ERROR_GAME_NORUN;
+        if ( this.m_bBetting )
+        {
+            this.m_betInfo = betInfo;
+            cAck = Monkey3D_Protocol.EM_BET_REQ_ERROR_CODE.EM_BET_SUCCESS;
+        }
         Command item = new Command( (uint)ProtocolID.MONKEY3D_G2U_BET_ACK );
+        item.WriteUint32( this.m_uiRoundNo );
+        item.WriteUint8( (byte)cAck );
+        item.WriteObject<iG04_BetInfo>( this.m_betInfo );
+        item.WriteInt32( this.m_betInfo.m_vecBet.Sum() );
+        item.WriteInt8( cBetState );
         this._showLog( "MONKEY3D_G2U_BET_ACK" );
         return item;
     }
@@ -789,7 +823,13 @@ public class Monkey3D_LocalSever
     // MONKEY3D_G2U_GAME_DRAWING
     private Command _Send_GameDrawing()
     {
+        this.m_prizeInfo = this._drawPrize();
         Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_GAME_DRAWING );
+        cmd.WriteUint32( this.m_uiRoundNo );
+        cmd.WriteObject<iG04_PrizeInfo>( this.m_prizeInfo );
+        cmd.WriteInt32( UnityEngine.Random.Range( 0, (int)ushort.MaxValue + 1 ) );
+        cmd.WriteInt8( (sbyte)UnityEngine.Random.Range( 0, 3 ) );
+        cmd.WriteInt8( (sbyte)UnityEngine.Random.Range( 0, 6 ) );
         this._showLog( "MONKEY3D_G2U_GAME_DRAWING" );
         return cmd;
     }
@@ -797,11 +837,77 @@ public class Monkey3D_LocalSever
     // MONKEY3D_G2U_GAME_RESULTING
     private Command _Send_GameResulting()
     {
+        // Each hit spot pays its bet times its odds; there is no jackpot here.
+        int iMainWin = 0;
+        for ( int i = 0; i < 12; i++ )
+        {
+            if ( this._isHit( i / 3 + 1, i % 3 + 1 ) )
+                iMainWin += this.m_betInfo.m_vecBet[ i ] * this.m_vecOddsList[ i ];
+        }
+        int iBaccarat = 12 + this.m_prizeInfo.m_cBaccaratPrize;
+        int iBaccaratWin = this.m_betInfo.m_vecBet[ iBaccarat ] * this.m_vecOddsList[ iBaccarat ];
         Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_GAME_RESULTING );
+        cmd.WriteUint32( this.m_uiRoundNo );
+        cmd.WriteInt32( iMainWin + iBaccaratWin );
+        cmd.WriteInt32( iMainWin );
+        cmd.WriteInt32( iBaccaratWin );
+        cmd.WriteInt32( 0 );
         this._showLog( "MONKEY3D_G2U_GAME_RESULTING" );
         return cmd;
     }
     #endregion --- SEND ---
+
+    // The bet time is over: betting stops and the drawing follows.
+    private void _stopBetting( object data )
+    {
+        this.m_bBetting = false;
+        this.m_cmdSender.SendToClientCommand( this._Send_GameStopBetting() );
+        this.m_cmdSender.SendToClientCommand( this._Send_GameDrawing() );
+    }
+
+    // A random character, colour, light, baccarat and enemy; a cheat key forces the prize type or the enemy.
+    private iG04_PrizeInfo _drawPrize()
+    {
+        iG04_PrizeInfo prize = new iG04_PrizeInfo();
+        prize.m_cSymbolPeople = (sbyte)UnityEngine.Random.Range( 1, 5 );
+        prize.m_cSymbolColor = (sbyte)UnityEngine.Random.Range( 1, 4 );
+        prize.m_cPosition = (sbyte)UnityEngine.Random.Range( 0, 24 );
+        prize.m_cBaccaratPrize = (sbyte)UnityEngine.Random.Range( 0, 3 );
+        prize.m_vecEnemySlot = new List<sbyte>(){ (sbyte)UnityEngine.Random.Range( 0, 4 ) };
+        if ( this.m_cCheatKey >= (sbyte)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.LOSE2DOG )
+            prize.m_vecEnemySlot[ 0 ] = (sbyte)( this.m_cCheatKey - (sbyte)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.LOSE2DOG );
+        else if ( this.m_cCheatKey >= 0 )
+            prize.m_cPrizeType = this.m_cCheatKey;
+        this.m_cCheatKey = -1;
+        return prize;
+    }
+
+    // A main spot is hit by the drawn character and colour, or by an "all" prize of its character or colour.
+    private bool _isHit( int iPeople, int iColor )
+    {
+        int iType = this.m_prizeInfo.m_cPrizeType;
+        if ( iType >= (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_COW_DEVIL && iType <= (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_MONKEY )
+            return iPeople == (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_MONKEY + 1 - iType;
+        if ( iType >= (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_RED && iType <= (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_YELLOW )
+            return iColor == iType - (int)Monkey3D_Protocol.MONKEY3D_ME_CHEAT.ALL_RED + 1;
+        return iPeople == this.m_prizeInfo.m_cSymbolPeople && iColor == this.m_prizeInfo.m_cSymbolColor;
+    }
+
+    // The drawn prize goes first in the history (ten rows kept) and the round number moves on.
+    private void _nextRound()
+    {
+        iG04_HistoryItem item = new iG04_HistoryItem();
+        item.m_cPrizeType = this.m_prizeInfo.m_cPrizeType;
+        item.m_cSymbolPeople = this.m_prizeInfo.m_cSymbolPeople;
+        item.m_cSymbolColor = this.m_prizeInfo.m_cSymbolColor;
+        item.m_cPosition = this.m_prizeInfo.m_cPosition;
+        item.m_vecHitLight = new List<sbyte>( new sbyte[ 24 ] );
+        item.m_vecHitLight[ item.m_cPosition ] = (sbyte)1;
+        item.m_cBaccaratPrize = this.m_prizeInfo.m_cBaccaratPrize;
+        this.m_vecHistoryItem.Insert( 0, item );
+        this.m_vecHistoryItem.RemoveAt( this.m_vecHistoryItem.Count - 1 );
+        this.m_uiRoundNo++;
+    }
 
     private void _showLog( string msg, bool bRes = true )
     {
