@@ -124,6 +124,24 @@ public enum AS_ManagerState
         SYMBOL_SUNTEMPLE_5_EXIT = 36,
     }
 
+    /// <summary>
+    /// Positions in SlotGame_SymbolAnime of the sun and wild overlay sequences.
+    /// </summary>
+    public enum SYMBOL_ANIME_ID
+    {
+        WILD_ON_BETLINE_ON_MAIN_IN_FREE = 18,
+        SUN_ON_SPRED_ON_SINGLE_ROUND = 23,
+        SUN_ON_SPRED_OFF = 36,
+    }
+
+    /// <summary>
+    /// Rows of SlotGame_SymbolInfo: SYMBOL1 is the frog (0) ... SYMBOL7 the wild (6).
+    /// </summary>
+    public enum SYMBOL_ID
+    {
+        SYMBOL1, SYMBOL2, SYMBOL3, SYMBOL4, SYMBOL5, SYMBOL6, SYMBOL7
+    }
+
     // 圖素資訊
     public static AmazonStar_LineInfo[] LineInfo = new AmazonStar_LineInfo[]{
         new AmazonStar_LineInfo(new int[]{4, 6, 1}, new Vector2(-233, 30), new Vector2(0, 30), new Vector2(233, 30), Color.blue),  //1

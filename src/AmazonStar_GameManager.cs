@@ -146,6 +146,7 @@ public class AmazonStar_GameManager : MonoBehaviour
         wheelsControl.wc_WhenAllWheelsStop = new AmazonStar_WheelsControl.wcCallback(After_AllWheelsStop);
         scatterWheelsControl.swc_WhenAllWheelsStop = new AmazonStar_ScatterWheelsControl.swcCallback(After_AllScatterWheelsStop);
         wheelsControl.wc_WhenRunEffectSwitchNext = new AmazonStar_WheelsControl.wcCallback1(this.RunLineEffectSwitch);
+        wheelsControl.wc_WhenShowEffectSwitchNext = new AmazonStar_WheelsControl.wcCallback1(this.RunLineEffectSwitch);
         wheelsControl.wc_WhenRunEffectStop = new AmazonStar_WheelsControl.wcCallback(this.RunLineEffectEndAndCheckBigWin);
         wheelsControl.wc_WhenShowEffectStop = new AmazonStar_WheelsControl.wcCallback(this.RunLineEffectEndAndCheckBigWin);
         m_BigWinControl.bwCallBack_WhenBigWinEffectRunEnd = new AmazonStar_BigWinControl.bwCallBack(this.AfterBigWinRunFin);
@@ -398,7 +399,7 @@ public class AmazonStar_GameManager : MonoBehaviour
                     bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[0]);
                     bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[1]);
                 }
-                transformEffectControl.ShowEffect(AmazonStar_TransformEffectControl.TransformTo.TRANSFORM_TO_BOUNS);
+                StartCoroutine(transformEffectControl.ShowEffect(AmazonStar_TransformEffectControl.TransformTo.TRANSFORM_TO_BOUNS));
                 _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
                 StartCoroutine(IntoBounsGame(true, levelOfBouns, true));
                 mTotalWin = AmazonStar_GameData.m_recoverData.m_iLastTotalWin;

@@ -53,8 +53,8 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 	{
 		bool isNotPlayingFast = true;
 
-		// Resets one slot early, so the last entry of m_fakeWheel is never shown while cycling.
-		if (indexOfNowAnime == m_fakeWheel.Count - 1)
+		// Wraps past the last entry of m_fakeWheel.
+		if (indexOfNowAnime == m_fakeWheel.Count)
 		{
 			indexOfNowAnime = 0;
 		}

@@ -106,6 +106,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		m_GameManager.wheelsControl.m_SunSymbolAnimeControl.StopEffect();
 		m_Group.SetActive(false);
+		AfterScatterWheelsOut();
 	}
 
 	public IEnumerator ScatterWheelsOutASAP(float waitSecs)
@@ -114,6 +115,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		HideAllSymbolGlowEffect();
 		m_whellsTweenPosition.transform.localPosition = new Vector2(0.0f, 500.0f);
+		AfterScatterWheelsOut();
 	}
 
 	/// <summary>
@@ -227,7 +229,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		m_SymbolEffectGameObj[symbolIndex].SetActive(true);
 		m_SymbolEffectGameObj[symbolIndex].GetComponent<iG_UISpriteAnimation>().ResetToBeginning(false);
-		m_SymbolEffectGameObj[symbolIndex].GetComponent<iG_UISpriteAnimation>().Play();
+		m_SymbolEffectGameObj[symbolIndex].GetComponent<iG_UISpriteAnimation>().Play(null);
 	}
 
 	public void ShowSymbolAnimeEffect(int symbolIndex)

@@ -292,11 +292,11 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 		
         AmazonStar_SymbolControl symbolControl = m_wheels[symbolIndex].GetComponent<AmazonStar_SymbolControl>();
 
-        if (symbolControl.m_symbolOfNow.m_SymbolID == 6)//Sun
+        if (symbolControl.m_symbolOfNow.m_SymbolID == 6)//Wild
         {
             m_SunSymbolAnimeControl.StartEffect(false);
         }
-        else if (symbolControl.m_symbolOfNow.m_SymbolID != 7)//Wild
+        else if (symbolControl.m_symbolOfNow.m_SymbolID != 7)//not the Sun
         {
             symbolControl.PlaySymbolAnime(true, symbolControl.m_symbolOfNow.m_AnimeNormal, false, 0, 0, 10, true);
         }
@@ -312,7 +312,7 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 		HideCircleEffect(symbolIndex);
 		
 		AmazonStar_SymbolControl symbolControl = m_wheels[symbolIndex].GetComponent<AmazonStar_SymbolControl>();
-		if(symbolControl.m_symbolOfNow.m_SymbolID == 6)//Sun
+		if(symbolControl.m_symbolOfNow.m_SymbolID == 6)//Wild
         {
             m_SunSymbolAnimeControl.StopEffect();
         }

@@ -91,6 +91,7 @@ namespace UnityEngine
 		public float duration = 1f;
 		public bool loop;
 		public float time;
+		public Color startColor = Color.white;
 		bool m_playing;
 		public bool isPlaying { get { return m_playing; } }
 		public bool isStopped { get { return !m_playing; } }
@@ -138,6 +139,10 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
+
+	public class Collider2D : Behaviour { }
+
+	public class BoxCollider2D : Collider2D { }
 
 	public class Texture : Object
 	{

@@ -1,0 +1,24 @@
+/// <summary>
+/// Command ids of game 3204: U2G from the client to the game server, G2U back.
+/// </summary>
+public enum AmazonStar_Protocol
+{
+    AS_U2G_SPIN_REQ = 1,
+    AS_U2G_SPIN_SETTLE_REQ,
+    AS_U2G_FREE_REQ,
+    AS_U2G_FREE_SETTLE_REQ,
+    AS_U2G_SUNTEMPLE_REQ,
+    AS_U2G_SUNTEMPLE_SETTLE_REQ,
+
+    AS_G2U_JOIN_LOBBY_COMPLETE = 100,
+    AS_G2U_SPIN_ACK,
+    AS_G2U_SPIN_SETTLE_ACK,
+    AS_G2U_DOUBLE_ACK,
+    AS_G2U_DOUBLE_SPIN_ACK,
+    AS_G2U_DOUBLE_SETTLE_ACK,
+    AS_G2U_DOUBLE_LEAVE_ACK,
+    AS_G2U_FREE_ACK,
+    AS_G2U_FREE_SETTLE_ACK,
+    AS_G2U_SUNTEMPLE_ACK,
+    AS_G2U_SUNTEMPLE_SETTLE_ACK,
+}
