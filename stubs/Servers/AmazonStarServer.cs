@@ -24,7 +24,6 @@ using iGame16;
 
 public class AmazonStarServer : SlotServer
 {
-    public const int GAME_ID = 3204;
     public const int LINES = 9;
     public const int RATIO = 1;
     public const int MIN_GATE = 100;
@@ -40,13 +39,13 @@ public class AmazonStarServer : SlotServer
     const int SUN = 7;
     const int UNOPENED = 31, KEY = 32, EXIT = 36;
 
-    public int m_iGameState = MAIN;
+    int m_iGameState = MAIN;
     public List<int> m_vecFace = new List<int> { 0, 1, 2, 3, 4, 5, 6 };
     int m_iTotalBet = LINES;
     iG16_MainGameSpin m_spin = new iG16_MainGameSpin();
     iG16_FreeGame m_free = new iG16_FreeGame();
     iG16_SunTemple m_temple = new iG16_SunTemple();
-    public int m_iTempleLevel;
+    int m_iTempleLevel;
     List<int> m_vecButton = new List<int>();
 
     public AmazonStarServer()
