@@ -68,6 +68,19 @@ namespace Example
 					if (ClientNetwork.IsInstanceExist()) ClientNetwork.Instance.Server.Deal(args.Select(int.Parse));
 					else Console.WriteLine("No server to deal to");
 					break;
+				case "lobby":
+				case "live":
+					// The lobby's events, which no click gives: credit added to the account, or a live top-up.
+					GameClient client = ClientNetwork.Instance.Client;
+					int add = int.Parse(args[0]);
+					ClientNetwork.Instance.Server.m_iMoney += add;
+					client.m_userClient.money = ClientNetwork.Instance.Server.m_iMoney;
+					(words[0] == "lobby" ? client.dgOnMoneyAdded : client.dgOnLiveMoneyAdded)(client.m_userClient.money, add);
+					break;
+				case "reconnect":
+					// The connection dropped and came back.
+					ClientNetwork.Instance.Client.dgOnReconnectNotify();
+					break;
 				case "click":
 					Click(string.Join(" ", args));
 					break;

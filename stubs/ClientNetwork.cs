@@ -67,6 +67,11 @@ public class ClientNetwork
 		List<Action> ready = m_ready;
 		m_ready = m_pending;
 		m_pending = new List<Action>();
-		foreach (Action action in ready) action();
+		// As a Unity message would be, an exception in a handler is logged and the delivery goes on.
+		foreach (Action action in ready)
+		{
+			try { action(); }
+			catch (Exception e) { Debug.LogException(e); }
+		}
 	}
 }

@@ -54,27 +54,6 @@ namespace Example
 			Manager.bounsManager = SunTemple(root, effects);
 		}
 
-		// The lobby's events, which no click gives: "lobby <credit>" (credit added to the account), "live <credit>"
-		// (a live top-up, confirmed in a message box) and "reconnect" (the connection dropped and came back).
-		public override bool Command(string verb, string[] args)
-		{
-			AmazonStarClient client = AmazonStarClient.Instance;
-			switch (verb)
-			{
-				case "lobby":
-				case "live":
-					int add = int.Parse(args[0]);
-					Server.m_iMoney += add;
-					client.m_userClient.money = Server.m_iMoney;
-					(verb == "lobby" ? client.dgOnMoneyAdded : client.dgOnLiveMoneyAdded)(client.m_userClient.money, add);
-					return true;
-				case "reconnect":
-					client.dgOnReconnectNotify();
-					return true;
-			}
-			return false;
-		}
-
 		// The seven wheels (0-5 around, 6 the centre), their lines, circle effects, line particle and sun overlay.
 		AmazonStar_WheelsControl Wheels(GameObject main, UIAtlas effects)
 		{
