@@ -22,6 +22,7 @@ namespace Example
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
+			{ "seasons", () => new SeasonsScene() },
 		};
 
 		public static Scene Current { get; private set; }

@@ -1,3 +1,4 @@
+using DraraLio;
 using UnityEngine;
 
 namespace SeasonsGreetings {

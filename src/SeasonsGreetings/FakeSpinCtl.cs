@@ -1,3 +1,4 @@
+using DraraLio;
 using UnityEngine;
 
 namespace SeasonsGreetings {
@@ -51,7 +52,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 取得目前狀態
         /// </summary>
-        public int state { get { return m_state; } }
+        public override int state { get { return m_state; } }
 
         /// <summary>
         /// 目前停止在的圖號編號
@@ -67,7 +68,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 是否正在轉動中
         /// </summary>
-        public bool isRolling { get { return m_state == STATE_SPIN_UP_ACC || m_state == STATE_STOPING || m_state == STATE_SPINING || m_state == STATE_HAND_UP; } }
+        public override bool isRolling { get { return m_state == STATE_SPIN_UP_ACC || m_state == STATE_STOPING || m_state == STATE_SPINING || m_state == STATE_HAND_UP; } }
 
         /// <summary>
         /// 重設回 ST_READY ，之後再轉動時，會使用 ReelBeginVelocity 的加速度
@@ -75,7 +76,7 @@ namespace SeasonsGreetings {
         /// <remarks>
         /// 使用時機停止滾輪轉後，當以後再轉動時，會使用一開始轉動的加速度值
         /// </remarks>
-        public void ResetState() { 
+        public override void ResetState() { 
             m_state = STATE_READY;
         }
 
@@ -83,7 +84,7 @@ namespace SeasonsGreetings {
         /// Called once per frame with seconds. Only the stopping and hand-up states need per-frame
         /// work here.
         /// </summary>
-        public void Update(float deltaTime) {
+        public override void Update(float deltaTime) {
             if (m_state == STATE_STOPING) {
                 m_stopTweenLine.Update(deltaTime);
 
@@ -100,7 +101,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 開始轉動
         /// </summary>
-        public void Spin() {
+        public override void Spin() {
             // Spin is ignored unless the reel is READY. After a stop, ResetState must be called
             // before the reel can spin again.
             if (m_state != STATE_READY) {
@@ -119,7 +120,7 @@ namespace SeasonsGreetings {
             m_beDirectStop = false;
         }
 
-        public void SetReelFace(int[] symbolId) {
+        public override void SetReelFace(int[] symbolId) {
             if (this.isRolling) {
                 return;
             }
@@ -133,7 +134,7 @@ namespace SeasonsGreetings {
             m_symbolId = symbolId;
         }
 
-        public void CallStop(int[] resultIds, System.Action finishCb) {
+        public override void CallStop(int[] resultIds, System.Action finishCb) {
             // A stop is accepted only while spinning or at the end of a hand-up, so a repeated
             // call is ignored.
             if (m_state != STATE_SPINING && m_state != STATE_HAND_UP) {
@@ -191,7 +192,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 結束動作給予額外停止時間，全部結束後呼叫 CallStop()
         /// </summary>
-        public void HandUp(int extraTime, int[] resultIds, System.Action finishCb) {
+        public override void HandUp(int extraTime, int[] resultIds, System.Action finishCb) {
             // HandUp only takes effect while the reel is moving, and it keeps the result until the
             // delay runs out.
             if (m_state != STATE_SPINING && m_state != STATE_SPIN_UP_ACC) {
@@ -207,7 +208,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 直接停下來
         /// </summary>
-        public void DirectStop() {
+        public override void DirectStop() {
             // This only sets a flag. It takes effect at the next CallStop, and Spin clears it.
             m_beDirectStop = true;
         }

@@ -1,4 +1,5 @@
 using System;
+using DraraLio;
 using UnityEngine;
 
 namespace SeasonsGreetings {

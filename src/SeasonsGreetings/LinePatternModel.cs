@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using DraraLio;
 using UnityEngine;
 
 namespace SeasonsGreetings {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DraraLio;
 using UnityEngine;
 using System;
 

@@ -1,4 +1,5 @@
 using System;
+using DraraLio;
 using UnityEngine;
 
 namespace SeasonsGreetings {
@@ -44,12 +45,12 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 取得目前轉動狀態
         /// </summary>
-        public int state { get { return m_state; } }
+        public override int state { get { return m_state; } }
 
         /// <summary>
         /// 是否正在轉動中
         /// </summary>
-        public bool isRolling { get { return m_state == STATE_SPIN_UP_ACC || m_state == STATE_STOPING || m_state == STATE_SPINING || m_state == STATE_HAND_UP; } }
+        public override bool isRolling { get { return m_state == STATE_SPIN_UP_ACC || m_state == STATE_STOPING || m_state == STATE_SPINING || m_state == STATE_HAND_UP; } }
 
         /// <summary>
         /// 目前停止在的圖號編號
@@ -114,7 +115,7 @@ namespace SeasonsGreetings {
             }
         }
 
-        public void SetReelFace(int[] symbolId)
+        public override void SetReelFace(int[] symbolId)
         {
             if (this.isRolling)
             {
@@ -145,11 +146,11 @@ namespace SeasonsGreetings {
         /// <remarks>
         /// 使用時機停止滾輪轉後，當以後再轉動時，會使用一開始轉動的加速度值
         /// </remarks>
-        public void ResetState() { 
+        public override void ResetState() { 
             m_state = STATE_READY;
         }
 
-        public void Update(float deltaTime) {
+        public override void Update(float deltaTime) {
 			if (m_state == STATE_SPIN_UP_ACC)
 			{
 				m_beginVelocityTw.Update(deltaTime);
@@ -174,24 +175,22 @@ namespace SeasonsGreetings {
 				if (m_handupTime <= 0)
 				{
 					// CallStop sets the state to STOPING itself, and may even finish the stop on a
-					// direct stop. Setting it again afterwards would overwrite STOPED.
+					// direct stop.
 					CallStop(m_spinResult, m_finishCb);
-					m_state = STATE_STOPING;
 				}
 			}
         }
 
 		//硬停用來判斷 m_curIndex 是否已經判斷到最大的數字
         int _GetSafeMoveIndex(int indexValue) { //找到正確更換圖面順序
-			// Wraps only by one step. Index -1 becomes the last entry and Length becomes 0, so an
-			// offset larger than one lap would leave the strip range.
+			// Wraps by one lap either way.
 			if (indexValue < 0)
 			{
-				indexValue = m_reelBet.Length - 1;
+				indexValue += m_reelBet.Length;
 			}
 			else if (indexValue >= m_reelBet.Length)
 			{
-				indexValue = 0;
+				indexValue -= m_reelBet.Length;
 			}
 
 			return indexValue;
@@ -247,7 +246,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 開始轉動
         /// </summary>
-        public void Spin() {
+        public override void Spin() {
             if (m_state != STATE_READY) {
                 return;
             }
@@ -274,7 +273,7 @@ namespace SeasonsGreetings {
         /// 呼叫要求停止動作，會將滾輪停在指定位置
         /// </summary>
         /// <param name="resultIds">要停止的圖面編號，滾輪陣列1-5，每輪3顆圖面</param>
-        public void CallStop(int[] resultIds, System.Action finishCb) { 
+        public override void CallStop(int[] resultIds, System.Action finishCb) { 
             if (m_state != STATE_SPINING && m_state != STATE_HAND_UP) {
                 return;
             }
@@ -318,7 +317,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 結束動作給予額外停止時間，全部結束後呼叫 RealSpinCtl.CallStop()
         /// </summary>
-		public void HandUp(int extraTime, int[] resultIds, System.Action finishCb)
+		public override void HandUp(int extraTime, int[] resultIds, System.Action finishCb)
 		{
 			if (m_state != STATE_SPIN_UP_ACC && m_state != STATE_SPINING)
 			{
@@ -334,7 +333,7 @@ namespace SeasonsGreetings {
         /// <summary>
         /// 直接停下來
         /// </summary>
-        public void DirectStop() {
+        public override void DirectStop() {
 			m_beDirectStop = true;
         }
 
