@@ -246,11 +246,12 @@ public class Pirate_ReelCrl : MonoBehaviour
                 float dis = m_vecStop[m_iDisIndex];
                 if (m_bStopNow)
                 {
-                    // A fast stop adds up the remaining stop distances into this single step. The
-                    // last entry is left out, so the final settling step still runs.
+                    // A fast stop moves by the remaining stop distances in this single step and goes
+                    // on at the last entry, so the final settling step still runs.
                     for (int i = m_iDisIndex + 1, end = m_vecStop.Count - 1; i < end; ++i)
                     {
                         dis += m_vecStop[i];
+                        m_iDisIndex = i;
                     }
                 }
 
