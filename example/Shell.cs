@@ -22,6 +22,7 @@ namespace Example
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
+			{ "pirate", () => new PirateScene() },
 		};
 
 		public static Scene Current { get; private set; }
