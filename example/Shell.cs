@@ -19,6 +19,8 @@ namespace Example
 	{
 		public static readonly Dictionary<string, Func<Scene>> Themes = new Dictionary<string, Func<Scene>>
 		{
+			{ "oceanking2", () => new OceanKing2Scene() },
+			{ "fisheditor", () => new FishEditorScene() },
 		};
 
 		public static Scene Current { get; private set; }

@@ -251,7 +251,6 @@ public class ControlManager : MonoBehaviour
         // Sums the small-bet odds of every fish in m_Data whose position lies inside x in (-568,
         // 568] and y in [-320, 320]. The x range includes +568 but excludes -568.
         TotalSmallOdds = 0;
-        for (int i = 0; i < LineListScript.Count; i++)
         {
             for (int j = 0; j < m_Data.Count; j++)
             {
@@ -330,7 +329,6 @@ public class ControlManager : MonoBehaviour
         // Works the same way as GetFishSmallOdds and uses the same screen box, with the big-bet
         // values. Case 22 adds 450 once per call.
         TotalBigOdds = 0;
-        for (int i = 0; i < LineListScript.Count; i++)
         {
             for (int j = 0; j < m_Data.Count; j++)
             {
@@ -1438,7 +1436,7 @@ public class ControlManager : MonoBehaviour
             // rows read so far are kept.
             XmlNodeList playerList = xmlDoc.GetElementsByTagName("MainGroup");
             Debug.Log("Data.count = " + playerList.Count);
-            mGroupNameList.Clear();
+            mMainGroupNameList.Clear();
             for (int i = 0; i < playerList.Count; i++)
             {
                 XmlNode Data = playerList.Item(i);
@@ -1590,7 +1588,7 @@ public class ControlManager : MonoBehaviour
         }
         // If no ID matches, index 0 is used after logging the error, so the first table entry's
         // count is returned.
-        if (nCount == 0)
+        if (mGroupNameList[nCount].nID != GroupID)
             Debug.LogError("get GroupName err!");
         GameObject thisGroup = Resources.Load("Prefab/" + mGroupNameList[nCount].NameTable) as GameObject;
         GroupDefine g = thisGroup.GetComponent<GroupDefine>();

@@ -334,7 +334,7 @@ public class OK2_LocalSever {
 	{
 		this._showLog("_Send_ChargeFailed");
 		Command cmdSend							= new Command((byte)OK2_Protocol.OCEANKING2_G2U_CHARGE_FAILED);
-		cmdSend.WriteInt32((int) OK2_Protocol.EM_BET_ERROR.BET_RESULT_SUCCESS);
+		cmdSend.WriteInt32((int) OK2_Protocol.EM_BET_ERROR.BET_RESULT_NOMONEY);
 		this._showLog("OCEANKING2_G2U_CHARGE_FAILED");
 		return cmdSend;
 	}
@@ -377,6 +377,8 @@ public class OK2_LocalSever {
 			tmpDieFish.m_iFishNowOdds			= 10;
 			tmpDieFish.m_iFishSerialID			= tmpHitFish.m_iFishSerialID;
 			newBlastResult.m_sDieResult.m_vecDieFishInfo.Add(tmpDieFish);
+			// The win goes to the credit, so the next SHOOT_ACK counts it.
+			this.m_iCurCredit					+= tmpDieFish.m_iFishNowDieNowWin;
 			
 			// A hit on fish index 24 sets player state 10. Every other fish uses the fixed win of
 			// 100 and odds of 10.

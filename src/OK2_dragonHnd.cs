@@ -49,6 +49,7 @@ public class OK2_dragonHnd : MonoBehaviour
         get { return m_bDieShowing; }
     }
     private bool      m_bDieShowing;
+    private IEnumerator m_waitShake;
 
 
     void Awake()
@@ -119,9 +120,7 @@ public class OK2_dragonHnd : MonoBehaviour
         if (m_twAlpha != null) { m_twAlpha.enabled = false; }
         m_ani.sprite.alpha = 1f;
         m_bDieShowing = false;
-        // Stopping by name only halts coroutines started by name, and showShakeDie starts
-        // _waitShake by enumerator.
-        StopCoroutine("_waitShake");
+        StopCoroutine(m_waitShake);
 
     }
 
@@ -209,7 +208,8 @@ public class OK2_dragonHnd : MonoBehaviour
         // 震動效果
         iG_ShakeEffect.Instance.doShake(8, 10, false, m_tf);
 
-        StartCoroutine(_waitShake(callback, winHead));
+        m_waitShake = _waitShake(callback, winHead);
+        StartCoroutine(m_waitShake);
     }
 
     /// <summary>

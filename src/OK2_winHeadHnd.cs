@@ -482,6 +482,10 @@ public class OK2_AwardMsgCtrl : MonoBehaviour {
 		if(inx == len) {
 			m_vecAwardMsgHnd.Add(msgHnd);
 		} else {
+			// A banner replaced in place goes.
+			if(m_vecAwardMsgHnd[inx] != null) {
+				m_vecAwardMsgHnd[inx].clear();
+			}
 			m_vecAwardMsgHnd[inx] = msgHnd;
 		}
 		msgHnd.showAwardMsg(awType, odds, isMyFort);
@@ -700,31 +704,31 @@ public class OK2_AwardMsgHnd : MonoBehaviour {
 				m_txtOdds.enabled	= m_amNow.showOdds;
 			} else {
 				this.m_vecAmMsg[i].go.SetActive(false);
-				if(isMyFort) {
-					AudioClip showSe = null;
-					switch(index) {
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.Bomb:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_BOMB_TITLE;
-						break;
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.Drill:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_DRILL_TITLE;
-						break;
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.Elec:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_ELEC_TITLE;
-						break;
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.Wind:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_WIND_TITLE;
-						break;
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.Lightning:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_CHAIN_TITLE;
-						break;
-					case (int)OK2_AwardMsgCtrl.AwardMsgType.WaleKing:
-						showSe = OK2_GlobalResource.Instance.SndMgr.SE_WHALE_CATCH;
-						break;
-					}
-					OK2_GlobalResource.Instance.SndMgr.Play(showSe, false, -1f, OK4_SoundOrder.none/*-1*/, 0f, false);
-				}
 			}
+		}
+		if(isMyFort) {
+			AudioClip showSe = null;
+			switch(index) {
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.Bomb:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_BOMB_TITLE;
+				break;
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.Drill:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_DRILL_TITLE;
+				break;
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.Elec:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_ELEC_TITLE;
+				break;
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.Wind:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_WIND_TITLE;
+				break;
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.Lightning:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_CHAIN_TITLE;
+				break;
+			case (int)OK2_AwardMsgCtrl.AwardMsgType.WaleKing:
+				showSe = OK2_GlobalResource.Instance.SndMgr.SE_WHALE_CATCH;
+				break;
+			}
+			OK2_GlobalResource.Instance.SndMgr.Play(showSe, false, -1f, OK4_SoundOrder.none/*-1*/, 0f, false);
 		}
 		// An odds of 0 hides the odds label, as used for Dragon banners.
 		if(odds == 0) {

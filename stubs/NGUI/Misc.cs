@@ -100,6 +100,19 @@ public class UISpriteAnimation : MonoBehaviour
 
 public static class NGUITools
 {
+	// A new empty child "GameObject" at the parent's origin.
+	public static GameObject AddChild(GameObject parent, bool undo)
+	{
+		GameObject go = new GameObject();
+		Transform t = go.transform;
+		t.parent = parent.transform;
+		t.localPosition = Vector3.zero;
+		t.localRotation = Quaternion.identity;
+		t.localScale = Vector3.one;
+		go.layer = parent.layer;
+		return go;
+	}
+
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = (GameObject)Object.Instantiate(prefab);

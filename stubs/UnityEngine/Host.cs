@@ -84,6 +84,9 @@ namespace UnityEngine
 		internal static void Register(GameObject go) { s_objects.Add(go); }
 		internal static bool Awoken(Component c) { return s_awoken.Contains(c); }
 
+		// A copied behaviour joins the loop; Instantiate wakes it once its fields are copied.
+		internal static void Track(MonoBehaviour mb) { s_behaviours.Add(mb); }
+
 		internal static void Added(Component c)
 		{
 			if (c is MonoBehaviour mb) s_behaviours.Add(mb);

@@ -184,6 +184,7 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
+		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 		public int length { get { return keys.Length; } }
 		public Keyframe this[int index] { get { return keys[index]; } }

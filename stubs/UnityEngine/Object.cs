@@ -96,6 +96,9 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				var nc = (Component)Activator.CreateInstance(c.GetType(), true);
 				go.Attach(nc);
+				// Unity serializes a behaviour's enabled state with it.
+				if (c is Behaviour b) ((Behaviour)nc).m_enabled = b.m_enabled;
+				if (nc is MonoBehaviour mb) Host.Track(mb);
 				map[c] = nc;
 			}
 			foreach (Transform child in src.transform.m_children.ToList())
