@@ -294,6 +294,7 @@ namespace Example
 			score.m_txtScore = go.AddComponent<UILabel>();
 			score.m_fontBigOdds = go.AddComponent<UIFont>();
 			Tween<TweenScale>(go, 0.3f).from = Vector3.one * 0.5f;
+			Tween<TweenPosition>(go, 2f);
 			return go.transform;
 		}
 
