@@ -30,11 +30,6 @@ public class OK2_SoundMgr : MonoBehaviour
 		m_srcMusic = gameObject.AddComponent<AudioSource>();
 	}
 
-	void Start()
-	{
-		enabled = false;
-	}
-
 	/// <summary>
 	/// A volume below 0 keeps the source's volume.
 	/// </summary>
