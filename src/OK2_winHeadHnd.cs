@@ -482,7 +482,7 @@ public class OK2_AwardMsgCtrl : MonoBehaviour {
 		if(inx == len) {
 			m_vecAwardMsgHnd.Add(msgHnd);
 		} else {
-			// A banner replaced in place goes.
+			// The banner replaced in place is removed.
 			if(m_vecAwardMsgHnd[inx] != null) {
 				m_vecAwardMsgHnd[inx].clear();
 			}
