@@ -176,7 +176,7 @@ public class SlotFrameworkTests
 			new[] { 2, 2, 3, 2, 2 },	// 2 of a kind: nothing
 			new[] { 4, 4, 4, 1, 4 },	// 3 of a kind
 		};
-		foreach (int[] face in faces) Shell.Execute("deal " + string.Join(" ", face));
+		foreach (int[] face in faces) server.Deal(face);	// not through Shell: a theme left loaded by another test may take `deal`
 		client.got.Clear();
 		for (int i = 0; i < faces.Length; i++)
 		{
