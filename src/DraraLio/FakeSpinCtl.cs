@@ -11,14 +11,14 @@ namespace DraraLio
 	/// </summary>
 	internal class FakeSpinCtl : SpinCtl
 	{
-		public	int 		state						{ get { return m_state;				} }
+		public override int 		state						{ get { return m_state;				} }
 		public	int			curSymbolId					{ get { return m_symbolId[1];		} } //显示窗口内中间的符号
 		/// <summary>
 		/// State 2 is never assigned here, but the check still treats it as rolling.
 		/// </summary>
-		public	bool		isRolling					{ get { return m_state == 2 || m_state == 5 || m_state == 3 || m_state == 4; } } //滚动中
+		public override bool		isRolling					{ get { return m_state == 2 || m_state == 5 || m_state == 3 || m_state == 4; } } //滚动中
 		
-		public	void		ResetState()				{ m_state = 1;						}
+		public override void		ResetState()				{ m_state = 1;						}
 
 		public FakeSpinCtl(GameObject[] slotSymbolsObj,GameObject fakeSpinObj,string fakeSpinAnimationPrefix,
 	                   TweenLine stopTweenLine,int[] viewableIndex)
@@ -58,8 +58,7 @@ namespace DraraLio
 		{
 			if(m_state == 5)
 			{
-				// TweenLine.Update takes milliseconds while Update receives seconds.
-				m_stopTweenLine.Update(deltaTime*1000);
+				m_stopTweenLine.Update(deltaTime);
 			}
 			else if(m_state == 4) //假滚手动停
 			{
@@ -99,7 +98,7 @@ namespace DraraLio
 			}
 		}
 
-		public void		Spin()
+		public override void		Spin()
 		{
 			// Spin only starts from the ready state, so a second call while rolling is ignored.
 			if(m_state != 1) 
@@ -124,7 +123,7 @@ namespace DraraLio
 
 			m_beDirectStop								= false;
 		}
-		public void		SetReelFace(int[] symbolId)
+		public override void		SetReelFace(int[] symbolId)
 		{
 			// Faces cannot change mid-spin; CallStop sets the result faces itself.
 			if(isRolling) 
@@ -141,7 +140,7 @@ namespace DraraLio
 
 			m_symbolId									= symbolId;
 		}
-		public void		CallStop(int[] resultIds,Action finishCb)
+		public override void		CallStop(int[] resultIds,Action finishCb)
 		{
 			if(m_state != 3 && m_state != 4) 
 			{
@@ -176,7 +175,7 @@ namespace DraraLio
 			//特殊处理,简化代码
 			_OnStopFinish();
 		}
-		public void		HandUp(int extraTime,int[] resultIds,Action finishCb)
+		public override void		HandUp(int extraTime,int[] resultIds,Action finishCb)
 		{
 			// Hand stop is only accepted while spinning; extraTime is in milliseconds and counted
 			// down in Update.
@@ -195,7 +194,7 @@ namespace DraraLio
 		}
 
 		#region 以下不该被使用
-		public	void		DirectStop()
+		public override void		DirectStop()
 		{
 			m_beDirectStop								= true;
 		}

@@ -37,6 +37,7 @@ namespace DraraLio
 				it.Show(false);
 			}
 			m_hitCounter = 0;
+			m_stopCounts = 0;
 		}
 		/// <summary>
 		/// Counts the frames lit by hits; Reset and Release both clear it to zero.
@@ -61,7 +62,7 @@ namespace DraraLio
 			m_hitCounter = 0;
 		}
 		/// <summary>
-		/// Reels reported since the last Release; reaching 15 means every reel of a three-row board
+		/// Reels reported since the last Reset or Release; reaching 15 means every reel of a three-row board
 		/// has stopped.
 		/// </summary>
 		private int m_stopCounts = 0;

@@ -178,9 +178,8 @@ namespace DraraLio
 						&& m_beAutoStop)
 				{
 					m_singleReelStopCountdownTime = m_singleReelStopDuration;
-					// Indexes m_spinReels, so the first five reels spinning are taken as the
-					// column heads; index, +5 and +10 are the three rows.
-					int index = System.Array.IndexOf<SlotCtl>(m_slots, m_spinReels[m_sequenceStopIndex]);
+					// Column k's cells are k, k+5 and k+10; a held cell ignores the stop.
+					int index = m_sequenceStopIndex;
 					if(index != -1)
 					{
 						_StopSingleReel(index);
@@ -337,7 +336,7 @@ namespace DraraLio
 
 		public void HandUp(int index, int extraTime)
 		{
-			if(m_state != STATE_SPIN && m_state != STATE_STOPABLE && m_state != STATE_STOP)
+			if(m_state != STATE_STOPABLE && m_state != STATE_STOP)
 			{
 				return;
 			}
@@ -347,7 +346,6 @@ namespace DraraLio
 			obj = index;
 			// Extra time delays the next column stop as well as this reel.
 			m_singleReelStopCountdownTime += extraTime;
-			// Assumes the spin result has arrived; m_spinResult is indexed directly.
 			m_slots[index].spinCtl.HandUp(extraTime, new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})},  ()=>{_OnSingleReelFinish((int)obj);});
 		}
 

@@ -70,7 +70,7 @@ namespace DraraLio
 		{
 			if(m_tw.isPlaying)
 			{
-				m_tw.Update(item.passTime);
+				m_tw.Update(item.passTime/1000f);
 			}
 			else
 			{

@@ -46,6 +46,7 @@ namespace DraraLio
 				return;
 			}
 			_HideAll();
+			m_state = STATE_PLAYING;
 
 			psJob.AddJob(_blackTrans(cb1,cb2), true);
 		}
