@@ -31,6 +31,9 @@ namespace DraraLio
 			UIEventListener.Get(m_betBtn).onClick = go => MG_GameApp.instance.NextLineBet();
 			UIEventListener.Get(m_infoBtn).onClick = go => MG_GameApp.instance.m_infoPageCtl.PlayShow(null);
 			UIEventListener.Get(m_infoCloseBtn).onClick = go => MG_GameApp.instance.m_infoPageCtl.PlayHide(true);
+			// Nothing to press until a stage sets the buttons.
+			SetButtons(false, false);
+			SetFreeCount(-1);
 		}
 
 		private void Update()

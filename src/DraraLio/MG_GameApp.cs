@@ -77,7 +77,6 @@ namespace DraraLio
 			curLineBet = join.m_lineBet;
 			btnBarCtl.money = join.m_money;
 			btnBarCtl.SetBet(curLineBet * LINE_COUNT);
-			btnBarCtl.SetFreeCount(-1);
 			m_slotMgt.SetReelFace(join.m_face.ToArray());
 			m_jpBoard.ShowDefaultState();
 			m_jpBoard.SetJPValue(join.m_jpValue);
