@@ -24,6 +24,7 @@ namespace Example
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
+			{ "draralio", () => new DraraLioScene() },
 			{ "pirate", () => new PirateScene() },
 		};
 
