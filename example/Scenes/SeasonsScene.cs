@@ -46,7 +46,7 @@ namespace Example
 					symbol.transform.localPosition = new Vector3(0, (1 - k) * Cell, 0);
 					return symbol;
 				}).ToArray();
-				ctl.m_fakeSpin = Sprite(Make("FakeSpin", cell), symbols, "fakeSpin_0");
+				if (!ctl.m_beRealSpin) ctl.m_fakeSpin = Sprite(Make("FakeSpin", cell), symbols, "fakeSpin_0");
 				ctl.m_dark = Sprite(Make("Dark", cell), symbols, "dark");
 				ctl.m_effect = Sprite(Make("Effect", cell), symbols, symbolNames[0] + "_0");
 				return ctl;

@@ -54,7 +54,7 @@ namespace DraraLio
 		}
 
 
-		public void	Update(float deltaTime)
+		public override void	Update(float deltaTime)
 		{
 			if(m_state == 5)
 			{

@@ -1,7 +1,8 @@
 namespace DraraLio
 {
 	/// <summary>
-	/// Base of a cell's spinner (FakeSpinCtl): the state numbers and the calls the slot manager makes.
+	/// Base of a cell's spinner (FakeSpinCtl here, SeasonsGreetings' FakeSpinCtl and RealSpinCtl): the state numbers, the calls the slot manager makes and
+	/// the per-frame Update (seconds) that the cell makes.
 	/// </summary>
 	abstract class SpinCtl
 	{
@@ -21,5 +22,6 @@ namespace DraraLio
 		public abstract void CallStop(int[] resultIds, System.Action finishCb);
 		public abstract void HandUp(int extraTime, int[] resultIds, System.Action finishCb);
 		public abstract void DirectStop();
+		public abstract void Update(float deltaTime);
 	}
 }

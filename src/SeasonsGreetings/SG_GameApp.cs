@@ -36,8 +36,6 @@ namespace SeasonsGreetings {
 
         void Awake() {
             instance = this;
-            // Timers left by an earlier scene end with it.
-            Call.instance.RemoveAll();
         }
 
         void Start() {

@@ -86,7 +86,9 @@ namespace SeasonsGreetings {
             m_dark.SetActive(beDark);
         }
 
+        // The effect plays on the lit symbol.
         public void PlaySymbolEffect() {
+            SetSymbolDark(false);
             m_bePlayingEffect = true;
             m_effect.SetActive(true);
             m_effectAnimation.namePrefix = Define.TRANS_SYMBOL_ID_TO_SPRITE_NAME[m_symbolId] + "_";
