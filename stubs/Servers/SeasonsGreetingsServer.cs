@@ -1,6 +1,6 @@
 // Stand-in for SeasonsGreetings' game server, game id 1020 (SG_GameApp.GAME_ID), reached through the
 // ClientNetwork stand-in. Invented rules:
-// - Join: the line bets SlotServer.LINE_BET_RANGE and the face the cells show (at first a random one).
+// - Join: the line bets SlotServer.LINE_BET_RANGE and a random face for the cells to show.
 // - A spin request holds the line bet; the spin costs 9 line bets. The face is 15 cells (row * 5 + column) of
 //   symbols 0-8 (Define.REEL_ID: 0-6 the seven symbols, 7 the wild, 8 the free-game symbol), dealt or random.
 // - Lines: the 9 lines of Define.LINE_DEF pay SlotServer.PAYTABLE line bets for 3, 4 and 5 of a kind from the
@@ -9,26 +9,22 @@
 //   prize; the free games themselves are not played, as the client has no free-game stage); else 1 when a
 //   line wins; else 0. The win is paid at once.
 using System;
-using System.Collections.Generic;
 using Gt2.Common;
 using SeasonsGreetings;
 
 public class SeasonsGreetingsServer : SlotServer
 {
-	List<byte> m_face = new List<byte>();
-
 	public SeasonsGreetingsServer()
 	{
 		m_iWild = (int)Define.REEL_ID.WILD;
 		m_aryScatter = new[] { (int)Define.REEL_ID.FREE };
-		foreach (int s in NextFace(15, 0, 9)) m_face.Add((byte)s);
 	}
 
 	public override void OnJoin()
 	{
 		CMD_JoinAck join = new CMD_JoinAck();
 		join.m_lineBets.AddRange(LINE_BET_RANGE);
-		join.m_face = m_face;
+		for (int i = 0; i < 15; i++) join.m_face.Add((byte)UnityEngine.Random.Range(0, 9));
 		Send(SG_GameApp.CMD_JOIN_ACK, join);
 	}
 
@@ -49,8 +45,7 @@ public class SeasonsGreetingsServer : SlotServer
 		}
 		int free = Array.FindAll(face, s => s == (int)Define.REEL_ID.FREE).Length;
 		ack.m_prizeType = free >= 3 ? Math.Min(free, 5) + 1 : ack.m_lineInfo.Count > 0 ? 1 : 0;
-		m_face = ack.m_mainReelFace;
-		foreach (int s in face) m_face.Add((byte)s);
+		foreach (int s in face) ack.m_mainReelFace.Add((byte)s);
 		m_iMoney += ack.m_totalWin;
 		SendMoney();
 		Send(SG_GameApp.CMD_MAIN_SPIN_ACK, ack);
