@@ -20,6 +20,7 @@ namespace Example
 		public static readonly Dictionary<string, Func<Scene>> Themes = new Dictionary<string, Func<Scene>>
 		{
 			{ "monkey3d", () => new Monkey3DScene() },
+			{ "laura", () => new LauraScene() },
 		};
 
 		public static Scene Current { get; private set; }
