@@ -91,6 +91,7 @@ namespace UnityEngine
 		public float duration = 1f;
 		public bool loop;
 		public float time;
+		public Color startColor = Color.white;
 		bool m_playing;
 		public bool isPlaying { get { return m_playing; } }
 		public bool isStopped { get { return !m_playing; } }
@@ -139,6 +140,10 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
+	public class Collider2D : Behaviour { }
+
+	public class BoxCollider2D : Collider2D { }
+
 	public class Texture : Object
 	{
 		public int width = 1;
@@ -184,6 +189,7 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
+		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 		public int length { get { return keys.Length; } }
 		public Keyframe this[int index] { get { return keys[index]; } }
