@@ -19,6 +19,7 @@ namespace Example
 	{
 		public static readonly Dictionary<string, Func<Scene>> Themes = new Dictionary<string, Func<Scene>>
 		{
+			{ "aladdin", () => new AladdinScene() },
 		};
 
 		public static Scene Current { get; private set; }

@@ -13,7 +13,7 @@ public class Aladdin_GlobalResource : MonoBehaviour
 	public Aladdin_ShowResultMgr ShowResultMgr;
 	public Aladdin_WheelSrcollMgr SpinReelCtrl;
 	public Aladdin_YouWinHnd YouWinHnd;
-	public Aladdin_SoundMgr SoundMgr;
+	public Laura_SoundMgr SoundMgr;
 	public Aladdin_MainGame MainGameMgr;
 	public Aladdin_FreeGame FreeGameMgr;
 	public Aladdin_FGAnimation FGAnimationMgr;

@@ -44,9 +44,9 @@ public class Aladdin_MainGame : MonoBehaviour
 	private State m_preStu = State.NONE;
 
 	private Aladdin_GlobalResource GlobalResource;
-	private Aladdin_SlotBtnMgr SlotBtnMgr;
+	private Laura_SlotBtnMgr SlotBtnMgr;
 	private Aladdin_WheelSrcollMgr ReelCtrl;
-	private Aladdin_SoundMgr SoundMgr;
+	private Laura_SoundMgr SoundMgr;
 
 	public List<int> m_TempMainReel = new List<int>();
 
@@ -76,7 +76,7 @@ public class Aladdin_MainGame : MonoBehaviour
 	void Start () 
 	{
 		GlobalResource = Aladdin_GlobalResource.Instance;
-		SlotBtnMgr = Aladdin_SlotBtnMgr.Instance;
+		SlotBtnMgr = Laura_SlotBtnMgr.Instance;
 		ReelCtrl = GlobalResource.SpinReelCtrl;
 		SoundMgr = GlobalResource.SoundMgr;
 		JoinSend = Aladdin_Join_Send.Instance;
@@ -197,7 +197,7 @@ public class Aladdin_MainGame : MonoBehaviour
 				{
 					List< int > reelFace = recover.m_specialReelFace;
 					ReelCtrl.setSymbolReelGroupData(reelFace.ToArray());
-					Aladdin_GameData.m_iTotalBet = recover.m_NowBet;
+					m_iTotalBet = recover.m_NowBet;
 					Aladdin_GameData.m_totalWin = Aladdin_GameData.m_recoverData.m_NowTotalWin;
 					m_TempMainReel = Aladdin_GameData.m_recoverData.m_mainReelFace;
 					

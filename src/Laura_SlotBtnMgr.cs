@@ -24,7 +24,7 @@ public class Laura_SlotBtnMgr
 		// The slot bar is fetched lazily; if still missing, the call is silently ignored.
 		if (m_SlotBar == null)
 		{
-			m_SlotBar = Laura_GlobalResource.Instance.SlotBar;
+			m_SlotBar = (IG_SlotBar) Object.FindObjectOfType(typeof(IG_SlotBar));
 		}
 
 		if (m_SlotBar == null)

@@ -48,6 +48,10 @@ public class Laura_SoundMgr : MonoBehaviour
 	public AudioClip VOICE_DINASOUR_HIT;
 	public AudioClip VOICE_DINASOUR_ROAR;
 	public AudioClip VOICE_DINASOUR_TAIL;
+	// Aladdin's own
+	public AudioClip BGM_MAINGAME_BG;
+	public AudioClip VOICE_GIANT_BG;
+	public AudioClip VOICE_FEATURE_RUN_BG;
 	
 	public readonly float DEF_BGM_VOLUME = 0.3f;
 
