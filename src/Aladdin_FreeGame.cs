@@ -20,22 +20,23 @@ public class Aladdin_FreeGame : MonoBehaviour
 
 	public void ShowIntoFreeGameStart()
 	{
-		_stop();
+		StopAllCoroutines();
+		_unhook();
 		StartCoroutine(_freeGame(true));
 	}
 
 	/// <summary>Resumes an unfinished free game from the recover data.</summary>
 	public void ShowIntoFreeGame()
 	{
-		_stop();
+		StopAllCoroutines();
+		_unhook();
 		Aladdin_GameData.m_iFreeCount = Aladdin_GameData.m_recoverData.m_iFreeCount;
 		StartCoroutine(_freeGame(false));
 	}
 
 	// A resume after a reconnect replaces the round in progress.
-	void _stop()
+	void _unhook()
 	{
-		StopAllCoroutines();
 		Aladdin_Join_Recv.Instance.dgSpinAck -= onSpinAck;
 		Aladdin_Join_Recv.Instance.dgSpinSettleAck -= onSettleAck;
 	}
@@ -44,6 +45,7 @@ public class Aladdin_FreeGame : MonoBehaviour
 	{
 		Aladdin_GlobalResource res = Aladdin_GlobalResource.Instance;
 		Aladdin_WheelSrcollMgr reels = res.SpinReelCtrl;
+		Laura_SlotBtnMgr.Instance.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, res.MainGameMgr.GetAutoSpinStatus());
 
 		if (bIntro)
 			yield return res.FGAnimationMgr.PlayStart(Aladdin_GameData.m_iFreeCount);
@@ -110,12 +112,13 @@ public class Aladdin_FreeGame : MonoBehaviour
 		}
 		while (Aladdin_GameData.m_nextStatus == 1);
 
-		_stop();
+		_unhook();
 		// The main game waits 4 s for this exit before its banner.
 		Aladdin_GameData.m_NowStatus = 0;
 		yield return res.FGAnimationMgr.PlayEnd(Aladdin_GameData.m_iTotalWin);
 		m_goFreeGame.SetActive(false);
 		res.ChangeStageMgr.ToFreeStage(false);
+		res.SlotBar.SetWinMoneyNow(Aladdin_GameData.m_iTotalWin);
 		res.SymbolAnimationMgr.init();
 		res.ShowResultMgr.clear();
 		reels.setSymbolReelGroupData(res.MainGameMgr.m_TempMainReel.ToArray());

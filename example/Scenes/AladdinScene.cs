@@ -85,16 +85,17 @@ namespace Example
 		// W won so far), which resumes at the next join (type it first, or before "reconnect").
 		public override bool Command(string verb, string[] args)
 		{
+			if (!new[] { "money", "livemoney", "reconnect", "unfinished" }.Contains(verb))
+				return false;
 			var server = (AladdinServer)ClientNetwork.Instance.Server;
 			int[] n = args.Select(int.Parse).ToArray();
-			switch (verb)
-			{
-				case "money": server.AddMoney(n[0], false); return true;
-				case "livemoney": server.AddMoney(n[0], true); return true;
-				case "reconnect": server.Reconnect(); return true;
-				case "unfinished": server.Unfinished(n[0], n[1], n[2]); return true;
-			}
-			return false;
+			if (verb == "reconnect")
+				server.Reconnect();
+			else if (verb == "unfinished")
+				server.Unfinished(n[0], n[1], n[2]);
+			else
+				server.AddMoney(n[0], verb == "livemoney");
+			return true;
 		}
 
 		// The 15 winning-cell frames and result symbols, and the 20 lines.
