@@ -20,6 +20,10 @@ namespace Example
 		public static readonly Dictionary<string, Func<Scene>> Themes = new Dictionary<string, Func<Scene>>
 		{
 			{ "aladdin", () => new AladdinScene() },
+			{ "amazonstar", () => new AmazonStarScene() },
+			{ "monkey3d", () => new Monkey3DScene() },
+			{ "components", () => new ComponentsScene() },
+			{ "pirate", () => new PirateScene() },
 		};
 
 		public static Scene Current { get; private set; }
@@ -65,6 +69,19 @@ namespace Example
 					if (Current != null && Current.Command(words[0], args)) break;
 					if (ClientNetwork.IsInstanceExist()) ClientNetwork.Instance.Server.Deal(args.Select(int.Parse));
 					else Console.WriteLine("No server to deal to");
+					break;
+				case "lobby":
+				case "live":
+					// The lobby's events, which no click gives: credit added to the account, or a live top-up.
+					GameClient client = ClientNetwork.Instance.Client;
+					int add = int.Parse(args[0]);
+					ClientNetwork.Instance.Server.m_iMoney += add;
+					client.m_userClient.money = ClientNetwork.Instance.Server.m_iMoney;
+					(words[0] == "lobby" ? client.dgOnMoneyAdded : client.dgOnLiveMoneyAdded)(client.m_userClient.money, add);
+					break;
+				case "reconnect":
+					// The connection dropped and came back.
+					ClientNetwork.Instance.Client.dgOnReconnectNotify();
 					break;
 				case "click":
 					Click(string.Join(" ", args));

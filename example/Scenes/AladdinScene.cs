@@ -80,21 +80,14 @@ namespace Example
 			close.m_Info = res.MainGameMgr.m_Info;
 		}
 
-		// The lobby's events, which no click gives: "money N" and "livemoney N" add money (a negative N takes it),
-		// "reconnect", and "unfinished F B W": a free game left by an earlier session (F games left at line bet B,
-		// W won so far), which resumes at the next join (type it first, or before "reconnect").
+		// "unfinished F B W": the server holds a free game left by an earlier session (F games left at line bet B,
+		// W won so far), which no click gives; it resumes at the next join (type it first, or before "reconnect").
 		public override bool Command(string verb, string[] args)
 		{
-			if (!new[] { "money", "livemoney", "reconnect", "unfinished" }.Contains(verb))
+			if (verb != "unfinished")
 				return false;
-			var server = (AladdinServer)ClientNetwork.Instance.Server;
 			int[] n = args.Select(int.Parse).ToArray();
-			if (verb == "reconnect")
-				server.Reconnect();
-			else if (verb == "unfinished")
-				server.Unfinished(n[0], n[1], n[2]);
-			else
-				server.AddMoney(n[0], verb == "livemoney");
+			((AladdinServer)ClientNetwork.Instance.Server).Unfinished(n[0], n[1], n[2]);
 			return true;
 		}
 

@@ -8,8 +8,7 @@
 // - In the main game, when no free games follow, a genie on each of reels 2, 3 and 4 sets the feature flag; the
 //   feature pays FEATURE_PAY total bets.
 // - A spin takes its bet at once; its win is paid at settle (or at the next join or spin if no settle came).
-// The example's lobby events come here too: money added (plain or live), a reconnect, and an unfinished free game
-// kept from an earlier session.
+// For the example, the server can hold an unfinished free game as an earlier session left it.
 using System.Collections.Generic;
 using Gt2.Common;
 using Gt2.Serialization;
@@ -159,25 +158,6 @@ public class AladdinServer : SlotServer
 		m_iMoney += m_iPending;
 		m_iPending = 0;
 		SendMoney();
-	}
-
-	/// <summary>The lobby adds money (a negative amount takes it); live money asks the player first.</summary>
-	public void AddMoney(int add, bool live)
-	{
-		m_iMoney += add;
-		int money = m_iMoney;
-		GameClient client = m_network.Client;
-		m_network.Post(() =>
-		{
-			client.m_userClient.money = money;
-			(live ? client.dgOnLiveMoneyAdded : client.dgOnMoneyAdded)(money, add);
-		});
-	}
-
-	public void Reconnect()
-	{
-		GameClient client = m_network.Client;
-		m_network.Post(() => client.dgOnReconnectNotify());
 	}
 
 	/// <summary>A free game left unfinished by an earlier session; it resumes at the next join.</summary>

@@ -178,10 +178,10 @@ public class AladdinThemeTests
 		Assert.Equal("40", Text("SlotBar/TotalBetLabel"));
 
 		// Above the max gate: refused with its message, nothing sent.
-		Do("money 150000", "wait 0.1", "click SpinBtn", "wait 0.5");
+		Do("lobby 150000", "wait 0.1", "click SpinBtn", "wait 0.5");
 		Assert.Equal("Your balance is above this game's maximum.", Text("TopViewModel/MessageBox/MessageLabel"));
 		Assert.Equal(250000, Server.m_iMoney);
-		Do("click ConfirmBtn", "money -249950", "wait 0.1", "click StopBtn", "wait 0.5");
+		Do("click ConfirmBtn", "lobby -249950", "wait 0.1", "click StopBtn", "wait 0.5");
 		Assert.Equal("Your balance is below this game's minimum.", Text("TopViewModel/MessageBox/MessageLabel"));
 		Assert.Equal(50, Server.m_iMoney);
 
@@ -219,7 +219,7 @@ public class AladdinThemeTests
 	[Fact]
 	public void LobbyMoneyShowsAReconnectJoinsAgainAndHomeLeaves()
 	{
-		Do("wait 0.5", "money 500", "livemoney 300", "wait 1.5");
+		Do("wait 0.5", "lobby 500", "live 300", "wait 1.5");
 		Assert.Equal("100500", Text("TopBar/MoneyLabel"));
 		Assert.Equal("LiveMoneyAdded : 300", Text("TopViewModel/MessageBox/MessageLabel"));
 		Do("click ConfirmBtn", "wait 1.5");
