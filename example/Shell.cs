@@ -21,6 +21,7 @@ namespace Example
 		{
 			{ "oceanking2", () => new OceanKing2Scene() },
 			{ "fisheditor", () => new FishEditorScene() },
+			{ "aladdin", () => new AladdinScene() },
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
