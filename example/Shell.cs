@@ -22,6 +22,7 @@ namespace Example
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
+			{ "africa", () => new AfricaScene() },
 		};
 
 		public static Scene Current { get; private set; }
@@ -106,8 +107,9 @@ namespace Example
 				return;
 			}
 			Collider col = go.GetComponent<Collider>();
+			Collider2D col2D = go.GetComponent<Collider2D>();
 			UIButton btn = go.GetComponent<UIButton>();
-			if (col != null ? !col.enabled : btn != null && !btn.enabled)
+			if ((col != null ? !col.enabled : btn != null && !btn.enabled) || (col2D != null && !col2D.enabled))
 			{
 				Console.WriteLine("Not clickable now: " + target);
 				return;

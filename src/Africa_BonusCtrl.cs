@@ -1051,6 +1051,7 @@ public class Africa_BonusCtrl : MonoBehaviour
     {
         m_bMapClick = false;
 
+        m_bBonusStartSettleAck = false;
         m_bBonusSpinAck = false;
         m_bBonusSettleAck = false;
         m_bMapIsClicked = false;
@@ -1074,9 +1075,7 @@ public class Africa_BonusCtrl : MonoBehaviour
 	{
 		for(int MapIndex=0;MapIndex<m_vecMapHnd.Count;MapIndex++)
 		{
-			// This removes from each handler's own object, while _addMapListener registers on
-			// m_goMapTreeRock.
-			UIEventListener.Get(m_vecMapHnd[MapIndex].gameObject).onPress -= onMapBtnClick;
+			UIEventListener.Get(m_vecMapHnd[MapIndex].m_goMapTreeRock).onPress -= onMapBtnClick;
 		}
 	}
     void _setAllMapCollider(bool value)
@@ -1132,6 +1131,7 @@ public class Africa_BonusCtrl : MonoBehaviour
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goCarLight.SetActive(true);
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goCarSymbol.transform.localScale = new Vector3(1, 1, 1);
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goCarSymbol.SetActive(true);
+                    m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_bthisMapIsOver = true;
                 }
                 // 如果該關有Symbol 則直接啟用 不加入vecTreeNotClicked
                 else

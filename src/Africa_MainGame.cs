@@ -239,8 +239,8 @@ public class Africa_MainGame : MonoBehaviour
                 // 設定營運給的Ratio
                 for (int i = 0; i < 5; i++)
                 {
-                    // Appends to m_vecReelFace without clearing it first. Reel data comes from the
-                    // server join data.
+                    // Reel data comes from the server join data, again after a reconnect.
+                    GlobalResource.m_WheelMgr.m_GridHnd[i].m_vecReelFace.Clear();
                     for (int j = 0; j < Africa_GameData.m_ReelInfo.m_vecMainGameReel[i].Reel.Count; j++)
                     {
                         GlobalResource.m_WheelMgr.m_GridHnd[i].m_vecReelFace.Add(Africa_GameData.m_ReelInfo.m_vecMainGameReel[i].Reel[j]);
@@ -310,7 +310,7 @@ public class Africa_MainGame : MonoBehaviour
         m_WheelMgr.m_bIsStopBtnPress = false;
 
         //對輪狀態要設定成停止
-        GlobalResource.SlotBar.SetSpinState(imSlotInfo.IG_SlotBar.SpinState.State_SpinFinish);
+        GlobalResource.SlotBar.SetSpinState(IG_SlotBar.SpinState.State_SpinFinish);
 
         //看要不要進行autospin
         if (m_bAutoSpin)
@@ -733,14 +733,12 @@ public class Africa_MainGame : MonoBehaviour
                             // The panel depends on win divided by total bet. For example, win 1500
                             // on bet 50 gives 30, which shows the big-win panel; 50 or more shows
                             // mega-win; 10 or more shows the normal you-win panel. Below 10 no
-                            // panel is shown. The BIG_WIN and MEGA_WIN sounds are paired with the
-                            // panels exactly as written. The divisor is the bet from GameData, not
-                            // m_iTotalBet.
+                            // panel is shown. The divisor is the bet from GameData, not m_iTotalBet.
                             float fratio = (float)winMoney / (float)Africa_GameData.m_iTotalBet;
                             if (fratio >= 50f)
                             {
                                 GlobalResource.YouWinHnd.showMegaWin(winMoney);
-                                SndMgr.Play(SndMgr.BIG_WIN, false, 0.8f);
+                                SndMgr.Play(SndMgr.MEGA_WIN, false, 0.8f);
                                 m_stu = State.SHOW_YOU_WIN;
                             }
                             else if (fratio >= 30f)
@@ -752,7 +750,7 @@ public class Africa_MainGame : MonoBehaviour
                             else if (fratio >= 10f)
                             {
                                 GlobalResource.YouWinHnd.showYouWin(winMoney);
-                                SndMgr.Play(SndMgr.MEGA_WIN, false, 0.8f);
+                                SndMgr.Play(SndMgr.BIG_WIN, false, 0.8f);
                                 m_stu = State.SHOW_YOU_WIN;
                             }
                             else
@@ -934,9 +932,9 @@ public class Africa_MainGame : MonoBehaviour
     {
         m_prestu = m_stu;
         m_stu = State.WAIT;
-        // The jackpot round is started with m_iTotalBet, the stake the player last pressed spin
-        // with. After a resumed free game this can still be its default value.
-        S4R_JpGameCtrl.Instance.Spin4RichStart(m_iTotalBet);
+        // The jackpot round is started with the total bet of the round that led here, also after a
+        // resumed free game.
+        S4R_JpGameCtrl.Instance.Spin4RichStart(Africa_GameData.m_iTotalBet);
         m_stu = State.CHK_JP_END;
     }
 

@@ -45,6 +45,8 @@ namespace UnityEngine
 			get { return !m_destroyed && m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		// Unity 4's shortcut
+		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 
 		public void SetActive(bool value)
 		{
