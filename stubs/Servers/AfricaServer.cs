@@ -7,7 +7,9 @@
 // - Bonus game: START_TRIES tries; each pick reveals an item from `deal` or random 0-6: an animal 0-4 pays its
 //   odds x the stage's odds x the line bet, the car (5) moves to the next stage (not past 9), item 6 uses a try.
 //   The round ends when the tries run out. A start request deals a fresh board (after a car, of the next stage),
-//   except the first after a join, which resumes the board as it was.
+//   except the first after a join, which resumes the board as it was; its start-settle ack follows a frame later.
+// - Money: the stake is taken at the spin, each win paid at its settle (spin, pick, jackpot); the balance is sent
+//   after the spin ack and after each of those settle acks.
 // - Jackpot: each spin adds JP_RATE percent of the total bet to each JP; the total bet opens the levels whose
 //   gate it reaches; the jackpot's spin wins one open level (from `deal` or random), which starts again at its seed.
 using System.Collections.Generic;
