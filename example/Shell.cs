@@ -19,10 +19,13 @@ namespace Example
 	{
 		public static readonly Dictionary<string, Func<Scene>> Themes = new Dictionary<string, Func<Scene>>
 		{
+			{ "oceanking2", () => new OceanKing2Scene() },
+			{ "fisheditor", () => new FishEditorScene() },
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
 			{ "africa", () => new AfricaScene() },
+			{ "pirate", () => new PirateScene() },
 		};
 
 		public static Scene Current { get; private set; }
