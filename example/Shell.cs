@@ -26,6 +26,7 @@ namespace Example
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
 			{ "draralio", () => new DraraLioScene() },
+			{ "africa", () => new AfricaScene() },
 			{ "pirate", () => new PirateScene() },
 		};
 
@@ -111,8 +112,9 @@ namespace Example
 				return;
 			}
 			Collider col = go.GetComponent<Collider>();
+			Collider2D col2D = go.GetComponent<Collider2D>();
 			UIButton btn = go.GetComponent<UIButton>();
-			if (col != null ? !col.enabled : btn != null && !btn.enabled)
+			if ((col != null ? !col.enabled : btn != null && !btn.enabled) || (col2D != null && !col2D.enabled))
 			{
 				Console.WriteLine("Not clickable now: " + target);
 				return;
