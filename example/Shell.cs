@@ -21,12 +21,15 @@ namespace Example
 		{
 			{ "oceanking2", () => new OceanKing2Scene() },
 			{ "fisheditor", () => new FishEditorScene() },
+			{ "aladdin", () => new AladdinScene() },
 			{ "amazonstar", () => new AmazonStarScene() },
 			{ "monkey3d", () => new Monkey3DScene() },
 			{ "components", () => new ComponentsScene() },
 			{ "draralio", () => new DraraLioScene() },
 			{ "seasons", () => new SeasonsScene() },
+			{ "africa", () => new AfricaScene() },
 			{ "pirate", () => new PirateScene() },
+			{ "laura", () => new LauraScene() },
 		};
 
 		public static Scene Current { get; private set; }
@@ -111,8 +114,9 @@ namespace Example
 				return;
 			}
 			Collider col = go.GetComponent<Collider>();
+			Collider2D col2D = go.GetComponent<Collider2D>();
 			UIButton btn = go.GetComponent<UIButton>();
-			if (col != null ? !col.enabled : btn != null && !btn.enabled)
+			if ((col != null ? !col.enabled : btn != null && !btn.enabled) || (col2D != null && !col2D.enabled))
 			{
 				Console.WriteLine("Not clickable now: " + target);
 				return;
