@@ -83,11 +83,11 @@ namespace Example
 					int add = int.Parse(args[0]);
 					ClientNetwork.Instance.Server.m_iMoney += add;
 					client.m_userClient.money = ClientNetwork.Instance.Server.m_iMoney;
-					(words[0] == "lobby" ? client.dgOnMoneyAdded : client.dgOnLiveMoneyAdded)(client.m_userClient.money, add);
+					(words[0] == "lobby" ? client.dgOnMoneyAdded : client.dgOnLiveMoneyAdded)?.Invoke(client.m_userClient.money, add);
 					break;
 				case "reconnect":
 					// The connection dropped and came back.
-					ClientNetwork.Instance.Client.dgOnReconnectNotify();
+					ClientNetwork.Instance.Client.dgOnReconnectNotify?.Invoke();
 					break;
 				case "click":
 					Click(string.Join(" ", args));
