@@ -9,7 +9,7 @@ using UnityEngine;
 namespace Example
 {
 	/// <summary>A theme's scene: the objects, components and Inspector fields, and any command of its own.</summary>
-	public abstract class Scene
+	public abstract partial class Scene
 	{
 		public abstract void Build();
 		public virtual bool Command(string verb, string[] args) { return false; }

@@ -12,7 +12,7 @@ namespace Example
 		{
 			var go = new GameObject("TopBar");
 			var bar = go.AddComponent<IG_TopBar>();
-			bar.m_numMoney = Label(go.transform, "MoneyLabel").gameObject.AddComponent<IG_NumberAnimation>();
+			bar.m_numMoney = Scene.Label("MoneyLabel", go.transform).gameObject.AddComponent<IG_NumberAnimation>();
 			bar.m_btnHome = Button(go.transform, "HomeBtn");
 			bar.m_btnInfo = Button(go.transform, "InfoBtn");
 			return bar;
@@ -26,9 +26,9 @@ namespace Example
 			var bar = go.AddComponent<IG_SlotBar>();
 			Transform t = go.transform;
 			bar.m_iLineNum = lineNum;
-			bar.m_lblLineBet = Label(t, "BetLabel");
-			bar.m_lblTotalBet = Label(t, "TotalBetLabel");
-			bar.m_lblWin = Label(t, "WinLabel");
+			bar.m_lblLineBet = Scene.Label("BetLabel", t);
+			bar.m_lblTotalBet = Scene.Label("TotalBetLabel", t);
+			bar.m_lblWin = Scene.Label("WinLabel", t);
 			bar.m_btnSpin = Button(t, "SpinBtn");
 			bar.m_btnStop = Button(t, "StopBtn");
 			bar.m_btnStart = Button(t, "StartBtn");
@@ -45,9 +45,8 @@ namespace Example
 		{
 			var go = new GameObject("TopViewModel");
 			var top = go.AddComponent<TopViewModel>();
-			top.m_goMessageBox = new GameObject("MessageBox");
-			top.m_goMessageBox.transform.parent = go.transform;
-			top.m_lblMessage = Label(top.m_goMessageBox.transform, "MessageLabel");
+			top.m_goMessageBox = Scene.Go("MessageBox", go);
+			top.m_lblMessage = Scene.Label("MessageLabel", top.m_goMessageBox.transform);
 			top.m_btnConfirm = Button(top.m_goMessageBox.transform, "ConfirmBtn");
 			return top;
 		}
@@ -58,19 +57,9 @@ namespace Example
 			return new GameObject("SoundManager").AddComponent<igamingslib.SoundManager>();
 		}
 
-		static UILabel Label(Transform parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			return go.AddComponent<UILabel>();
-		}
-
 		static UIButton Button(Transform parent, string name)
 		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			go.AddComponent<UISprite>();
-			var btn = go.AddComponent<UIButton>();
+			var btn = Scene.Add<UISprite>(name, parent).gameObject.AddComponent<UIButton>();
 			btn.normalSprite = name;
 			btn.disabledSprite = name + "_off";
 			return btn;

@@ -19,7 +19,7 @@ namespace Example
 			BuildJackpot();
 			IG_TopBar topBar = SlotBars.TopBar();
 			IG_SlotBar slotBar = SlotBars.SlotBar(50);
-			GameObject panel = Go("MainPanel", null);
+			GameObject panel = Go("MainPanel");
 			slotBar.transform.parent = panel.transform;
 
 			var res = new GameObject("GlobalResource").AddComponent<Africa_GlobalResource>();
@@ -52,8 +52,7 @@ namespace Example
 		Africa_MainSoundmgr MainSound()
 		{
 			var snd = new GameObject("MainSound").AddComponent<Africa_MainSoundmgr>();
-			foreach (var f in typeof(Africa_MainSoundmgr).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-				f.SetValue(snd, Clip(f.Name));
+			Clips(snd);
 			snd.BONUS_FREE_BG = Add<AudioSource>("BONUS_FREE_BG", snd.transform);
 			snd.BONUS_FREE_BG.clip = Clip("BONUS_FREE_BG");
 			return snd;
@@ -109,7 +108,7 @@ namespace Example
 		// The page handler sits on the panel itself, closed at first; a press on the panel closes it.
 		iG_ShowInfoHnd Info()
 		{
-			GameObject go = Go("Info", null, false);
+			GameObject go = Go("Info", active: false);
 			go.AddComponent<BoxCollider>();
 			var info = go.AddComponent<iG_ShowInfoHnd>();
 			info.m_goInfo = go;
@@ -123,8 +122,8 @@ namespace Example
 		{
 			var ctrl = new GameObject("BonusCtrl").AddComponent<Africa_BonusCtrl>();
 			ctrl.m_topBar = topBar;
-			ctrl.m_tweenBK = Tween<TweenAlpha>(Sprite("BonusBK", null, "black").gameObject);
-			Transform all = (ctrl.m_goBonusAll = Go("BonusAll", null)).transform;
+			ctrl.m_tweenBK = Tween<TweenAlpha>(Sprite("BonusBK", (Transform)null, "black").gameObject);
+			Transform all = (ctrl.m_goBonusAll = Go("BonusAll")).transform;
 			ctrl.m_SndMgr = Add<Africa_BonusSoundMgr>("BonusSound", all);
 			ctrl.m_SndMgr.m_vecSnd = Enumerable.Range(0, 21).Select(i =>
 			{
@@ -208,31 +207,6 @@ namespace Example
 
 		// building blocks
 
-		static GameObject Go(string name, Transform parent, bool active = true)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			go.SetActive(active);
-			return go;
-		}
-
-		static T Add<T>(string name, Transform parent) where T : Component
-		{
-			return Go(name, parent).AddComponent<T>();
-		}
-
-		static UISprite Sprite(string name, Transform parent, string spriteName, bool active = true)
-		{
-			var spt = Go(name, parent, active).AddComponent<UISprite>();
-			spt.spriteName = spriteName;
-			return spt;
-		}
-
-		static UILabel Label(string name, Transform parent)
-		{
-			return Add<UILabel>(name, parent);
-		}
-
 		static IG_NumberAnimation Number(string name, Transform parent)
 		{
 			UILabel label = Label(name, parent);
@@ -249,21 +223,6 @@ namespace Example
 			btn.normalSprite = name;
 			btn.disabledSprite = name + "_off";
 			return btn;
-		}
-
-		// Tweens wait, disabled, until the code plays them.
-		static T Tween<T>(GameObject go) where T : UITweener
-		{
-			var tw = go.AddComponent<T>();
-			tw.enabled = false;
-			return tw;
-		}
-
-		static UIAtlas Atlas(string name, IEnumerable<string> sprites)
-		{
-			var atlas = new GameObject(name).AddComponent<UIAtlas>();
-			atlas.spriteList = sprites.Select(s => new UISpriteData { name = s }).ToList();
-			return atlas;
 		}
 
 		static AudioClip Clip(string name)

@@ -21,16 +21,13 @@ namespace Example
 			var names = new List<string> { "genie_01", "genie_02", "genie_03" };
 			for (int s = 0; s < SYMBOLS; s++)
 				names.AddRange(new[] { "symbol_" + s, "ani_" + s + "_01", "ani_" + s + "_02", "ani_" + s + "_03" });
-			m_atlas = new GameObject("AladdinAtlas").AddComponent<UIAtlas>();
-			m_atlas.spriteList = names.Select(n => new UISpriteData { name = n }).ToList();
+			m_atlas = Atlas("AladdinAtlas", names);
 
 			var res = new GameObject("Aladdin").AddComponent<Aladdin_GlobalResource>();
 			Transform root = res.transform;
 			res.TopBar = SlotBars.TopBar();
 			res.SlotBar = SlotBars.SlotBar(20);
-			res.SoundMgr = Add<Laura_SoundMgr>("Sound", root);
-			foreach (var f in typeof(Laura_SoundMgr).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-				f.SetValue(res.SoundMgr, new AudioClip { name = f.Name });
+			res.SoundMgr = Clips(Add<Laura_SoundMgr>("Sound", root));
 
 			res.ChangeStageMgr = Add<Aladdin_ChangeStage>("Stage", root);
 			res.ChangeStageMgr.m_goMainStage = Sprite("MainStage", root, "main_bg").gameObject;
@@ -121,40 +118,11 @@ namespace Example
 		{
 			return Enumerable.Range(0, 15).Select(i =>
 			{
-				UISprite spt = Sprite(name + i, parent, prefix + "01");
-				spt.atlas = m_atlas;
-				var ani = spt.gameObject.AddComponent<iG_UISpriteAnimation>();
-				ani.m_Prefix = prefix;
+				var ani = Anim(name + i, parent, m_atlas, prefix + "01", prefix, active);
 				ani.m_FPS = 10;
 				ani.m_Loop = loop;
-				spt.gameObject.SetActive(active);
 				return ani;
 			}).ToArray();
-		}
-
-		static GameObject Go(string name, Transform parent)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			return go;
-		}
-
-		static T Add<T>(string name, Transform parent) where T : Component
-		{
-			return Go(name, parent).AddComponent<T>();
-		}
-
-		static UISprite Sprite(string name, Transform parent, string spriteName, bool active = true)
-		{
-			var spt = Add<UISprite>(name, parent);
-			spt.spriteName = spriteName;
-			spt.gameObject.SetActive(active);
-			return spt;
-		}
-
-		static UILabel Label(string name, Transform parent)
-		{
-			return Add<UILabel>(name, parent);
 		}
 	}
 }

@@ -23,19 +23,19 @@ namespace Example
 			SlotBars.Sound();
 			SlotBars.MessageBox();
 
-			GameObject root = Obj("AmazonStar", null);
-			Manager = Add<AmazonStar_GameManager>(Obj("GameManager", root));
-			AmazonStar_GlobalResource res = Add<AmazonStar_GlobalResource>(Obj("GlobalResource", root));
+			GameObject root = Go("AmazonStar");
+			Manager = Add<AmazonStar_GameManager>(Go("GameManager", root));
+			AmazonStar_GlobalResource res = Add<AmazonStar_GlobalResource>(Go("GlobalResource", root));
 			Manager.GlobalResource = res;
 			res.TopBar = SlotBars.TopBar();
 			res.SlotBar = SlotBars.SlotBar(AmazonStarServer.LINES);
-			res.SoundManager = Sounds(Obj("SoundMgr", root));
+			res.SoundManager = Sounds(Go("SoundMgr", root));
 			res.m_atlasOfSymbol = Atlases(root, "SymbolAtlas", AmazonStar_Define.SlotGame_SymbolAnime, (int)AmazonStar_Define.SlotGameAtlasIndex.DEFAULT_MAX);
 			res.m_atlasOfBounsGame = Atlases(root, "BonusAtlas", AmazonStar_Define.BounsGame_SymbolAnime, (int)AmazonStar_Define.BounsGameAtlasIndex.BOUNS_GAME_ATLAS_MAX);
 			res.m_atlasOfBounsGame[0].spriteList.Add(new UISpriteData { name = "TotemBroke" });
-			UIAtlas effects = Atlas(root, "EffectAtlas", new[] { "circle_", "gate01_", "gate02_", "bigSun_" }.SelectMany(p => Frames(p, 0, 7)));
+			UIAtlas effects = Atlas("EffectAtlas", new[] { "circle_", "gate01_", "gate02_", "bigSun_" }.SelectMany(p => Frames(p, 0, 7)).Distinct(), root.transform);
 
-			GameObject main = Obj("MainGame", root);
+			GameObject main = Go("MainGame", root);
 			Manager.m_mainGameRoot = main;
 			Manager.m_MainGameBG = Sprite("MainGameBG", main, "MainGameBG").gameObject;
 			Manager.m_FreeGameBG = Sprite("FreeGameBG", main, "FreeGameBG").gameObject;
@@ -57,7 +57,7 @@ namespace Example
 		// The seven wheels (0-5 around, 6 the centre), their lines, circle effects, line particle and sun overlay.
 		AmazonStar_WheelsControl Wheels(GameObject main, UIAtlas effects)
 		{
-			GameObject go = Obj("Wheels", main);
+			GameObject go = Go("Wheels", main);
 			AmazonStar_WheelsControl wheels = Add<AmazonStar_WheelsControl>(go);
 			wheels.m_GameManager = Manager;
 			wheels.m_wheels = new GameObject[7];
@@ -75,10 +75,10 @@ namespace Example
 			}
 			wheels.m_Line = Enumerable.Range(1, 9).Select(n => Sprite("Line" + n, go, "line" + n).gameObject).ToArray();
 			foreach (GameObject line in wheels.m_Line) line.SetActive(false);
-			wheels.m_gLineEffPartice = Obj("LineParticle", go);
+			wheels.m_gLineEffPartice = Go("LineParticle", go);
 			Tween<TweenPosition>(wheels.m_gLineEffPartice, 0.25f);
-			wheels.m_ParticleSystem = Add<ParticleSystem>(Obj("Particle", wheels.m_gLineEffPartice));
-			wheels.m_ParticleSystemWhite = Add<ParticleSystem>(Obj("ParticleWhite", wheels.m_gLineEffPartice));
+			wheels.m_ParticleSystem = Add<ParticleSystem>(Go("Particle", wheels.m_gLineEffPartice));
+			wheels.m_ParticleSystemWhite = Add<ParticleSystem>(Go("ParticleWhite", wheels.m_gLineEffPartice));
 			wheels.m_gLineEffPartice.SetActive(false);
 
 			AmazonStar_SunSymbolAnimeControl sun = Animated<AmazonStar_SunSymbolAnimeControl>("SunOverlay", go);
@@ -95,13 +95,13 @@ namespace Example
 		// The three scatter wheels that slide in over the main wheels.
 		AmazonStar_ScatterWheelsControl ScatterWheels(GameObject main, UIAtlas effects)
 		{
-			AmazonStar_ScatterWheelsControl scatter = Add<AmazonStar_ScatterWheelsControl>(Obj("Scatter", main));
+			AmazonStar_ScatterWheelsControl scatter = Add<AmazonStar_ScatterWheelsControl>(Go("Scatter", main));
 			scatter.m_GameManager = Manager;
 			scatter.m_delayOfScatterIn = 0.5f;
 			scatter.m_tweenPosOfAllMainGame = Tween<TweenPosition>(main.transform.Find("Wheels").gameObject, 0.5f);
 			scatter.m_tweenPosOfAllMainGame.to = new Vector3(0, -60, 0);
-			scatter.m_Group = Obj("ScatterGroup", scatter.gameObject);
-			GameObject wheelsGo = Obj("ScatterWheels", scatter.m_Group);
+			scatter.m_Group = Go("ScatterGroup", scatter.gameObject);
+			GameObject wheelsGo = Go("ScatterWheels", scatter.m_Group);
 			scatter.m_whellsTweenPosition = Tween<TweenPosition>(wheelsGo, 0.5f);
 			scatter.m_wheelsTweenScale = Tween<TweenScale>(wheelsGo, 0.5f);
 			scatter.m_wheels = new GameObject[3];
@@ -122,19 +122,19 @@ namespace Example
 		// The "Free Games" / "Bonus" banner in two parts.
 		AmazonStar_TransformEffectControl Banner(GameObject root, AmazonStar_GlobalResource res)
 		{
-			AmazonStar_TransformEffectControl banner = Add<AmazonStar_TransformEffectControl>(Obj("TransformEffect", root));
+			AmazonStar_TransformEffectControl banner = Add<AmazonStar_TransformEffectControl>(Go("TransformEffect", root));
 			banner.m_GameManager = Manager;
 			banner.m_GlobalResource = res;
 			banner.delayTimeForIn = 0.5f;
-			banner.m_Group = Obj("Banner", banner.gameObject);
-			banner.m_tpUpPart = Tween<TweenPosition>(Obj("UpPart", banner.m_Group), 0.5f);
-			banner.m_tpDownPart = Tween<TweenPosition>(Obj("DownPart", banner.m_Group), 0.5f);
+			banner.m_Group = Go("Banner", banner.gameObject);
+			banner.m_tpUpPart = Tween<TweenPosition>(Go("UpPart", banner.m_Group), 0.5f);
+			banner.m_tpDownPart = Tween<TweenPosition>(Go("DownPart", banner.m_Group), 0.5f);
 			banner.m_FreeUpPart = Sprite("FreeGamesUp", banner.m_tpUpPart.gameObject, "FreeGamesUp").gameObject;
 			banner.m_BounsUpPart = Sprite("BonusUp", banner.m_tpUpPart.gameObject, "BonusUp").gameObject;
 			banner.m_FreeDownPart = Sprite("FreeGamesDown", banner.m_tpDownPart.gameObject, "FreeGamesDown").gameObject;
 			banner.m_BounsDownPart = Sprite("BonusDown", banner.m_tpDownPart.gameObject, "BonusDown").gameObject;
 			foreach (GameObject part in new[] { banner.m_FreeUpPart, banner.m_BounsUpPart, banner.m_FreeDownPart, banner.m_BounsDownPart }) part.SetActive(false);
-			banner.m_colliderOfMask = Add<BoxCollider2D>(Obj("BannerMask", banner.m_Group));
+			banner.m_colliderOfMask = Add<BoxCollider2D>(Go("BannerMask", banner.m_Group));
 			banner.m_colliderOfMask.enabled = false;
 			banner.m_Group.SetActive(false);
 			return banner;
@@ -142,9 +142,9 @@ namespace Example
 
 		AmazonStar_BigWinControl BigWin(GameObject root, AmazonStar_GlobalResource res)
 		{
-			AmazonStar_BigWinControl bigWin = Add<AmazonStar_BigWinControl>(Obj("BigWin", root));
+			AmazonStar_BigWinControl bigWin = Add<AmazonStar_BigWinControl>(Go("BigWin", root));
 			bigWin.m_GlobalResource = res;
-			bigWin.m_Group = Obj("BigWinGroup", bigWin.gameObject);
+			bigWin.m_Group = Go("BigWinGroup", bigWin.gameObject);
 			bigWin.m_YouWin = Sprite("YouWin", bigWin.m_Group, "YouWin").gameObject;
 			bigWin.m_BigWin = Sprite("BigWinBanner", bigWin.m_Group, "BigWin").gameObject;
 			bigWin.m_MegaWin = Sprite("MegaWin", bigWin.m_Group, "MegaWin").gameObject;
@@ -156,7 +156,7 @@ namespace Example
 		// The Sun Temple: level 1's four totems, level 2's four statues, level 3's two statues and gold reward.
 		AmazonStar_BounsManager SunTemple(GameObject root, UIAtlas effects)
 		{
-			GameObject go = Obj("SunTemple", root);
+			GameObject go = Go("SunTemple", root);
 			AmazonStar_BounsManager temple = Add<AmazonStar_BounsManager>(go);
 			temple.m_GameManager = Manager;
 			temple.m_gObjLabelOfThisWin = Label("ThisWin", go).gameObject;
@@ -199,7 +199,7 @@ namespace Example
 				lv3.m_bouns03_StatueControls[i] = statue;
 			}
 			lv3.m_KeyObj = Hidden("Key3", lv3.gameObject, "key");
-			AmazonStar_Bouns03_RewardEffectControl reward = Add<AmazonStar_Bouns03_RewardEffectControl>(Obj("Reward", lv3.gameObject));
+			AmazonStar_Bouns03_RewardEffectControl reward = Add<AmazonStar_Bouns03_RewardEffectControl>(Go("Reward", lv3.gameObject));
 			reward.m_bouns03_GameControl = lv3;
 			lv3.m_bouns03_RewardEffectControl = reward;
 			reward.m_bigSun = Hidden("BigSun", reward.gameObject, "bigSun_000");
@@ -217,7 +217,7 @@ namespace Example
 
 		T Level<T>(string name, AmazonStar_BounsManager temple) where T : AmazonStar_Bouns_GameControlTemplate
 		{
-			GameObject go = Obj(name, temple.gameObject);
+			GameObject go = Go(name, temple.gameObject);
 			Add<UIPanel>(go);
 			Tween<TweenAlpha>(go, 0.5f);
 			T level = Add<T>(go);
@@ -262,12 +262,7 @@ namespace Example
 		// A circle or glow effect played by the shared sprite animation.
 		GameObject Effect(string name, GameObject parent, UIAtlas atlas, string prefix)
 		{
-			UISprite sp = Sprite(name, parent, prefix + "000");
-			sp.atlas = atlas;
-			iG_UISpriteAnimation anime = Add<iG_UISpriteAnimation>(sp.gameObject);
-			anime.m_Prefix = prefix;
-			sp.gameObject.SetActive(false);
-			return sp.gameObject;
+			return Anim(name, parent.transform, atlas, prefix + "000", prefix, false).gameObject;
 		}
 
 		// An object with a sprite, the theme's sprite animation and the given control on it.
@@ -295,15 +290,8 @@ namespace Example
 		// One atlas per index, holding the frames of each sequence that uses it.
 		static UIAtlas[] Atlases(GameObject root, string name, AmazonStar_AnimeInfo[] animes, int count)
 		{
-			return Enumerable.Range(0, count).Select(i => Atlas(root, name + i,
-				animes.Where(a => a.m_indexOfAtlasOfAnime == i).SelectMany(a => Frames(a.m_strOfAnimePrefix, 0, Math.Max(a.m_intOfMinOfAnimeFrame, a.m_intOfMaxOfAnimeFrame))))).ToArray();
-		}
-
-		static UIAtlas Atlas(GameObject root, string name, IEnumerable<string> sprites)
-		{
-			UIAtlas atlas = Add<UIAtlas>(Obj(name, root));
-			atlas.spriteList = sprites.Distinct().Select(s => new UISpriteData { name = s }).ToList();
-			return atlas;
+			return Enumerable.Range(0, count).Select(i => Atlas(name + i,
+				animes.Where(a => a.m_indexOfAtlasOfAnime == i).SelectMany(a => Frames(a.m_strOfAnimePrefix, 0, Math.Max(a.m_intOfMinOfAnimeFrame, a.m_intOfMaxOfAnimeFrame))).Distinct(), root.transform)).ToArray();
 		}
 
 		// Frame names: the prefix and the frame number, three digits in all with the prefix's own trailing digits.
@@ -313,32 +301,7 @@ namespace Example
 			return Enumerable.Range(first, last - first + 1).Select(n => prefix + n.ToString(new string('0', digits)));
 		}
 
-		static GameObject Obj(string name, GameObject parent)
-		{
-			GameObject go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
 		static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
-		static UISprite Sprite(string name, GameObject parent, string sprite)
-		{
-			UISprite sp = Add<UISprite>(Obj(name, parent));
-			sp.spriteName = sprite;
-			return sp;
-		}
-
-		static UILabel Label(string name, GameObject parent) { return Add<UILabel>(Obj(name, parent)); }
-
-		// Tweens in a scene wait, disabled, until the code starts them.
-		static T Tween<T>(GameObject go, float duration) where T : UITweener
-		{
-			T tween = Add<T>(go);
-			tween.duration = duration;
-			tween.enabled = false;
-			return tween;
-		}
 
 		static TweenAlpha Fade(GameObject go, float duration, float from, float to)
 		{

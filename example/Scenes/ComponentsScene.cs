@@ -39,15 +39,15 @@ namespace Example
 			SlotBars.Sound();
 
 			// The reel: 5 cells in a clipped panel of one cell's height, the blur, dark mask, flash and effects.
-			GameObject reel = Make("Reel", null);
+			GameObject reel = Go("Reel");
 			reel.AddComponent<UIPanel>().baseClipRegion = new Vector4(0, 0, 100, ViewHeight);
 			Reel = reel.AddComponent<FS_BaseSingleReelCtrl>();
-			Reel.ctrlReelScript = Enumerable.Range(0, 5).Select(i => Sprite(Make("Cell" + i, reel), Normal[1])).ToArray();
-			Reel.ctrlFakeSpinSprite = Sprite(Make("FakeSpin", reel, false), Blur[0]);
-			Reel.ctrlDarkMaskSprite = Sprite(Make("DarkMask", reel, false), "dark_mask");
-			Reel.ctrlFlashWhiteSprite = Tween<TweenAlpha>(Sprite(Make("FlashWhite", reel, false), "flash_white").gameObject);
-			Reel.ctrlSymbolActiveWild = Animated(Make("Wild", reel, false), "wild_", true);
-			var effects = Elements.Select(e => Animated(Make(char.ToUpper(e[0]) + e.Substring(1), reel, false), e + "_", true)).ToArray();
+			Reel.ctrlReelScript = Enumerable.Range(0, 5).Select(i => Sprite(Go("Cell" + i, reel), m_atlas, Normal[1])).ToArray();
+			Reel.ctrlFakeSpinSprite = Sprite(Go("FakeSpin", reel, false), m_atlas, Blur[0]);
+			Reel.ctrlDarkMaskSprite = Sprite(Go("DarkMask", reel, false), m_atlas, "dark_mask");
+			Reel.ctrlFlashWhiteSprite = Tween<TweenAlpha>(Sprite(Go("FlashWhite", reel, false), m_atlas, "flash_white").gameObject, 0.3f);
+			Reel.ctrlSymbolActiveWild = Animated(Go("Wild", reel, false), "wild_", true);
+			var effects = Elements.Select(e => Animated(Go(char.ToUpper(e[0]) + e.Substring(1), reel, false), e + "_", true)).ToArray();
 			Reel.ctrlSymbolActiveEarth = effects[0]; Reel.ctrlSymbolActiveFire = effects[1]; Reel.ctrlSymbolActiveWater = effects[2];
 			Reel.ctrlSymbolActiveWood = effects[3]; Reel.ctrlSymbolActiveGold = effects[4];
 			// The sprite-name lists and the reel number, as the game's code hands them in.
@@ -60,39 +60,39 @@ namespace Example
 				Frame(n);
 
 			// The big-win number: the mark and the number label, each with its scale tween.
-			GameObject bigWin = Make("BigWin", null);
+			GameObject bigWin = Go("BigWin");
 			BigWin = bigWin.AddComponent<FS_BigWinNumberCtrl>();
-			BigWin.m_WinMark = Sprite(Make("WinMark", bigWin), "bigwin_mark").gameObject;
-			BigWin.m_BigNumber = Make("BigNumber", bigWin);
+			BigWin.m_WinMark = Sprite(Go("WinMark", bigWin), m_atlas, "bigwin_mark").gameObject;
+			BigWin.m_BigNumber = Go("BigNumber", bigWin);
 			BigWin.m_LableValue = BigWin.m_BigNumber.AddComponent<UILabel>();
-			BigWin.m_WinMark_Scale_Script = Tween<TweenScale>(BigWin.m_WinMark);
-			BigWin.m_BigNumber_Scale_Script = Tween<TweenScale>(BigWin.m_BigNumber);
+			BigWin.m_WinMark_Scale_Script = Tween<TweenScale>(BigWin.m_WinMark, 0.3f);
+			BigWin.m_BigNumber_Scale_Script = Tween<TweenScale>(BigWin.m_BigNumber, 0.3f);
 			BigWin.m_WinMark_Scale_Script.from = BigWin.m_BigNumber_Scale_Script.from = new Vector3(0.5f, 0.5f, 1f);
 
 			// The symbol effect group: three one-shot sprite animations.
-			GameObject group = Make("SymbolEffects", null);
+			GameObject group = Go("SymbolEffects");
 			EffectGroup = group.AddComponent<SymbolEffectGroupCtrlVersion00>();
 			EffectGroup.goEffectGroupData = Enumerable.Range(0, 3).Select(i =>
 			{
-				GameObject e = Animated(Make("Effect" + i, group, false), "effect" + i + "_", false).gameObject;
+				GameObject e = Animated(Go("Effect" + i, group, false), "effect" + i + "_", false).gameObject;
 				e.AddComponent<SymbolEffectlVersion00>();
 				return e;
 			}).ToArray();
 
 			// The particle effect: an animation of 1 s and two particle systems.
-			GameObject frame = Make("WinFrame", null, false);
+			GameObject frame = Go("WinFrame", active: false);
 			Animation anim = frame.AddComponent<Animation>();
 			anim.clip = new AnimationClip { name = "win_frame", length = 1f };
 			WinFrame = frame.AddComponent<ParticleAnimationEffect>();
 			WinFrame.EffectAnimation = anim;
-			WinFrame.EffectParticleSystemList = new[] { "Sparks", "Stars" }.Select(n => Make(n, frame).AddComponent<ParticleSystem>()).ToArray();
+			WinFrame.EffectParticleSystemList = new[] { "Sparks", "Stars" }.Select(n => Go(n, frame).AddComponent<ParticleSystem>()).ToArray();
 
 			// The agreement page and its confirm button.
-			GameObject page = AgreementPage = Make("AgreementPage", null);
-			Sprite(page, "agreement_page");
+			GameObject page = AgreementPage = Go("AgreementPage");
+			Sprite(page, m_atlas, "agreement_page");
 			page.AddComponent<AgreementPageControl>();
-			GameObject confirm = Make("Confirm", page);
-			Sprite(confirm, "btn_confirm");
+			GameObject confirm = Go("Confirm", page);
+			Sprite(confirm, m_atlas, "btn_confirm");
 			confirm.AddComponent<BoxCollider>();
 			AgreementConfirmBtn btn = confirm.AddComponent<AgreementConfirmBtn>();
 			btn.m_agreementPage = page;
@@ -198,37 +198,13 @@ namespace Example
 		void At(float time, Action act) { m_timeline.Add(new KeyValuePair<float, Action>(time, act)); }
 		static void Say(string text) { Console.WriteLine(text); }
 
-		static GameObject Make(string name, GameObject parent, bool active = true)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			go.SetActive(active);
-			return go;
-		}
-
 		void Frame(string name) { m_atlas.spriteList.Add(new UISpriteData { name = name }); }
-
-		UISprite Sprite(GameObject go, string name)
-		{
-			UISprite s = go.AddComponent<UISprite>();
-			s.atlas = m_atlas;
-			s.spriteName = name;
-			return s;
-		}
-
-		static T Tween<T>(GameObject go) where T : UITweener
-		{
-			T t = go.AddComponent<T>();
-			t.duration = 0.3f;
-			t.enabled = false;
-			return t;
-		}
 
 		// A sprite animation of 6 frames at 12 fps, looping or once.
 		UISpriteAnimation Animated(GameObject go, string prefix, bool loop)
 		{
 			for (int i = 0; i < 6; i++) Frame(prefix + i);
-			Sprite(go, prefix + 0);
+			Sprite(go, m_atlas, prefix + 0);
 			UISpriteAnimation a = go.AddComponent<UISpriteAnimation>();
 			a.namePrefix = prefix;
 			a.framesPerSecond = 12;
@@ -238,8 +214,8 @@ namespace Example
 
 		void Button(string name, string sprite, Action onClick)
 		{
-			GameObject go = Make(name, null);
-			Sprite(go, sprite);
+			GameObject go = Go(name);
+			Sprite(go, m_atlas, sprite);
 			go.AddComponent<BoxCollider>();
 			UIEventListener.Get(go).onClick = g => onClick();
 		}

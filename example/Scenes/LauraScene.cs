@@ -18,9 +18,7 @@ namespace Example
 			Transform root = res.transform;
 			res.TopBar = SlotBars.TopBar();
 			res.SlotBar = SlotBars.SlotBar(LauraServer.LINE_NUM);
-			res.SndMgr = Add<Laura_SoundMgr>("Sound", root);
-			foreach (var f in typeof(Laura_SoundMgr).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-				f.SetValue(res.SndMgr, new AudioClip { name = f.Name });
+			res.SndMgr = Clips(Add<Laura_SoundMgr>("Sound", root));
 
 			var reels = Add<Laura_WheelScrollMgr>("Reels", root);
 			res.SpinReelCtrl = reels;
@@ -74,47 +72,16 @@ namespace Example
 			return Enumerable.Range(1, n).Select(k => prefix + k.ToString("00")).ToArray();
 		}
 
-		static UIAtlas Atlas(string name, string[] sprites)
-		{
-			var atlas = new GameObject(name).AddComponent<UIAtlas>();
-			atlas.spriteList = sprites.Select(n => new UISpriteData { name = n }).ToList();
-			return atlas;
-		}
-
 		// 15 animated overlays, one a cell, hidden until shown.
 		static iG_UISpriteAnimation[] Cells(string name, Transform parent, UIAtlas atlas, string prefix, int fps, bool loop)
 		{
 			return Enumerable.Range(0, 15).Select(i =>
 			{
-				UISprite spt = Sprite(name + i, parent, "");
-				spt.atlas = atlas;
-				var ani = spt.gameObject.AddComponent<iG_UISpriteAnimation>();
-				ani.m_Prefix = prefix;
+				var ani = Anim(name + i, parent, atlas, "", prefix, false);
 				ani.m_FPS = fps;
 				ani.m_Loop = loop;
-				spt.gameObject.SetActive(false);
 				return ani;
 			}).ToArray();
-		}
-
-		static GameObject Go(string name, Transform parent)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			return go;
-		}
-
-		static T Add<T>(string name, Transform parent) where T : Component
-		{
-			return Go(name, parent).AddComponent<T>();
-		}
-
-		static UISprite Sprite(string name, Transform parent, string spriteName, bool active = true)
-		{
-			var spt = Add<UISprite>(name, parent);
-			spt.spriteName = spriteName;
-			spt.gameObject.SetActive(active);
-			return spt;
 		}
 	}
 }

@@ -11,27 +11,20 @@ namespace Example
 		public override void Build()
 		{
 			Mk3D_GlobalResource res = new GameObject("Mk3D_GlobalResource").AddComponent<Mk3D_GlobalResource>();
-			res.m_txtRoundNo = Child(res.gameObject, "RoundNo").AddComponent<UILabel>();
-			res.SndMgr = Child(res.gameObject, "SndMgr").AddComponent<Mk3D_SoundMgr>();
+			res.m_txtRoundNo = Go("RoundNo", res.transform).AddComponent<UILabel>();
+			res.SndMgr = Go("SndMgr", res.transform).AddComponent<Mk3D_SoundMgr>();
 			res.SndMgr.BGM_GOD = new AudioClip { name = "BGM_GOD" };
 			res.SndMgr.BGM_DRAGON = new AudioClip { name = "BGM_DRAGON" };
 			res.SndMgr.BGM_PRINCESS = new AudioClip { name = "BGM_PRINCESS" };
 			res.SndMgr.BGM_SPIDER = new AudioClip { name = "BGM_SPIDER" };
 
 			Monkey3D_MainGame game = new GameObject("Monkey3D_MainGame").AddComponent<Monkey3D_MainGame>();
-			game.m_txtState = Child(game.gameObject, "State").AddComponent<UILabel>();
-			game.m_txtBet = Child(game.gameObject, "Bet").AddComponent<UILabel>();
-			game.m_txtPrize = Child(game.gameObject, "Prize").AddComponent<UILabel>();
-			game.m_txtWin = Child(game.gameObject, "Win").AddComponent<UILabel>();
-			game.m_btnBet = Child(game.gameObject, "BtnBet");
+			game.m_txtState = Go("State", game.transform).AddComponent<UILabel>();
+			game.m_txtBet = Go("Bet", game.transform).AddComponent<UILabel>();
+			game.m_txtPrize = Go("Prize", game.transform).AddComponent<UILabel>();
+			game.m_txtWin = Go("Win", game.transform).AddComponent<UILabel>();
+			game.m_btnBet = Go("BtnBet", game.transform);
 			SlotBars.MessageBox();
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
 		}
 
 		// Inputs that no click gives: the developer's cheat key, a client log, and a late stop-betting message

@@ -54,9 +54,7 @@ namespace Example
 			game.AddComponent<iG_ShakeEffect>();
 			game.AddComponent<OK2_TouchMgr>().m_Camera = cam.GetComponent<Camera>();
 			res.PathMgr = game.AddComponent<ControlManager>();
-			res.SndMgr = game.AddComponent<OK2_SoundMgr>();
-			foreach (var f in typeof(OK2_SoundMgr).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-				f.SetValue(res.SndMgr, new AudioClip { name = f.Name });
+			res.SndMgr = Clips(game.AddComponent<OK2_SoundMgr>());
 			res.WinShowCtrl = game.AddComponent<OK2_winShowCtrl>();
 
 			// The stage: background, foreground wave and logo
@@ -364,8 +362,7 @@ namespace Example
 
 		internal static GameObject Obj(string name, Transform parent, Vector3 pos = default(Vector3))
 		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent;
+			GameObject go = Go(name, parent);
 			go.transform.localPosition = pos;
 			return go;
 		}
@@ -392,12 +389,7 @@ namespace Example
 		}
 
 		// An atlas of frames prefix0, prefix1, ...
-		static UIAtlas Atlas(string name, string prefix, int frames)
-		{
-			UIAtlas atlas = Obj(name, s_prefabs).AddComponent<UIAtlas>();
-			atlas.spriteList = Enumerable.Range(0, frames).Select(i => new UISpriteData { name = prefix + i }).ToList();
-			return atlas;
-		}
+		static UIAtlas Atlas(string name, string prefix, int frames) { return Atlas(name, Seq(prefix, frames), s_prefabs); }
 
 		static iG_UISpriteAnimation Anim(GameObject go, UIAtlas atlas, int fps, bool loop)
 		{
@@ -408,14 +400,6 @@ namespace Example
 			ani.m_FPS = fps;
 			ani.m_Loop = loop;
 			return ani;
-		}
-
-		static T Tween<T>(GameObject go, float duration) where T : UITweener
-		{
-			T tween = go.AddComponent<T>();
-			tween.duration = duration;
-			tween.enabled = false;
-			return tween;
 		}
 	}
 }

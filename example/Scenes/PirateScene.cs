@@ -25,9 +25,7 @@ namespace Example
 
 		static Pirate_SoundMgr Sound()
 		{
-			var snd = new GameObject("PirateSound").AddComponent<Pirate_SoundMgr>();
-			foreach (var f in typeof(Pirate_SoundMgr).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-				f.SetValue(snd, new AudioClip { name = f.Name });
+			var snd = Clips(new GameObject("PirateSound").AddComponent<Pirate_SoundMgr>());
 			snd.SE_WIN_SYMBOL = Enumerable.Range(0, 14).Select(i => new AudioClip { name = "SE_WIN_SYMBOL_" + i }).ToArray();
 			return snd;
 		}
@@ -46,36 +44,17 @@ namespace Example
 		{
 			var pay = new GameObject("Payline").AddComponent<Pirate_PaylineCrl>();
 			Transform t = pay.transform;
-			var atlas = new GameObject("PirateAtlas").AddComponent<UIAtlas>();
-			atlas.spriteList = new[] { "wild_ani_", "bonus_ani_" }.SelectMany(p => Enumerable.Range(0, 6).Select(k => new UISpriteData { name = p + k })).ToList();
+			var atlas = Atlas("PirateAtlas", new[] { "wild_ani_", "bonus_ani_" }.SelectMany(p => Seq(p, 6)));
 			pay.m_lines = Cells(20, i => Sprite("Line" + i, t, "line_" + i).gameObject);
 			pay.m_icon_normal = Cells(20, i => Sprite("LineIcon" + i, t, "line_icon_" + i));
 			pay.m_icon_win = Cells(20, i => Sprite("LineIconWin" + i, t, "line_icon_win_" + i).gameObject);
 			pay.m_frames = Cells(15, i => Sprite("Frame" + i, t, "win_frame").gameObject);
 			pay.m_plates = Cells(15, i => Sprite("Plate" + i, t, "symbol_1"));
-			pay.m_wildAnim = Cells(15, i => Anim("WildAnim" + i, t, atlas, "wild_ani_"));
-			pay.m_bonusAnim = Cells(15, i => Anim("BonusAnim" + i, t, atlas, "bonus_ani_"));
+			pay.m_wildAnim = Cells(15, i => Anim("WildAnim" + i, t, atlas, "wild_ani_0", "wild_ani_"));
+			pay.m_bonusAnim = Cells(15, i => Anim("BonusAnim" + i, t, atlas, "bonus_ani_0", "bonus_ani_"));
 			return pay;
 		}
 
 		static List<T> Cells<T>(int n, System.Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToList(); }
-
-		static iG_UISpriteAnimation Anim(string name, Transform parent, UIAtlas atlas, string prefix)
-		{
-			UISprite spt = Sprite(name, parent, prefix + 0);
-			spt.atlas = atlas;
-			var anim = spt.gameObject.AddComponent<iG_UISpriteAnimation>();
-			anim.m_Prefix = prefix;
-			return anim;
-		}
-
-		static UISprite Sprite(string name, Transform parent, string spriteName)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent;
-			var spt = go.AddComponent<UISprite>();
-			spt.spriteName = spriteName;
-			return spt;
-		}
 	}
 }
