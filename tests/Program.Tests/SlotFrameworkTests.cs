@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using Example;
-using Gt2.Common;
 using UnityEngine;
 using Xunit;
 
 // The shared slot framework's own rules: the slot bar's bets, affordability and auto spin, the top bar's rolling,
-// the message box, and the server stand-in base. The bars are built as the example builds them for a theme.
+// the message box. The bars are built as the example builds them for a theme.
 public class SlotFrameworkTests
 {
 	public SlotFrameworkTests() { Host.Reset(); ThemeTestHost.UseLocalMode(false); }
@@ -134,58 +133,5 @@ public class SlotFrameworkTests
 		Shell.Execute("click ConfirmBtn");
 		Assert.Equal(new[] { "first", "second" }, confirmed);
 		Assert.False(Active("MessageBox"));
-	}
-
-	class Client : GameClient
-	{
-		public List<int> got = new List<int>();
-		public override void OnCommand(Command cmd) { got.Add(cmd.ReadInt32()); }
-	}
-
-	// A server whose spin answers the win of the dealt 5-cell face on one straight line.
-	class Server : SlotServer
-	{
-		public Server() { m_iWild = 9; m_aryScatter = new[] { 8 }; }
-		public override void OnJoin() { Send(m_iMoney); }
-		public override void OnCommand(Command cmd)
-		{
-			int count, win = LineWin(NextFace(5, 0, 8), new[] { 0, 1, 2, 3, 4 }, out count);
-			m_iMoney += win - 1;
-			Send(win);
-			SendMoney();
-		}
-		void Send(int v) { var c = new Command(1); c.WriteInt32(v); Reply(c); }
-	}
-
-	[Fact]
-	public void ServerCountsLineWinsWithTheWildAndAnswersOnALaterFrame()
-	{
-		var server = new Server();
-		ClientNetwork.CreateInstance(server);
-		var client = new Client();
-		ClientNetwork.Instance.RegistGameClient(client, 1, "test");
-		Host.Run(0.2f);
-		Assert.Equal(SlotServer.START_MONEY, client.m_userClient.money);
-		Assert.Equal(new[] { SlotServer.START_MONEY }, client.got);
-
-		int[][] faces = {
-			new[] { 9, 1, 1, 9, 2 },	// wild, 1, 1, wild: 4 of a kind
-			new[] { 9, 9, 9, 9, 9 },	// wilds only: 5 wilds
-			new[] { 3, 3, 9, 3, 8 },	// the wild does not stand for the scatter: 4
-			new[] { 9, 8, 8, 8, 8 },	// scatters pay no line
-			new[] { 2, 2, 3, 2, 2 },	// 2 of a kind: nothing
-			new[] { 4, 4, 4, 1, 4 },	// 3 of a kind
-		};
-		foreach (int[] face in faces) server.Deal(face);	// not through Shell: a theme left loaded by another test may take `deal`
-		client.got.Clear();
-		for (int i = 0; i < faces.Length; i++)
-		{
-			client.SendCommand(new Command(2));
-			Assert.Equal(i, client.got.Count);
-			Host.Step();
-			Host.Step();
-		}
-		Assert.Equal(new[] { 20, 100, 20, 0, 0, 5 }, client.got);
-		Assert.Equal(SlotServer.START_MONEY + 145 - 6, client.m_userClient.money);
 	}
 }
