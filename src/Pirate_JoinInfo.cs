@@ -7,14 +7,14 @@ using Gt2.Serialization;
 /// </summary>
 public class Pirate_JoinInfo : Serializable
 {
-	public List<int> m_vecLineBet = new List<int>();
-	public List<List<sbyte>> m_vecReelView = new List<List<sbyte>>();
-	public List<int> m_vecFace = new List<int>();
+    public List<int> m_vecLineBet = new List<int>();
+    public List<List<sbyte>> m_vecReelView = new List<List<sbyte>>();
+    public List<int> m_vecFace = new List<int>();
 
-	public void GetObjectData(SerializationInfo info)
-	{
-		info.AddValue<List<int>>(() => this.m_vecLineBet);
-		info.AddValue<List<List<sbyte>>>(() => this.m_vecReelView);
-		info.AddValue<List<int>>(() => this.m_vecFace);
-	}
+    public void GetObjectData(SerializationInfo info)
+    {
+        info.AddValue<List<int>>(() => this.m_vecLineBet);
+        info.AddValue<List<List<sbyte>>>(() => this.m_vecReelView);
+        info.AddValue<List<int>>(() => this.m_vecFace);
+    }
 }

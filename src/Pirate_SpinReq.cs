@@ -5,10 +5,10 @@ using Gt2.Serialization;
 /// </summary>
 public class Pirate_SpinReq : Serializable
 {
-	public int m_iLineBet;
+    public int m_iLineBet;
 
-	public void GetObjectData(SerializationInfo info)
-	{
-		info.AddValue<int>(() => this.m_iLineBet);
-	}
+    public void GetObjectData(SerializationInfo info)
+    {
+        info.AddValue<int>(() => this.m_iLineBet);
+    }
 }

@@ -7,14 +7,14 @@ using Gt2.Serialization;
 /// </summary>
 public class Pirate_WinLine : Serializable
 {
-	public int m_iLineIndex;
-	public int m_iLineWinValue;
-	public List<byte> m_vecSymbolWin = new List<byte>();
+    public int m_iLineIndex;
+    public int m_iLineWinValue;
+    public List<byte> m_vecSymbolWin = new List<byte>();
 
-	public void GetObjectData(SerializationInfo info)
-	{
-		info.AddValue<int>(() => this.m_iLineIndex);
-		info.AddValue<int>(() => this.m_iLineWinValue);
-		info.AddValue<List<byte>>(() => this.m_vecSymbolWin);
-	}
+    public void GetObjectData(SerializationInfo info)
+    {
+        info.AddValue<int>(() => this.m_iLineIndex);
+        info.AddValue<int>(() => this.m_iLineWinValue);
+        info.AddValue<List<byte>>(() => this.m_vecSymbolWin);
+    }
 }
