@@ -298,8 +298,12 @@ public class OK2_LocalSever {
 		int				iStartLocationY			= cmd.ReadInt32();
 		sbyte			cCrabUseNumber			= cmd.ReadInt8();
 		
-		// The bet is subtracted with no balance check, so credit can go negative. Example: 100000
-		// - 2000 = 98000.
+		// A bet the credit cannot pay is refused with CHARGE_FAILED and nothing is taken. Example:
+		// 100000 - 2000 = 98000, but 0 - 2000 is refused.
+		if (this.m_iCurCredit < bet)
+		{
+			return this._Send_ChargeFailed(cmd);
+		}
 		this.m_iCurCredit						= this.m_iCurCredit - bet;
 		
 		// 模擬查詢玩家的金額，會扣除該次的 Bullet 金額，並且回傳

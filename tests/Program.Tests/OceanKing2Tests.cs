@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Example;
-using Gt2.Common;
 using UnityEngine;
 using Xunit;
 
@@ -387,11 +386,17 @@ public class OceanKing2Tests
 	}
 
 	[Fact]
-	public void TheChargeFailedReplySaysNoMoney()
+	public void AShotTheCreditCannotPayIsRefusedWithNoMoneyAndFiresNoBullet()
 	{
-		Load();
-		var reply = (Command)typeof(OK2_LocalSever).GetMethod("_Send_ChargeFailed", Private).Invoke(OK2_LocalSever.Instance, new object[] { null });
-		Assert.Equal((uint)OK2_Protocol.OCEANKING2_G2U_CHARGE_FAILED, reply.type);
-		Assert.Equal((int)OK2_Protocol.EM_BET_ERROR.BET_RESULT_NOMONEY, reply.ReadInt32());
+		Start();
+		typeof(OK2_LocalSever).GetField("m_iCurCredit", Private).SetValue(OK2_LocalSever.Instance, 20);
+		var log = new StringWriter();
+		TextWriter stdout = System.Console.Out;
+		System.Console.SetOut(log);
+		Run("touch 1200 60\nwait 0.2");
+		System.Console.SetOut(stdout);
+		Assert.Contains("Recv_CHARGE_FAILED result = " + (int)OK2_Protocol.EM_BET_ERROR.BET_RESULT_NOMONEY, log.ToString());
+		Assert.Equal(20, ServerCredit());
+		Assert.Empty(Live<OK2_bulletHnd>());
 	}
 }
