@@ -304,6 +304,7 @@ public class Africa_BonusCtrl : MonoBehaviour
     {
         m_iStu = BonusState.UI_INIT;
         m_bBonusFinish = false;
+        _Clear();
 
         for(int i=0;i<m_vecMapHnd.Count;i++)
         {

@@ -175,14 +175,16 @@ public class AfricaServer : SlotServer
 
 	void BonusPick(int slot)
 	{
+		if (m_board[slot] >= 0) return;
 		int item = Next(0, 7);
 		m_board[slot] = m_bonus.m_iBonusItem = item;
-		m_iPrize = item < 5 ? BONUS_SYMBOL_ODDS[item] * BONUS_LEVEL_ODDS[m_bonus.m_iCurBonusLevel] * m_iLineBet : 0;
+		int prize = item < 5 ? BONUS_SYMBOL_ODDS[item] * BONUS_LEVEL_ODDS[m_bonus.m_iCurBonusLevel] * m_iLineBet : 0;
+		m_iPrize += prize;
 		if (item == 5)
 			m_bAdvance = m_bonus.m_iCurBonusLevel < 9;
 		else if (item == 6)
 			m_bonus.m_iRemainingBonusTimes--;
-		m_bonus.m_iAccumulateBonusWin += m_iPrize;
+		m_bonus.m_iAccumulateBonusWin += prize;
 		m_bonus.m_iNextStatus = (int)(m_bonus.m_iRemainingBonusTimes > 0 ? Africa_GameData.enGameState.LOAD_FREE_GAME
 			: m_bJpAfterBonus ? Africa_GameData.enGameState.LOAD_PJP_GAME : Africa_GameData.enGameState.SPIN_NORMAL);
 		Send(P.BONUS_SPIN_ACK, m_bonus);
@@ -191,6 +193,7 @@ public class AfricaServer : SlotServer
 	void BonusSettle()
 	{
 		m_iMoney += m_iPrize;
+		m_iPrize = 0;
 		m_bBonus = m_bonus.m_iRemainingBonusTimes > 0;
 		Send(P.BONUS_SETTLE_ACK, m_bonus);
 		SendMoney();
@@ -199,7 +202,7 @@ public class AfricaServer : SlotServer
 	void JpSpin()
 	{
 		int open = System.Array.FindAll(JP_GATES, gate => m_iJpBet >= gate).Length;
-		m_jp.m_iJpLevel = Next(0, open);
+		m_jp.m_iJpLevel = System.Math.Min(Next(0, open), open - 1);
 		m_jp.m_iJpWin = m_vecJp[m_jp.m_iJpLevel];
 		SendJp(P.JP_SPIN_ACK);
 	}

@@ -269,11 +269,24 @@ public class AfricaTests
 	}
 
 	[Fact]
+	public void AReconnectDuringAPicksShowResumesWithNoPendingPickAndPaysEveryPrizeShown()
+	{
+		IntoBonus();
+		Do("deal 0", "click Tree0", "wait 0.5", "reconnect", "wait 1");
+		Assert.Equal("20", Text("BonusBotBar/BonusWin"));
+		Pick(2, 1);
+		Assert.Equal("SelectSymbol_1_0", Sprite("Spot2/Animal"));
+		Assert.Equal("35", Text("BonusBotBar/BonusWin"));
+		Assert.Equal("99985", Money);
+	}
+
+	[Fact]
 	public void JackpotStartsWhenTheServerSaysSpinsSettlesAndReturns()
 	{
 		Do("deal 12 1 2 3 12 4 5 6 0 1 12 2 3 4 12", "click SpinBtn");
 		Assert.True(RunUntil(() => Enabled("JpSpinBtn")));
-		Do("deal 0", "click JpSpinBtn", "wait 2.5");
+		// The bet of 50 opens the mini only: a dealt grand wins the mini.
+		Do("deal 3", "click JpSpinBtn", "wait 2.5");
 		Assert.Equal("502", Text("JpGame/JpWin"));
 		Assert.Equal("S4R_JP_0", Sprite("JpWheel"));
 		Assert.True(RunUntil(() => On("SpinBtn")));
