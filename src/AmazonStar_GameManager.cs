@@ -612,11 +612,13 @@ public class AmazonStar_GameManager : MonoBehaviour
         //太陽進入動畫
         wheelsControl.m_SunSymbolAnimeControl.StartEffect(true);
         //scatter轉輪進入
+        scatterWheelsControl.StopCoroutine("ScatterWheelsOut");
         StartCoroutine(scatterWheelsControl.ScatterWheelsIn());
 
         // These flags are set after the wheels-in coroutine starts. That coroutine first yields
         // before it can read them.
         scatterWheelsControl.m_bIsGetResult = true;
+        scatterWheelsControl.m_IsScatterDown = false;
         scatterWheelsControl.m_bIsPreWin    = isPreWin;
         scatterWheelsControl.m_bIsWin       = isWin;
     }
@@ -643,7 +645,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
             //主輪軸淡出
             scatterWheelsControl.HideAllSymbolGlowEffect();
-            StartCoroutine(scatterWheelsControl.ScatterWheelsOut(1.5f));
+            scatterWheelsControl.StartCoroutine("ScatterWheelsOut", 1.5f);
             //關掉第6輪太陽光環
             wheelsControl.HideCircleEffect(6);
             // Wheel 6 is greyed to 144/255 once its sun ring is hidden, so the main reels need at
@@ -1137,7 +1139,8 @@ public class AmazonStar_GameManager : MonoBehaviour
 
     /// <summary>
     /// Toggle callback from the slot bar. The auto-spin button is shown directly only when in main
-    /// and the last result leads back to main. Otherwise the locked layout is reapplied.
+    /// and the last result leads back to main. Otherwise the locked layout is reapplied. While a
+    /// spin click is awaited, init() runs again to set the bar for the new mode.
     /// </summary>
     public void IsAutoSpin(bool isAutoSpin)
     {
@@ -1159,6 +1162,10 @@ public class AmazonStar_GameManager : MonoBehaviour
         else
         {
             _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
+        }
+        if (m_mgrStateStateNow == AmazonStar_Define.AS_ManagerState.AS_WAIT_SPIN_CLICK)
+        {
+            m_mgrStateStateNow = AmazonStar_Define.AS_ManagerState.AS_INIT;
         }
     }
 
@@ -1423,6 +1430,7 @@ public class AmazonStar_GameManager : MonoBehaviour
         // 重置遊戲伺服器參數
         Dolphin_GameData.m_bJoinLobbyComplete = false;
         AmazonStar_GameData.m_bJoinLobbyComplete = false;
+        m_bStartBtnClick = false;
 
         ClientNetwork.Instance.RegistGameClient(AmazonStarClient.Instance, 3204, "IG_AmazonStar");
         m_mgrStateStateNow = AmazonStar_Define.AS_ManagerState.AS_WAIT_JOIN_COMPLETE;

@@ -112,6 +112,19 @@ public class AmazonStarTests
 	}
 
 	[Fact]
+	public void ASunRoundStartedWhileTheLastOneSlidesOutLandsAndSettles()
+	{
+		// Spin is back before the first round's wheels have slid out.
+		Run("deal 0 1 2 3 4 5 7 0 1 0", "click SpinBtn", "wait 11.5", "deal 0 1 2 3 4 5 7 0 1 0", "click SpinBtn", "wait 0.5", "click StopBtn", "wait 1.5");
+		AmazonStar_ScatterWheelsControl scatter = M.scatterWheelsControl;
+		// The new round's wheels are in and wait for their slide-in.
+		Assert.True(scatter.m_Group.activeSelf && scatter.m_bIsGetResult && !scatter.m_IsScatterDown);
+		Run("wait 20");
+		Assert.False(scatter.m_Group.activeSelf);
+		Assert.True(Bar.m_btnSpin.isEnabled && Shown("SlotBar/SpinBtn"));
+	}
+
+	[Fact]
 	public void FreeGamesRunToTheEndAndReturnWithTheTotal()
 	{
 		IntoFeature("1 1 1");
@@ -200,6 +213,18 @@ public class AmazonStarTests
 	}
 
 	[Fact]
+	public void AReconnectAfterAFreeSpinWaitsForStartThenShowsOneSpinAtATime()
+	{
+		IntoFeature("1 1 1");
+		Run("deal 0 1 2 3 4 5 0", "click StartBtn", "wait 4", "reconnect", "wait 3");
+		Assert.Equal("4", Text("AmazonStar/MainGame/FreeGameBG/FreeGameCount"));
+		Assert.True(Bar.m_btnStart.isEnabled && Shown("SlotBar/StartBtn"));
+		Run("deal 1 1 2 3 1 4 1", "click StartBtn", "wait 3");
+		Assert.Equal("3", Text("AmazonStar/MainGame/FreeGameBG/FreeGameCount"));
+		Assert.Equal(new[] { 1, 1, 2, 3, 1, 4, 1 }, Face());
+	}
+
+	[Fact]
 	public void PlusAndMinusChangeTheBetAndABalanceOutsideTheGatesIsRefused()
 	{
 		Run("click PlusBtn");
@@ -225,6 +250,15 @@ public class AmazonStarTests
 		Run("click AutoSpinBtn", "wait 20");
 		Assert.Equal(100000 - 3 * 9, m_scene.Server.m_iMoney);
 		Assert.True(Bar.m_btnSpin.isEnabled);
+	}
+
+	[Fact]
+	public void AutoTurnedOffBetweenTwoAutoSpinsLeavesTheBarOn()
+	{
+		Run("deal 0 1 2 3 4 5 0", "click AutoBtn", "wait 5", "click AutoSpinBtn", "wait 1");
+		Assert.Equal(100000 - 9, m_scene.Server.m_iMoney);
+		Assert.True(Bar.m_btnSpin.isEnabled && Shown("SlotBar/SpinBtn") && Bar.m_btnPlus.isEnabled);
+		Assert.True(M.GlobalResource.TopBar.m_btnHome.isEnabled && M.GlobalResource.TopBar.m_btnInfo.isEnabled);
 	}
 
 	[Fact]
