@@ -43,6 +43,7 @@ public class IG_SlotBar : MonoBehaviour
 	private bool m_bIgnoreCheckBtn = true;
 	private SpinState m_spinState = SpinState.State_SpinFinish;
 	private bool m_bSpinActive = true;
+	private bool m_bSpinBtnDisable;
 	private bool m_bAutoSpin;
 	private float m_fAutoSpinAt;
 
@@ -127,9 +128,11 @@ public class IG_SlotBar : MonoBehaviour
 		m_btnMinus.isEnabled = !disable;
 	}
 
+	/// <summary>Spin stays off while the balance cannot pay the total bet.</summary>
 	public void SetSpinBtnDisable(bool disable)
 	{
-		m_btnSpin.isEnabled = !disable;
+		m_bSpinBtnDisable = disable;
+		m_btnSpin.isEnabled = !disable && m_iMoney >= GetNowTotalBet();
 		m_btnStop.isEnabled = !disable;
 	}
 
@@ -164,8 +167,7 @@ public class IG_SlotBar : MonoBehaviour
 	private bool _checkBtn()
 	{
 		bool canSpinNext = m_iMoney >= GetNowTotalBet();
-		if (!m_bIgnoreCheckBtn)
-			SetSpinBtnDisable(!canSpinNext);
+		SetSpinBtnDisable(m_bIgnoreCheckBtn ? m_bSpinBtnDisable : !canSpinNext);
 		return canSpinNext;
 	}
 
