@@ -17,7 +17,6 @@ public class Pirate_SoundMgr : MonoBehaviour
 
     public void Play(AudioClip clip)
     {
-        Debug.Log("Sound " + clip.name);
         SoundManager.Instance().PlaySound(clip);
     }
 
@@ -33,7 +32,6 @@ public class Pirate_SoundMgr : MonoBehaviour
 
     public void PlaySpecialReelSE()
     {
-        Debug.Log("Sound " + SE_SPECIAL_REEL.name);
         SoundManager.Instance().PlaySoundByOrder(enSound_Order.Order_02, SE_SPECIAL_REEL, 0f, true);
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the company's client shell GameEngine: the app's singleton that plays one-shot UI sounds. It plays
-// them through the scene's igamingslib.SoundManager, naming the clip in the log.
+// them through the scene's igamingslib.SoundManager, which names the clip in the log.
 using UnityEngine;
 
 public class GameEngine
@@ -11,6 +11,5 @@ public class GameEngine
 	public void PlaySound(AudioClip clip)
 	{
 		igamingslib.SoundManager.Instance().PlaySound(clip);
-		Debug.Log("GameEngine: sound " + clip.name);
 	}
 }

@@ -33,11 +33,13 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
+		/// <summary>The line printed last: the DebugConsole stand-in does not print it again.</summary>
+		internal static string lastLine;
+		public static void Log(object message) { Console.WriteLine(lastLine = "" + message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		public static void LogError(object message) { Log("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }

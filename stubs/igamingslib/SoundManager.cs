@@ -1,5 +1,6 @@
 // Stand-in for the company's igamingslib.SoundManager: the shared audio player (a scene-wide singleton). It plays
 // clips on the engine's silent AudioSources: one music channel, one sound channel and numbered "order" channels.
+// Each clip it starts is logged as "Sound <clip>".
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,6 +47,7 @@ namespace igamingslib
 
 		public void PlayMusic(AudioClip clip)
 		{
+			Debug.Log("Sound " + clip.name);
 			m_music.clip = clip;
 			m_music.volume = m_fMusicVolume;
 			m_music.Play();
@@ -59,6 +61,7 @@ namespace igamingslib
 
 		public void PlaySound(AudioClip clip)
 		{
+			Debug.Log("Sound " + clip.name);
 			m_sound.clip = clip;
 			m_sound.volume = m_fSoundVolume;
 			m_sound.Play();
@@ -78,6 +81,7 @@ namespace igamingslib
 			AudioSource source;
 			if (!m_orders.TryGetValue(order, out source))
 				m_orders[order] = source = Source("orderAudioSource" + order);
+			Debug.Log("Sound " + clip.name);
 			source.clip = clip;
 			source.loop = loop;
 			source.volume = Mathf.Clamp01(m_fSoundVolume + volOffset);

@@ -1,5 +1,6 @@
 // Stand-in for the company's igamingslib.SoundPlayer: plays clips on numbered channels (the engine's silent
-// AudioSources, one per channel on a "SoundPlayer" object) and stops a clip wherever it plays.
+// AudioSources, one per channel on a "SoundPlayer" object) and stops a clip wherever it plays. Each clip it starts
+// is logged as "Sound <clip>".
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +13,7 @@ namespace igamingslib
 
 		public static void PlaySound(int channel, AudioClip clip, float volume, bool loop)
 		{
+			Debug.Log("Sound " + clip.name);
 			AudioSource source = Channel(channel);
 			source.clip = clip;
 			source.volume = volume;

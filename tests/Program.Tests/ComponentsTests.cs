@@ -137,7 +137,7 @@ public class ComponentsTests
 	{
 		var scene = Load();
 		Assert.True(scene.AgreementPage.activeSelf);
-		Assert.Contains("GameEngine: sound click", Exec("click Confirm"));
+		Assert.Contains("Sound click", Exec("click Confirm"));
 		Assert.False(scene.AgreementPage.activeSelf);
 		Assert.Equal("click", GameObject.Find("SoundManager/soundAudioSource").GetComponent<AudioSource>().clip.name);
 
