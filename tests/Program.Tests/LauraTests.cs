@@ -238,6 +238,20 @@ public class LauraTests
 	}
 
 	[Fact]
+	public void AutoSpinEndsWhenTheBalanceCannotPayTheBetAndSpinStaysOff()
+	{
+		// 20 pays one spin of 15: then auto spin turns off and the 5 left cannot spin.
+		Shell.Execute("lobby -99980");
+		Shell.Execute("deal " + string.Join(" ", NO_WIN));
+		Shell.Execute("click AutoBtn");
+		RunUntil(() => !Active("SlotBar/AutoSpinBtn"));
+		Shell.Execute("click SpinBtn");
+		Host.Run(3f);
+		Assert.Equal(5, Money);
+		Assert.Equal("SpinBtn_off", GameObject.Find("SlotBar/SpinBtn").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
 	public void FreeGamesSpinByThemselvesAtTheTriggeringBetAndIsFreeGameStartReportsThem()
 	{
 		int[] trigger = (int[])NO_WIN.Clone();
