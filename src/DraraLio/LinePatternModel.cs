@@ -81,8 +81,8 @@ namespace DraraLio
 			m_beEnableCb								= true;
 			m_playFinishCb								= cb;
 
-			// For these jackpot results in the main game no timer is started, so the callback is
-			// never called from here; StartSymbolGreeting plays the effect instead.
+			// For these jackpot results in the main game only the no-line branch is skipped: the lines
+			// still play and call back, and StartSymbolGreeting plays the effect after them.
 			if( MG_GameApp.instance.fsm.curStage == MG_GameApp.instance.mainGameStage &&
 				   (MG_GameApp.instance.m_cmdMainSpinAck.m_result == spin.GetWin.eResult.JP_MATCH_JP || 
 					MG_GameApp.instance.m_cmdMainSpinAck.m_result == spin.GetWin.eResult.JP_MATCH_BONUS ||
@@ -257,8 +257,8 @@ namespace DraraLio
                         }
                     }
                     
-                    // Line symbols are lit at once, without stepping through them, since Play
-                    // skips the pattern for these results.
+                    // Line symbols are lit again at once, beside the bonus symbols, after Play has
+                    // stepped through them.
                     _LightUpLineWinSymbol(); //先把线连全
                     
                     SoundPlayer.Play(Sound.instance.SD_09Line_01, false);

@@ -36,12 +36,20 @@ namespace DraraLio
 			}
 			app.m_listenModel.Reset();
 			app.m_linePattern.Clear();
+			foreach(BulbCtl it in app.m_bulbs)
+			{
+				it.Normal();
+			}
+			foreach(FrameCtl it in app.m_frames)
+			{
+				it.Show(false);
+			}
 			app.m_slotMgt.ClearAllEffect();
 			app.m_slotMgt.ReadyNextSpin();
 			app.btnBarCtl.ResetWin();
 			app.btnBarCtl.money -= app.curLineBet * MG_GameApp.LINE_COUNT;
 			// Each cell's stop feeds the near-win watcher once.
-			app.m_slotMgt.Spin(() => app.btnBarCtl.SetButtons(false, true), app.m_listenModel.OnReelStoped, _OnAllStop);
+			app.m_slotMgt.Spin(() => app.btnBarCtl.SetButtons(false, true), _OnReelStoped, _OnAllStop);
 
 			spin.Req req = new spin.Req();
 			req.m_lineBet = app.curLineBet;
@@ -60,22 +68,27 @@ namespace DraraLio
 			app.m_slotMgt.SetSpinResult(app.m_cmdMainSpinAck.m_resultSymbols.ToArray());
 		}
 
+		private void _OnReelStoped(int id)
+		{
+			MG_GameApp app = MG_GameApp.instance;
+			int state = app.m_listenModel.state;
+			app.m_listenModel.OnReelStoped(id);
+			// With its second bonus the watcher listens for column 4: columns 3 and 4 hang on, a second more each.
+			if(state != ListenModel.STATE_HIT_2 && app.m_listenModel.state == ListenModel.STATE_HIT_2)
+			{
+				foreach(int it in new int[]{3, 8, 13, 4, 9, 14})
+				{
+					app.m_slotMgt.HandUp(it, (it % 5 - 2) * 1000);
+				}
+			}
+		}
+
 		private void _OnAllStop()
 		{
 			MG_GameApp app = MG_GameApp.instance;
 			spin.GetWin ack = app.m_cmdMainSpinAck;
 			app.btnBarCtl.SetButtons(false, false);
-			app.m_listenModel.Release();
-			// The line show skips these results and never calls back.
-			if(ack.m_result == spin.GetWin.eResult.JP_MATCH_JP || ack.m_result == spin.GetWin.eResult.JP_MATCH_BONUS ||
-				ack.m_result == spin.GetWin.eResult.JP_MATCH_FEATUTE)
-			{
-				psJob.AddJob(_Greeting(), true);
-			}
-			else
-			{
-				app.m_linePattern.Play(ack.m_leftLines, ack.m_rightLines, () => psJob.AddJob(_Greeting(), true), 1000);
-			}
+			app.m_linePattern.Play(ack.m_leftLines, ack.m_rightLines, () => psJob.AddJob(_Greeting(), true), 1000);
 		}
 
 		private IEnumerator _Greeting()
@@ -83,6 +96,7 @@ namespace DraraLio
 			MG_GameApp app = MG_GameApp.instance;
 			spin.GetWin ack = app.m_cmdMainSpinAck;
 			yield return app.m_linePattern.StartSymbolGreeting();
+			app.m_listenModel.Release();
 			if(ack.m_jpWin > 0)
 			{
 				app.m_jpBoard.PlayEffect();

@@ -96,6 +96,7 @@ public class DraraLioThemeTests
 		Assert.True(listenSound.isPlaying);
 		Until(() => Cell(4).state == STOPED);
 		Assert.False(listenSound.isPlaying);
+		Assert.NotNull(Go("Listen/Listen4"));
 
 		// Bonus 9 top right: the JP bonus, its b1 clip, then the JP win counted down and taken.
 		Assert.Equal(spin.GetWin.eResult.JP_MATCH_JP, app.m_cmdMainSpinAck.m_result);
@@ -182,9 +183,11 @@ public class DraraLioThemeTests
 		Until(() => Go("TransStage/FreeTitle0") != null);
 		Until(() => app.fsm.curStage == app.freeGameStage);
 		Assert.Equal("FREE 3", Label("BtnBar/Free"));
-		string none = " 5 6 7 8 0 8 0 5 6 7 6 7 8 0 5", girl = " 10 1 7 8 0 8 0 5 6 7 6 7 8 0 5";
-		Example.Shell.Execute("deal" + none + girl + none + none + none + none);
+		string none = " 5 6 7 8 0 8 0 5 6 7 6 7 8 0 5", girl = " 10 1 7 8 0 8 0 5 6 7 6 7 8 0 5", win = " 0 0 0 8 5 8 0 5 6 7 6 7 8 0 5";
+		Example.Shell.Execute("deal" + win + girl + none + none + none + none);
 		Until(() => app.m_cmdFreeSpinAck != null && app.m_cmdFreeSpinAck.m_result == freeSpin.GetWin.eResult.FREE, 60);
+		// The spin after the won line spins without its frames.
+		Assert.All(Enumerable.Range(0, 15), i => Assert.Null(Go("Frame" + i)));
 		Assert.Equal(4, app.m_cmdFreeSpinAck.m_freeCount);
 		Until(() => Go("TransStage/Black") != null, 60);
 		Assert.Equal(0, app.m_cmdFreeSpinAck.m_freeCount);
@@ -228,13 +231,47 @@ public class DraraLioThemeTests
 	}
 
 	[Fact]
-	public void ColumnStopsSkipHeldCellsAndHandUpWaitsForTheResult()
+	public void NearWinHangsColumnsThreeAndFourASecondEach()
+	{
+		Spin(9, 0, 5, 6, 7, 8, 6, 9, 5, 8, 7, 5, 6, 8, 9);
+		var stopAt = new float[5];
+		Until(() =>
+		{
+			for (int col = 0; col < 5; col++) if (stopAt[col] == 0 && Cell(col).state == STOPED) stopAt[col] = Time.time;
+			return stopAt[4] > 0;
+		});
+		Assert.InRange(stopAt[2] - stopAt[1], 0.39f, 0.45f);
+		Assert.InRange(stopAt[3] - stopAt[2], 0.99f, 1.05f);
+		Assert.InRange(stopAt[4] - stopAt[3], 0.99f, 1.05f);
+	}
+
+	[Fact]
+	public void BonusResultLightsAndPaysItsOwnLines()
+	{
+		// Bonus 9 in columns 0, 2 and 4 (middle, 200 line bets) and the bottom row's three 5s (5).
+		Spin(9, 0, 9, 6, 7, 8, 6, 0, 7, 9, 5, 5, 5, 6, 7);
+		End();
+		Assert.Equal("205", Label("BtnBar/Win"));
+		Assert.Equal(new[] { 1, 3, 4, 5, 6, 7, 8, 13, 14 }, Enumerable.Range(0, 15).Where(i => Go("Slots/Slot" + i + "/Flash") != null));
+	}
+
+	[Fact]
+	public void NextSpinClearsTheLastWin()
+	{
+		Spin(0, 0, 0, 5, 6, 7, 7, 7, 7, 7, 8, 6, 5, 8, 6);
+		End();
+		Spin(5, 6, 7, 8, 5, 6, 7, 8, 5, 6, 7, 8, 5, 6, 7);
+		Assert.All(Enumerable.Range(0, 15), i => Assert.Null(Go("Frame" + i)));
+		Assert.All(Enumerable.Range(1, 9), i => Assert.Equal("number_" + i + "_0", Sprite("Bulb" + i)));
+	}
+
+	[Fact]
+	public void ColumnStopsSkipHeldCells()
 	{
 		SlotMgt slots = app.m_slotMgt;
 		bool finished = false;
 		slots.ReadyNextSpin();
 		slots.Spin(null, null, () => finished = true, new[] { 0, 5, 10, 1 });
-		slots.HandUp(2, 500);
 		slots.SetSpinResult(Enumerable.Repeat(6, 15).ToArray());
 		Func<int[]> stopped = () => Enumerable.Range(0, 15).Where(i => Cell(i).state == STOPED).ToArray();
 		Until(() => stopped().Length > 0);
