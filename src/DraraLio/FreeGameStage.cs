@@ -22,14 +22,6 @@ namespace DraraLio
 			yield return new waitTime(delayMs);
 			MG_GameApp app = MG_GameApp.instance;
 			app.m_linePattern.Clear();
-			foreach(BulbCtl it in app.m_bulbs)
-			{
-				it.Normal();
-			}
-			foreach(FrameCtl it in app.m_frames)
-			{
-				it.Show(false);
-			}
 			app.m_slotMgt.ClearAllEffect();
 			app.m_slotMgt.ReadyNextSpin();
 			app.m_slotMgt.Spin(null, null, _OnAllStop);

@@ -58,6 +58,16 @@ namespace DraraLio
 			Call.instance.Remove(_Show);
 
 			Call.instance.Remove(_NoPlayScriptCb);
+
+			foreach(BulbCtl bulb in m_bulbVec)
+			{
+				bulb.Normal();
+			}
+
+			foreach(FrameCtl frame in m_frameVec)
+			{
+				frame.Show(false);
+			}
 		}
 
 		/// <summary>

@@ -36,14 +36,6 @@ namespace DraraLio
 			}
 			app.m_listenModel.Reset();
 			app.m_linePattern.Clear();
-			foreach(BulbCtl it in app.m_bulbs)
-			{
-				it.Normal();
-			}
-			foreach(FrameCtl it in app.m_frames)
-			{
-				it.Show(false);
-			}
 			app.m_slotMgt.ClearAllEffect();
 			app.m_slotMgt.ReadyNextSpin();
 			app.btnBarCtl.ResetWin();
