@@ -1366,7 +1366,9 @@ public class Africa_MainGame : MonoBehaviour
         if (m_stu == State.WAIT_SPIN_CLICK)
         {
             // A spin is refused when the bet cannot be afforded or the balance is outside the
-            // gates. m_iTotalBet then keeps its last value.
+            // gates. m_iTotalBet then keeps its last value. The bet may have changed since the
+            // balance was last set, so whether it is affordable is asked again here.
+            GlobalResource.SlotBar.SetMoney(Africa_Client.Instance.m_userClient.money, out m_bCanSpinNext, m_bIgnoreCheckBtn);
             if (!m_bCanSpinNext || !_chkMaxMinGate())
                 return;
             m_iTotalBet = totalbet;
@@ -1401,6 +1403,11 @@ public class Africa_MainGame : MonoBehaviour
         else
         {
             SndMgr.Play(SndMgr.SPIN_STOP, false, 0.5f);
+        }
+        // While a spin click is awaited, init() sets the bar again for the new mode.
+        if (m_stu == State.WAIT_SPIN_CLICK)
+        {
+            m_stu = State.INIT;
         }
     }
 

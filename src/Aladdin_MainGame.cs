@@ -542,6 +542,11 @@ public class Aladdin_MainGame : MonoBehaviour
 	{
 		m_bAutoSpin = bInAutoSpin;
 		GlobalResource.SlotBar.SetAutoSpinBtnActive(bInAutoSpin);
+		// While a spin click is awaited, init() sets the bar again for the new mode.
+		if(m_stu == State.WAIT_SPIN_CLICK)
+		{
+			m_stu = State.INIT;
+		}
 	}
 	
 	/// <summary>

@@ -347,6 +347,11 @@ public class Laura_MainGame : MonoBehaviour
 		m_bAutoSpin = bInAutoSpin;
 		GlobalResource.SlotBar.SetAutoSpinBtnActive(bInAutoSpin);
 		SoundMgr.Play(bInAutoSpin ? SoundMgr.VOICE_AUTOON : SoundMgr.VOICE_AUTOOFF);
+		// While a spin click is awaited, init() sets the bar again for the new mode (a free game spins by itself).
+		if (m_stu == State.WAIT_SPIN_CLICK && !m_bFreeGame)
+		{
+			m_stu = State.INIT;
+		}
 	}
 
 	public void onBtnHomeClick()

@@ -153,22 +153,24 @@ public class AfricaTests
 	[Fact]
 	public void SpinsThatTheBalanceCannotPayOrOutsideTheGatesAreRefused()
 	{
-		// 1200 pays 50 but not 1500: the Spin button is off.
-		Do("lobby -98800", "wait 1.5", "click MinusBtn");
+		// 1200 pays 50 but not 1500: the Spin button is off; back at 50 it spins.
+		Do("click MinusBtn", "lobby -98800", "wait 1.5");
 		Assert.False(Enabled("SpinBtn"));
+		Do("deal " + NO_WIN, "click PlusBtn", "click SpinBtn");
+		Assert.True(RunUntil(() => On("SpinBtn")));
+		Assert.Equal(1150, Server.m_iMoney);
 
 		// Below the minimum of 1000 the spin is refused with its message; confirming frees the button again (the
 		// bar took the press as a spin and shows it as Stop, which spins too).
-		Do("click PlusBtn");
 		Do("lobby -300", "wait 1.5", "click SpinBtn", "wait 1");
-		Assert.Equal("900", Money);
+		Assert.Equal("850", Money);
 		Assert.Equal(igamingslib.GameErrorCode.instance.GetMsg(igamingslib.GameErrorCode.JOINGAME_MONEY_IS_BELOW_MINIMUM), Text("MessageLabel"));
 		Do("click ConfirmBtn");
 		Assert.True(Enabled("StopBtn"));
 
 		// Money added live shows its message first; at or above the maximum the spin is refused.
-		Do("live 999100");
-		Assert.Equal("LiveMoneyAdded : 999100", Text("MessageLabel"));
+		Do("live 999150");
+		Assert.Equal("LiveMoneyAdded : 999150", Text("MessageLabel"));
 		Do("click ConfirmBtn", "wait 2.5");
 		Assert.Equal("1000000", Money);
 		Do("click StopBtn", "wait 1");

@@ -238,17 +238,24 @@ public class LauraTests
 	}
 
 	[Fact]
-	public void AutoSpinEndsWhenTheBalanceCannotPayTheBetAndSpinStaysOff()
+	public void AutoSpinEndsWhenTheBalanceCannotPayTheBetAndTheBarWaitsForAManualSpin()
 	{
-		// 20 pays one spin of 15: then auto spin turns off and the 5 left cannot spin.
-		Shell.Execute("lobby -99980");
-		Shell.Execute("deal " + string.Join(" ", NO_WIN));
+		// 45 pays one spin of 30: then auto spin turns off and the 15 left pays only the lower bet.
+		Shell.Execute("lobby -99955");
+		Shell.Execute("click PlusBtn");
+		Shell.Execute("deal " + string.Join(" ", NO_WIN.Concat(NO_WIN)));
 		Shell.Execute("click AutoBtn");
 		RunUntil(() => !Active("SlotBar/AutoSpinBtn"));
+		Host.Run(1f);
+		Assert.Equal(15, Money);
+		Assert.Equal("SpinBtn_off", GameObject.Find("SlotBar/SpinBtn").GetComponent<UISprite>().spriteName);
+		Assert.True(Res.SlotBar.m_btnMinus.isEnabled && Res.SlotBar.m_btnPlus.isEnabled);
+		Assert.True(Res.TopBar.m_btnHome.isEnabled && Res.TopBar.m_btnInfo.isEnabled);
+
+		Shell.Execute("click MinusBtn");
 		Shell.Execute("click SpinBtn");
 		Host.Run(3f);
-		Assert.Equal(5, Money);
-		Assert.Equal("SpinBtn_off", GameObject.Find("SlotBar/SpinBtn").GetComponent<UISprite>().spriteName);
+		Assert.Equal(0, Money);
 	}
 
 	[Fact]
