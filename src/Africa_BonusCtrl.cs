@@ -783,14 +783,14 @@ public class Africa_BonusCtrl : MonoBehaviour
 	}
     public void onTweenBKcb()
     {
-        // Once the fade ends, alpha is pinned to exactly 0 or 1 depending on the fade's direction.
+        // Once the fade ends, alpha is pinned to exactly the fade's end value (1, 0.5 or 0).
         if (m_tweenBK.to == 1f)
         {
             m_tweenBK.GetComponent<UISprite>().color = new Color(0f, 0f, 0f, 1f);
         }
         else
         {
-            m_tweenBK.GetComponent<UISprite>().color = new Color(0f, 0f, 0f, 0f);
+            m_tweenBK.GetComponent<UISprite>().color = new Color(0f, 0f, 0f, m_tweenBK.to);
         }
     }
     public void onYouWinRollingOK()
@@ -812,7 +812,8 @@ public class Africa_BonusCtrl : MonoBehaviour
     public void onReconnectNotify()
     {
         // After a reconnect the board is rebuilt from INIT once the lobby join has finished.
-        m_iStu = BonusState.INIT;
+        m_iBefStu = BonusState.INIT;
+        m_iStu = BonusState.WAIT_JOIN_COMPLETE;
         Africa_GameData.m_bJoinLobbyComplete = false;
         ClientNetwork.Instance.RegistGameClient(Africa_Client.Instance,3210,"IG_AfricanWildlife");
     }

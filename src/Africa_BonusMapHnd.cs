@@ -200,18 +200,18 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 		}
 	}
 	public void _treeAniCB(){
-		if(m_treeAniCount < 10){
+		if(m_treeAniCount < 9){
 			// Tween-finish callback for the tap shake. Even indices start a tween and odd ones
-			// wait for it, so flipping 1 to 2 and 3 back to 0 makes ten half-swings, then the big
-			// fade at index 4, then the finish on the twelfth callback.
+			// wait for it, so flipping 1 to 2 and 3 back to 0 makes ten half-swings, the tenth
+			// callback starts the big fade at index 4 from scale 1, and the eleventh finishes.
 			m_iTreeAniIndex = (1 == m_iTreeAniIndex) ? 2 : 0;
 			m_treeAniCount += 1;
 		}
-		else if(m_treeAniCount == 10){
+		else if(m_treeAniCount == 9){
 			m_iTreeAniIndex = 4;
 			m_treeAniCount += 1;
 		}
-		else if(m_treeAniCount == 11){
+		else if(m_treeAniCount == 10){
 			// Runs after the scale-and-fade of index 4 ends. The sprite is hidden and its colour
 			// set back to opaque, because TweenAlpha left it at alpha 0.
 			m_bMapAniShow = false;
@@ -347,9 +347,10 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 			StartCoroutine(oddsDisable(0.8f));
 		}
 		else if(m_iOddsAniIndex == 4){
-			// Invoked without a null check. ClickedMap must have been given a callback for any
-			// non-car, non-6 symbol.
-			m_cbSymbolAniOk();
+			// The callback is optional in ClickedMap.
+			if(m_cbSymbolAniOk != null){
+				m_cbSymbolAniOk();
+			}
 		}
 	}
 	
@@ -552,7 +553,7 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 			m_tpShineMove.enabled = true;
 		
 			m_aniSymbolShine.gameObject.SetActive(true);
-		}else{
+		}else if(m_cbSymbolAniOk != null){
 			m_cbSymbolAniOk();
 		}
 	}

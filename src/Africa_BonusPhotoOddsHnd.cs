@@ -58,6 +58,13 @@ public class Africa_BonusPhotoOddsHnd : MonoBehaviour
 
 	public void photoOddsFontAni( int symbolNum ,dgCallback OddsAniOK )
 	{
+		// A call while an animation runs puts the previous picture back and restarts the counts.
+		m_lPhotoOdds[m_iNowSymbolNum].bitmapFont = m_fontPhotoOddsB;
+		m_vecGoPhotoFrame[m_iNowSymbolNum].SetActive(false);
+		m_vecPhotoShine[m_iNowSymbolNum].gameObject.SetActive(false);
+		m_iFontChangeCount = 0;
+		m_iShineIndex = 0;
+		m_iShineCount = 0;
 		m_iNowSymbolNum = symbolNum;
 		m_cbOddsAniOk = OddsAniOK;
 		// Cancelling first means a second call restarts both loops instead of stacking extra
@@ -108,8 +115,9 @@ public class Africa_BonusPhotoOddsHnd : MonoBehaviour
 		if( m_iFontChangeCount >= 4 ){
 			m_iFontChangeCount = 0;
 			m_lPhotoOdds[m_iNowSymbolNum].bitmapFont = m_fontPhotoOddsB;
-			OddsOK();
+			// Cancelled before the callback, which may start the next animation.
 			CancelInvoke("changeFont");
+			OddsOK();
 		}
 	}
 	private void OddsOK()

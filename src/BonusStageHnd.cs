@@ -194,6 +194,7 @@ public class Africa_BonusStageHnd : MonoBehaviour
 		m_sptCar.spriteName = "STAGE_CAR_1";
 		m_goCarHeadLight.SetActive(false);
 		m_goStageOnFrame.SetActive(false);
+		m_bIsNowStage = false;
 	}
 
 	public void setAftStage()
