@@ -817,9 +817,9 @@ public class Aladdin_MainGame : MonoBehaviour
 
 	public void onLiveMoneyAdded(int money,int addMoney)
 	{
-		m_iAddMoney = addMoney;
-		// The added amount is stored and only counted into the balance once the player confirms
-		// the message.
+		m_iAddMoney += addMoney;
+		// The added amounts are summed and only counted into the balance once the player confirms
+		// a message.
 		TopViewModel.Instance().ShowMessageUI(	TopViewModel.MessageUI_Priority.Critical,
 		                                      TopViewModel.MessageUI_BtnType.OnlyConfirm,
 		                                      "LiveMoneyAdded : " + addMoney,

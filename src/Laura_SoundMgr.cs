@@ -168,8 +168,7 @@ public class Laura_SoundMgr : MonoBehaviour
 	{
 		if ( clip != null )
 		{
-			// Only the latest delayed coroutine is tracked, so StopSound cancels just that one;
-			// earlier ones still fire.
+			// Only the latest delayed coroutine is tracked; StopSound cancels every pending one.
 			m_delay = _waitToPlay(clip, delayTime, isBGM, volume, channel, volume_offset, bLoop);
 			StartCoroutine(m_delay);
 		}
@@ -230,7 +229,7 @@ public class Laura_SoundMgr : MonoBehaviour
 		}
 		if ( m_delay != null )
 		{
-			StopCoroutine( m_delay );
+			StopAllCoroutines();
 		}
 	}
 	
