@@ -1612,7 +1612,7 @@ public class Africa_MainGame : MonoBehaviour
     public void onLiveMoneyAdded(int money, int addMoney)
     {
         //這個addMoney需要被複制下來，否則會有凍結的現象
-        m_iAddMoney = addMoney;
+        m_iAddMoney += addMoney;
         TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.OnlyConfirm, "LiveMoneyAdded : " + addMoney, _addUsrMoney);
     }
 

@@ -1454,7 +1454,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     /// </summary>
     public void onLiveMoneyAdded(int money, int addMoney)
     {
-        m_iAddMoney = addMoney;
+        m_iAddMoney += addMoney;
 
         TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical,
                                               TopViewModel.MessageUI_BtnType.OnlyConfirm,
