@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the big-win mark and amount with scale tweens, then calls the callback 0.8 s after each
-/// show.
+/// Shows the big-win mark and amount with scale tweens, then calls the callback 0.8 s after the
+/// last show, unless it was hidden first.
 /// </summary>
 public class FS_BigWinNumberCtrl : MonoBehaviour {
 
@@ -50,6 +50,8 @@ public class FS_BigWinNumberCtrl : MonoBehaviour {
 
         m_WinMark.SetActive(bFlag);
         m_BigNumber.SetActive(bFlag);
+        // A pending callback belongs to the last show: hiding or showing again cancels it.
+        CancelInvoke("inv_callback");
 
 
         if (bFlag == true)
@@ -63,8 +65,6 @@ public class FS_BigWinNumberCtrl : MonoBehaviour {
             m_BigNumber_Scale_Script.PlayForward();
 
             m_FinishCb = cbFunction;
-            // Invoke is not cancelled on a repeated show, so a second call within 0.8 s can run
-            // the newer callback early.
             Invoke("inv_callback", 0.8f);
         }
     }

@@ -49,6 +49,11 @@ namespace SeasonsGreetings {
         void Update() {
         }
 
+        void OnDestroy() {
+            // The flash timer lives on the shared Call, so it goes with the bulb.
+            _ReleaseFlash();
+        }
+
         /// <summary>
         /// 顯示
         /// </summary>

@@ -255,7 +255,7 @@ namespace SeasonsGreetings {
                 obj.SetActive(true);
             }
 			//軟停用的
-			m_curIndex = UnityEngine.Random.Range(0, m_reelBet.Length - 1);
+			m_curIndex = UnityEngine.Random.Range(0, m_reelBet.Length);
 			m_beginVelocityTw.Stop();
 			m_beginVelocityTw.Start(_OnBeginVelocityFinish);
 

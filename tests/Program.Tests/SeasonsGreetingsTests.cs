@@ -119,6 +119,19 @@ public class SeasonsGreetingsTests
 	}
 
 	[Fact]
+	public void ABulbDestroyedWhileFlashingTakesItsFlashTimerAlong()
+	{
+		Spin(TwoLines);
+		Run("wait 2.5");
+		UISprite left = Go("Bulbs/Bulb1/Left").GetComponent<UISprite>();
+		UnityEngine.Object.Destroy(Go("Bulbs/Bulb1"));
+		Run("wait 0.1");
+		string frame = left.spriteName;
+		Run("wait 1");
+		Assert.Equal(frame, left.spriteName);
+	}
+
+	[Fact]
 	public void NearWinRingsLightColumnByColumnWithRisingSounds()
 	{
 		Spin(Free);
