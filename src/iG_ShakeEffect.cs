@@ -54,12 +54,14 @@ public class iG_ShakeEffect : MonoBehaviour {
 	
 	/// <summary>
 	/// If a shake is already running, bReturn keeps it and ignores this call. Otherwise the running
-	/// shake is restarted with the new settings.
+	/// shake is restarted with the new settings; a shake of another transform ends first, at zero.
 	/// </summary>
 	public void doShake(int times = -1, int offset = 2, bool bReturn = false, Transform shakeTf = null){
 		if(enabled){
 			if(bReturn){
 				return;
+			}else if(shakeTf != null && shakeTf != m_tf){
+				_doEnd();
 			}else{
 				enabled = false;
 			}

@@ -75,10 +75,11 @@ public class iG_UIResultSymbolHnd : MonoBehaviour {
 				rsInfo = m_vecResSymbolInfo[tmpIdx];
 			}else{
 				DebugConsole.LogError("指定的symbolID不在設定的資訊當中，請檢查resultSymbolHnd中的ID設定是否正確！");
+				// An unknown ID shows nothing.
+				return;
 			}
 		}
 		
-		// An unknown ID leaves rsInfo null, or at the mismatched entry, after the error is logged.
 		if(!playAnim || !rsInfo.isAnimation){
 			m_ani.ChangeSprite(rsInfo.SpriteName);
 		}else{

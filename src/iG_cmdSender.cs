@@ -26,7 +26,7 @@ public class iG_cmdSender
 	public iG_cmdSender()
 	{
 		// The static instance is still null while its own initializer runs, so local mode is
-		// decided once, from whether a ClientNetwork instance exists at startup.
+		// decided here (and again by Release), from whether a ClientNetwork instance exists.
 		if(m_Instance==null)
 		{
 			m_bUseLocal = !ClientNetwork.IsInstanceExist();
@@ -75,9 +75,8 @@ public class iG_cmdSender
 	}
 	
 	public void Release(){
-		// This also turns off local mode for the rest of the session, because the constructor
-		// never runs again.
-		m_bUseLocal = false;
+		// Local mode is decided again as the constructor does, so it holds while no ClientNetwork exists.
+		m_bUseLocal = !ClientNetwork.IsInstanceExist();
 		m_recvFunc = null;
 		m_connectSendFunc = null;
 		m_localSendFunc = null;
@@ -91,9 +90,12 @@ public class iG_cmdSender
 	//模擬傳正確資料回Client
 	private void sendFakeDataToClient(object data){
 		Command cmd = data as Command;
-		// Rewinds the read position so the receiver parses the command from its start.
+		// Rewinds the read position so the receiver parses the command from its start. A receiver
+		// released or cleared during the delay drops the reply.
 		cmd.ResetContentPosition();
-		m_recvFunc(cmd);
+		if(m_recvFunc != null){
+			m_recvFunc(cmd);
+		}
 	}
 	
 }

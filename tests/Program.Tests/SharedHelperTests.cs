@@ -24,6 +24,15 @@ public class SharedHelperTests
 		Host.Run(0.2f);
 		Assert.Same(reply, received);
 		Assert.Equal(42, received.ReadInt32());
+
+		// A reply still on its way when the sender is released is dropped.
+		System.IO.TextWriter stdout = System.Console.Out;
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try { sender.SendToClientCommand(new Command(8)); sender.Release(); Host.Run(0.2f); }
+		finally { System.Console.SetOut(stdout); }
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Same(reply, received);
 	}
 
 	[Fact]
@@ -112,5 +121,21 @@ public class SharedHelperTests
 		shake.doShake(1, 4);
 		Host.Step();
 		Assert.Equal(new Vector3(-4, 0, 0), shake.transform.localPosition);
+	}
+
+	[Fact]
+	public void ShakeOfAnotherTransformEndsTheRunningShakeAtZero()
+	{
+		iG_ShakeEffect shake = ShakeScene(out Transform target);
+		Transform other = new GameObject("other").transform;
+		shake.doShake(2, 8, false, target);
+		Host.Step();
+		shake.doShake(2, 8, false, other);
+		Assert.Equal(Vector3.zero, target.localPosition);
+		Host.Step();
+		Assert.Equal(new Vector3(-8, 0, 0), other.localPosition);
+		Host.Run(10 * Host.FrameTime);
+		Assert.Equal(Vector3.zero, target.localPosition);
+		Assert.Equal(Vector3.zero, other.localPosition);
 	}
 }
