@@ -581,13 +581,13 @@ public class ControlManager : MonoBehaviour
         string tempTable = string.Empty;
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
-            if (mGroupNameList[i].nID == index)
+            if (mGroupNameList[i].NameTable == Group.name)
             {
                 tempTable = mGroupNameList[i].NameTable;
             }
         }
-        // The given group is cloned directly rather than loaded from Resources. The clone's name
-        // comes from the last mGroupNameList entry with this index, or stays empty.
+        // The given group is cloned directly rather than loaded from Resources. The clone keeps
+        // the group's name when the group table lists it, or stays unnamed.
         GameObject obj = Instantiate(Group.gameObject) as GameObject;
         if (Group != null)
         {

@@ -244,7 +244,7 @@ public class OK2_LocalSever {
 		// Advances the script ID cyclically through 1..24: 24 % 24 + 1 = 1, and 7 % 24 + 1 = 8.
 		// The modulo comes before the +1, so the ID is never 0.
 		OK2_GlobalResource.Instance.LocalTestScriptID = OK2_GlobalResource.Instance.LocalTestScriptID%DEF_MAIN_SCRIPT_NUM + 1;
-		iG_AfterCall.Instance.call(DEF_CHGSTG_TIME, this._sendMainStg);
+		this.m_delayChtStg	= iG_AfterCall.Instance.call(DEF_CHGSTG_TIME, this._sendMainStg);
 	}
 	
 	/*

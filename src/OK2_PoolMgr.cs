@@ -189,7 +189,11 @@ public class OK2_PoolMgr : MonoBehaviour {
 	public Transform CreateBullet( int indexID, Vector3 v3Position )
 	{
 		Transform tfBullet = m_PoolBullet.Spawn( m_vecBulletPrefab[indexID] );
-		tfBullet.localPosition = v3Position;
+		// At the pool's cap no bullet is spawned and null is returned.
+		if( tfBullet != null )
+		{
+			tfBullet.localPosition = v3Position;
+		}
 		return tfBullet;
 	}
 	

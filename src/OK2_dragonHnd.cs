@@ -131,10 +131,15 @@ public class OK2_dragonHnd : MonoBehaviour
         {
             return;
         }
-        // Indexes past the end clamp to the last frame, so a late time holds the final pose.
+        // Indexes past the end clamp to the last frame, so a late time holds the final pose; an
+        // early time holds the first.
         if (index >= m_vecFrameAtlas.Count)
         {
             index = m_vecFrameAtlas.Count - 1;
+        }
+        if (index < 0)
+        {
+            index = 0;
         }
         FrameInfo fi = m_vecFrameAtlas[index];
 

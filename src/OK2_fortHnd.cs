@@ -81,7 +81,9 @@ public class OK2_fortHnd : MonoBehaviour
 	{
 		Credit = credit;
 		_updTxt();
-		OK2_PoolMgr.Instance.CreateBullet(bullet.m_cGunID, transform.localPosition).GetComponent<OK2_bulletHnd>().shoot(bullet);
+		Transform tfBullet = OK2_PoolMgr.Instance.CreateBullet(bullet.m_cGunID, transform.localPosition);
+		if (tfBullet != null)
+			tfBullet.GetComponent<OK2_bulletHnd>().shoot(bullet);
 	}
 
 	public void addWin(int win)

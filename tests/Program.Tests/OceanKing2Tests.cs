@@ -386,6 +386,44 @@ public class OceanKing2Tests
 	}
 
 	[Fact]
+	public void ADragonTimedJustBeforeItsAppearanceShowsItsFirstFrame()
+	{
+		Start();
+		OK2_dragonHnd dragon = GR.AllFishMgr.m_vecDragon[0];
+		dragon.gameObject.SetActive(true);
+		UISprite sprite = dragon.GetComponent<iG_UISpriteAnimation>().sprite;
+		dragon.setShowByTime(30f, 30f);
+		string first = sprite.spriteName;
+		dragon.setShowByTime(30f, 28.5f);
+		Assert.Equal(first, sprite.spriteName);
+	}
+
+	[Fact]
+	public void TheFishOfALoopedGroupBlastWithTheirGroupsTableID()
+	{
+		Start();
+		Run("wait 8");
+		ControlManager.sFishStatus small = Fish().First(f => f.LineID == 0), diag = Fish().First(f => f.LineID == 2);
+		iG06_BlastInfo blast = GR.AllFishMgr.makeBlastInfo(new List<ControlManager.sFishStatus> { small, diag });
+		Assert.Equal(new[] { 1, 2 }, blast.m_vecHitFishInfo.Select(h => h.m_iGroupIndexID));
+	}
+
+	[Fact]
+	public void ASkipDuringTheBreakLeavesASingleSwitchToTheScriptAfter()
+	{
+		Start();
+		Run("wait 5.2");
+		OK2_LocalSever.Instance.skipThisStg();
+		Run("wait 5");
+		// A second skip within the break starts the 15 s break again, in place of the first one's
+		OK2_LocalSever.Instance.skipThisStg();
+		Run("wait 11");
+		Assert.Equal(0, Data.m_vecMainScript[0].m_iMainScriptID);
+		Run("wait 4.2");
+		Assert.Equal(3, Data.m_vecMainScript[0].m_iMainScriptID);
+	}
+
+	[Fact]
 	public void AShotTheCreditCannotPayIsRefusedWithNoMoneyAndFiresNoBullet()
 	{
 		Start();
