@@ -94,8 +94,8 @@ namespace DraraLio
                 }
                 if (type == typeof(char))
                 {
-                    // char is carried as one signed byte, so only values 0..127 round trip.
-                    return Convert.ToChar(src.ReadInt8());
+                    // char is carried as one byte, so only values 0..255 round trip.
+                    return (char)(byte)src.ReadInt8();
                 }
                 if (type == typeof(bool))
                 {
@@ -141,7 +141,7 @@ namespace DraraLio
                         return list;
                     }
                 }
-                else if (type.BaseType == typeof(AutoFieldStrSeriable))
+                else if (type.IsSubclassOf(typeof(AutoFieldStrSeriable)))
                 {
                     object instance = Activator.CreateInstance(type);
                     AutoFieldStrSeriable autoSerializeField = instance as AutoFieldStrSeriable;
@@ -188,7 +188,7 @@ namespace DraraLio
                     {
                         throw new System.Exception("serialize failed, unsupport type: Array");
                     }
-                    else if(objType.BaseType == typeof(AutoFieldStrSeriable))
+                    else if(objType.IsSubclassOf(typeof(AutoFieldStrSeriable)))
                     {
                         AutoFieldStrSeriable tab = obj as AutoFieldStrSeriable;
                         tab.Serialize(cmd);
@@ -231,9 +231,8 @@ namespace DraraLio
                     }
                     else if(objType == typeof(char))
                     {
-                        // A char above 127 wraps to a negative sbyte and does not read back as the
-                        // same char.
-                        cmd.WriteInt8((sbyte)(char)obj);
+                        // A char above 255 does not fit the byte and throws OverflowException.
+                        cmd.WriteInt8((sbyte)Convert.ToByte((char)obj));
                     }
                     else if(objType == typeof(sbyte))
                     {

@@ -59,7 +59,11 @@ namespace DraraLio
             //更新CallItem数据
             for (int i = 0, icnt = m_exeVec.Count; i < icnt; ++i)
             {
-                m_exeVec[i].Update(passTime);
+                // An item removed earlier in this frame is null here, even if it was reused.
+                if (m_exeVec[i] != null)
+                {
+                    m_exeVec[i].Update(passTime);
+                }
             }
 
             //回收该帧已执行的次数完毕的CallItem
@@ -146,6 +150,11 @@ namespace DraraLio
             {
                 if (m_cbVec[i].cb == cb)
                 {
+                    int exeIndex = m_exeVec.IndexOf(m_cbVec[i]);
+                    if (exeIndex != -1)
+                    {
+                        m_exeVec[exeIndex] = null;
+                    }
                     m_recycle.Push(m_cbVec[i]);
                     m_cbVec.RemoveAt(i);
                     break;
@@ -158,6 +167,11 @@ namespace DraraLio
             for (int i = 0, icnt = m_cbVec.Count; i < icnt; ++i)
             {
                 m_recycle.Push(m_cbVec[i]);
+            }
+
+            for (int i = 0, icnt = m_exeVec.Count; i < icnt; ++i)
+            {
+                m_exeVec[i] = null;
             }
 
             m_cbVec.Clear();

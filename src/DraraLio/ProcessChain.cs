@@ -38,9 +38,9 @@ namespace DraraLio
                 return;
             }
 
-            // A null array, a null entry or a repeated delegate rejects the whole chain and leaves
-            // the state unchanged.
-            if(chain == null)
+            // A null or empty array, a null entry or a repeated delegate rejects the whole chain and
+            // leaves the state unchanged.
+            if(chain == null || chain.Length == 0)
             {
                 return;
             }
@@ -86,7 +86,6 @@ namespace DraraLio
             
             m_state = STATE_PLAY;
             m_curIndex = 0;
-            // An empty array passes the checks, so Start would fail on index 0.
             m_chain[m_curIndex].Invoke();
         }
         

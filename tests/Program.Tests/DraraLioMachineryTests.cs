@@ -65,6 +65,20 @@ public class DraraLioMachineryTests
 	}
 
 	[Fact]
+	public void CallSkipsItemsRemovedEarlierInTheFrameEvenWhenTheirItemIsReused()
+	{
+		var log = new List<string>();
+		Action<ICallItem> b = item => log.Add("b"), c = item => log.Add("c"), d = item => log.Add("d");
+		Call.instance.AddUpdate(item => { log.Add("a"); Call.instance.Remove(b); Call.instance.Remove(d); Call.instance.NextUpdate(c); }, 1);
+		Call.instance.AddUpdate(b);
+		Call.instance.AddUpdate(d);
+		Call.instance.CallItemUpdate(40);
+		Assert.Equal(new[] { "a" }, log);
+		Call.instance.CallItemUpdate(40);
+		Assert.Equal(new[] { "a", "c" }, log);
+	}
+
+	[Fact]
 	public void ProcessChainRunsItsStepsInOrderAndWrapsAround()
 	{
 		var chain = new ProcessChain();
