@@ -334,6 +334,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 		ResetListOfResult(true);
 		
 		goNextStage	=	false;
+		isFirstBeginDone	=	false;
 		
 		for(int i=0; i<m_KeyObj.Length; i++)
 		{
@@ -343,7 +344,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 		gameObject.SetActive(false);
 		
 		m_GateAnime.RebuildSpriteList();
-		m_GateAnime.ResetToBeginning(false);
+		m_GateAnime.ResetToBeginning(false, false);
 		m_GateAnime.ChangeSprite(0);
 		GetComponent<TweenAlpha>().ResetToBeginning();
 		UnLockAllBtn();

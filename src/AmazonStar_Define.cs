@@ -259,7 +259,7 @@ public enum AS_ManagerState
 		// M1_FREESPINS_TURN_FUZZY_FAST
 		new AmazonStar_AnimeInfo("sun_animNormal_re", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_08_SUNANIMNORMAL, "sunanimNormal_", 120, 60, 0, -1),
 		new AmazonStar_AnimeInfo("sun_animNormal_loop", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_08_SUNANIMNORMAL, "sunanimNormal_", 60, 120, 0, -1),
-		new AmazonStar_AnimeInfo("wizard_animNormal_re", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_08_SUNANIMNORMAL, "wizard_animNormal_", 32, 17, 0, -1),
+		new AmazonStar_AnimeInfo("wizard_animNormal_re", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_06_WIZARDANIMNORMAL, "wizard_animNormal_", 32, 17, 0, -1),
 		new AmazonStar_AnimeInfo("wizard_animNormal_loop", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_06_WIZARDANIMNORMAL, "wizard_animNormal_", 17, 32, 0, -1),
 		new AmazonStar_AnimeInfo("frog_animNormal", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_00_FROG, "frog_animNormal_", 0, 29, 0, -1),
 		new AmazonStar_AnimeInfo("monkey_animNormal", (int)SlotGameAtlasIndex.SLOG_GAME_ATLAS_01_MONKEY, "monkey_animNormal_", 0, 29, 0, -1),

@@ -54,7 +54,7 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 		bool isNotPlayingFast = true;
 
 		// Wraps past the last entry of m_fakeWheel.
-		if (indexOfNowAnime == m_fakeWheel.Count)
+		if (indexOfNowAnime >= m_fakeWheel.Count)
 		{
 			indexOfNowAnime = 0;
 		}

@@ -88,7 +88,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
         bool needPlayRunStopAnime = true;
 
         //無限旋轉輪帶控制
-        if (indexOfNowAnime == m_fakeWheel.Count)
+        if (indexOfNowAnime >= m_fakeWheel.Count)
         {
             indexOfNowAnime = 0;
         }

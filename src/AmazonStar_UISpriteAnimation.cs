@@ -90,7 +90,7 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
     public int m_LoopTime
     {
         get { return mLoopTime; }
-        set { mLoopTime = value; }
+        set { mLoopTime = value; mLoopTimeNow = value; }
     }
 
     public int m_iSpFrame
@@ -285,6 +285,8 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
             if (mLoopTimeNow <= 0)
             {
                 mActive = false;
+                // The count starts again for the next play.
+                mLoopTimeNow = mLoopTime;
             }
         }
 
@@ -347,6 +349,7 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
     public void JustPlay()
     {
         mActive = true;
+        enabled = true;
     }
 
     /// <summary>
@@ -357,6 +360,7 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
 
         m_callback = callback;
         mActive = true;
+        enabled = true;
     }
 
     /// <summary>
@@ -367,6 +371,7 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
         m_Loop = bLoop;
         m_callback = callback;
         mActive = true;
+        enabled = true;
     }
 
 
@@ -460,6 +465,7 @@ public class AmazonStar_UISpriteAnimation : MonoBehaviour
             if (m_Snap) mSprite.MakePixelPerfect();
         }
         mActive = play;
+        enabled = true;
     }
 
     /// <summary>

@@ -179,6 +179,23 @@ public class AmazonStarTests
 	}
 
 	[Fact]
+	public void TheGoldRewardsBigSunPlaysInEveryTemple()
+	{
+		UISprite sun = ((AmazonStar_Bouns03_GameControl)M.bounsManager.m_bounsLvControl[2]).m_bouns03_RewardEffectControl.m_bigSun.GetComponent<UISprite>();
+		for (int temple = 0; temple < 2; temple++)
+		{
+			IntoFeature("0 0 0");
+			Run("deal 32", "click Totem0", "wait 6", "deal 32", "click Statue0", "wait 6", "deal 32", "click GoldStatue1");
+			// The big sun runs through its frames once the reward starts, the second time too.
+			var frames = new System.Collections.Generic.HashSet<string>();
+			for (int i = 0; i < 30 * 8; i++) { Host.Step(); frames.Add(sun.spriteName); }
+			Assert.Contains("bigSun_003", frames);
+			Run("wait 10", "click TakeBtn", "wait 1");
+		}
+		Assert.Equal(AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN, M.GetGameStateNow);
+	}
+
+	[Fact]
 	public void GameOverInTheTempleEndsItWithTheWinSoFar()
 	{
 		IntoFeature("0 0 0");
