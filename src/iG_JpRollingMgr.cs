@@ -89,7 +89,7 @@ public class iG_JpRollingMgr {
 
 		float diff = to - from;
 		float absDiff = Math.Abs(diff);
-		bool AddType = diff>=0 ? true: false;
+		bool AddType = diff>=0;
 
 		try{
 			float range, move, val;

@@ -36,7 +36,6 @@ public class iG_RatioCtrl{
 	
 	public int CentToCredit(float _cent, int ratio = -1){
 		
-		int tmp=0;
 		if(_cent==0)
 			return 0;
 		
@@ -48,8 +47,7 @@ public class iG_RatioCtrl{
 			}
 		}
 		// Integer truncation drops any remainder, e.g. 250 cents at ratio 100 gives 2 credits.
-		tmp=(int)(_cent/ratio);
-		return tmp;
+		return (int)(_cent/ratio);
 	}
 
 	//-------------------------
