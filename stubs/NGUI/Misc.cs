@@ -115,7 +115,7 @@ public static class NGUITools
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		Transform t = go.transform;
 		t.parent = parent.transform;
 		t.localPosition = Vector3.zero;
