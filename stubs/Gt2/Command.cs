@@ -27,9 +27,9 @@ namespace Gt2.Common
 
 		public void ResetContentPosition() { m_iReadPos = 0; }
 
-		BinaryWriter W { get { m_content.Position = m_content.Length; return m_writer; } }
+		BinaryWriter Writer { get { m_content.Position = m_content.Length; return m_writer; } }
 
-		T R<T>(Func<BinaryReader, T> read)
+		T Read<T>(Func<BinaryReader, T> read)
 		{
 			m_content.Position	= m_iReadPos;
 			T value				= read(m_reader);
@@ -37,25 +37,25 @@ namespace Gt2.Common
 			return value;
 		}
 
-		public void WriteInt8(sbyte v)		{ W.Write(v); }
-		public void WriteUint8(byte v)		{ W.Write(v); }
-		public void WriteInt16(short v)		{ W.Write(v); }
-		public void WriteUint16(ushort v)	{ W.Write(v); }
-		public void WriteInt32(int v)		{ W.Write(v); }
-		public void WriteUint32(uint v)		{ W.Write(v); }
-		public void WriteFloat(float v)		{ W.Write(v); }
-		public void WriteDouble(double v)	{ W.Write(v); }
-		public void WriteBoolean(bool v)	{ W.Write(v); }
+		public void WriteInt8(sbyte v)		{ Writer.Write(v); }
+		public void WriteUint8(byte v)		{ Writer.Write(v); }
+		public void WriteInt16(short v)		{ Writer.Write(v); }
+		public void WriteUint16(ushort v)	{ Writer.Write(v); }
+		public void WriteInt32(int v)		{ Writer.Write(v); }
+		public void WriteUint32(uint v)		{ Writer.Write(v); }
+		public void WriteFloat(float v)		{ Writer.Write(v); }
+		public void WriteDouble(double v)	{ Writer.Write(v); }
+		public void WriteBoolean(bool v)	{ Writer.Write(v); }
 
-		public sbyte ReadInt8()			{ return R(r => r.ReadSByte()); }
-		public byte ReadUint8()			{ return R(r => r.ReadByte()); }
-		public short ReadInt16()		{ return R(r => r.ReadInt16()); }
-		public ushort ReadUint16()		{ return R(r => r.ReadUInt16()); }
-		public int ReadInt32()			{ return R(r => r.ReadInt32()); }
-		public uint ReadUint32()		{ return R(r => r.ReadUInt32()); }
-		public float ReadFloat()		{ return R(r => r.ReadSingle()); }
-		public double ReadDouble()		{ return R(r => r.ReadDouble()); }
-		public bool ReadBoolean()		{ return R(r => r.ReadBoolean()); }
+		public sbyte ReadInt8()			{ return Read(r => r.ReadSByte()); }
+		public byte ReadUint8()			{ return Read(r => r.ReadByte()); }
+		public short ReadInt16()		{ return Read(r => r.ReadInt16()); }
+		public ushort ReadUint16()		{ return Read(r => r.ReadUInt16()); }
+		public int ReadInt32()			{ return Read(r => r.ReadInt32()); }
+		public uint ReadUint32()		{ return Read(r => r.ReadUInt32()); }
+		public float ReadFloat()		{ return Read(r => r.ReadSingle()); }
+		public double ReadDouble()		{ return Read(r => r.ReadDouble()); }
+		public bool ReadBoolean()		{ return Read(r => r.ReadBoolean()); }
 
 		// A string is its byte count (uint16) and then its bytes in the given encoding.
 		static Encoding EncodingOf(StringType type) { return type == StringType.WIDE ? Encoding.Unicode : Encoding.UTF8; }
@@ -64,13 +64,13 @@ namespace Gt2.Common
 		{
 			byte[] bytes = EncodingOf(type).GetBytes(s);
 			WriteUint16((ushort) bytes.Length);
-			W.Write(bytes);
+			Writer.Write(bytes);
 		}
 
 		public string ReadString(StringType type)
 		{
 			int count = ReadUint16();
-			return EncodingOf(type).GetString(R(r => r.ReadBytes(count)));
+			return EncodingOf(type).GetString(Read(r => r.ReadBytes(count)));
 		}
 
 		public void WriteObject<T>(T obj) where T : Serializable, new() { WriteValue(obj); }
