@@ -75,10 +75,9 @@ namespace SeasonsGreetings {
             _ReleaseFlash();
 
             Show(true);
-            var leftBulb = m_leftBulb;
             var frameName = m_framesName[FRAME_NORMAL];
             m_rightBulb.spriteName = frameName;
-            leftBulb.spriteName = frameName;
+            m_leftBulb.spriteName = frameName;
         }
 
         /// <summary>
@@ -88,10 +87,9 @@ namespace SeasonsGreetings {
             _ReleaseFlash();
 
             Show(true);
-            var leftBulb = m_leftBulb;
             var frameName = m_framesName[FRAME_LIGHT];
             m_rightBulb.spriteName = frameName;
-            leftBulb.spriteName = frameName;
+            m_leftBulb.spriteName = frameName;
         }
 
         /// <summary>
@@ -101,10 +99,9 @@ namespace SeasonsGreetings {
             _ReleaseFlash();
 
             Show(true);
-            var leftBulb = m_leftBulb;
             var frameName = m_framesName[FRAME_DARK];
             m_rightBulb.spriteName = frameName;
-            leftBulb.spriteName = frameName;
+            m_leftBulb.spriteName = frameName;
         }
 
         /// <summary>
@@ -117,10 +114,9 @@ namespace SeasonsGreetings {
             Call.instance.Remove(_OnFlash);
             Call.instance.AddTimeUpdate(_OnFlash, 0, 200, null);
 
-            var leftBulb = m_leftBulb;
             var frameName = m_framesName[FRAME_LIGHT];
             m_rightBulb.spriteName = frameName;
-            leftBulb.spriteName = frameName;
+            m_leftBulb.spriteName = frameName;
         }
         /// <summary>
         /// Toggles between the light and dark frames. A tick that runs after _ReleaseFlash is
@@ -134,15 +130,13 @@ namespace SeasonsGreetings {
             // Only the left sprite is inspected, which relies on both halves always being set
             // together.
             if (m_leftBulb.spriteName == m_framesName[FRAME_LIGHT]) {
-                var leftBulb = m_leftBulb;
                 var frameName = m_framesName[FRAME_DARK];
                 m_rightBulb.spriteName = frameName;
-                leftBulb.spriteName = frameName;
+                m_leftBulb.spriteName = frameName;
             } else {
-                var leftBulb = m_leftBulb;
                 var frameName = m_framesName[FRAME_LIGHT];
                 m_rightBulb.spriteName = frameName;
-                leftBulb.spriteName = frameName;
+                m_leftBulb.spriteName = frameName;
             }
         }
         void _ReleaseFlash() { 
