@@ -23,7 +23,7 @@ namespace SeasonsGreetings {
         float m_velocity;
         GoAdaptor m_symbolsPanel;
 
-		int[] m_reelBet;
+		int[] m_reelStrip;
 		string[] m_reelIdToSpriteName;
 
 		int m_curIndex;
@@ -65,11 +65,11 @@ namespace SeasonsGreetings {
                 // The middle slot symbol is matched against the sprite name table. The first
                 // matching id is returned.
                 var spriteName = m_slotSymbols[1].GetComponent<UISprite>().spriteName;
-                for (int tmp = 0; tmp < m_reelIdToSpriteName.Length; tmp++)
+                for (int i = 0; i < m_reelIdToSpriteName.Length; i++)
                 {
-                    if (m_reelIdToSpriteName[tmp] == spriteName)
+                    if (m_reelIdToSpriteName[i] == spriteName)
                     {
-                        return tmp;
+                        return i;
                     }
                 }
                 return -1;
@@ -83,14 +83,14 @@ namespace SeasonsGreetings {
 
         public GoAdaptor symbolsPanel { get { return m_symbolsPanel; } }
 
-        public RealSpinCtl(GameObject symbolsPanel, GameObject[] slotSymbolsObj, int[] viewableIndex, int[] reelBet, string[] reelIdToSpriteName, /*软停相关*/ float switchCellPy, float switchFloorPy, float switchOffsetY) {
+        public RealSpinCtl(GameObject symbolsPanel, GameObject[] slotSymbolsObj, int[] viewableIndex, int[] reelStrip, string[] reelIdToSpriteName, /*软停相关*/ float switchCellPy, float switchFloorPy, float switchOffsetY) {
             m_state = STATE_NONE;
             m_slotSymbols = slotSymbolsObj;
             m_viewableIndex = viewableIndex;
             m_symbolsPanel = new GoAdaptor(symbolsPanel);
 
             /*软停相关*/
-			m_reelBet = reelBet;
+			m_reelStrip = reelStrip;
 			m_reelIdToSpriteName = reelIdToSpriteName;
 			m_switchCellPy = switchCellPy;
 			m_switchFloorPy = switchFloorPy;
@@ -186,11 +186,11 @@ namespace SeasonsGreetings {
 			// Wraps by one lap either way.
 			if (indexValue < 0)
 			{
-				indexValue += m_reelBet.Length;
+				indexValue += m_reelStrip.Length;
 			}
-			else if (indexValue >= m_reelBet.Length)
+			else if (indexValue >= m_reelStrip.Length)
 			{
-				indexValue -= m_reelBet.Length;
+				indexValue -= m_reelStrip.Length;
 			}
 
 			return indexValue;
@@ -200,7 +200,7 @@ namespace SeasonsGreetings {
         /// 已經判斷是否有需要刷新硬停和變化圖面位置，但是滾輪會有慣性，或許有必要重製位置
         /// </summary>
         void _CheckUpdatePanelSpriteFace() {
-			bool incri = false;
+			bool beInRange = false;
 			bool needsChange = false;
 			// Loops until the panel is within the thresholds, so a large velocity can move several
 			// cells in one frame.
@@ -220,10 +220,10 @@ namespace SeasonsGreetings {
 				}
 				else
 				{
-					incri = true;
+					beInRange = true;
 				}
 				m_curIndex = _GetSafeMoveIndex(m_curIndex);
-			} while (!incri);
+			} while (!beInRange);
 
 			if (needsChange)
 			{
@@ -232,8 +232,8 @@ namespace SeasonsGreetings {
 					GameObject go = m_slotSymbols[k];
 					// Slot k shows the strip entry k places after m_curIndex. This relies on the
 					// slot count being no more than the strip length plus one.
-					int realBetIndex = _GetSafeMoveIndex(m_curIndex + k);
-					string spriteName = m_reelIdToSpriteName[m_reelBet[realBetIndex]];
+					int stripIndex = _GetSafeMoveIndex(m_curIndex + k);
+					string spriteName = m_reelIdToSpriteName[m_reelStrip[stripIndex]];
 
 					if (spriteName != go.GetComponent<UISprite>().spriteName)
 					{
@@ -255,7 +255,7 @@ namespace SeasonsGreetings {
                 obj.SetActive(true);
             }
 			//軟停用的
-			m_curIndex = UnityEngine.Random.Range(0, m_reelBet.Length);
+			m_curIndex = UnityEngine.Random.Range(0, m_reelStrip.Length);
 			m_beginVelocityTw.Stop();
 			m_beginVelocityTw.Start(_OnBeginVelocityFinish);
 
@@ -280,12 +280,12 @@ namespace SeasonsGreetings {
 			m_spinResult = resultIds;
 			m_finishCb = finishCb;
 
-			for (int kk = 0; kk < resultIds.Length; kk++)
+			for (int i = 0; i < resultIds.Length; i++)
 			{
 				// resultIds gives one entry per slot symbol, and the reel face is set before the
 				// stop tween moves into place.
-				string spriteName = m_reelIdToSpriteName[resultIds[kk]];
-				GameObject go = m_slotSymbols[kk];
+				string spriteName = m_reelIdToSpriteName[resultIds[i]];
+				GameObject go = m_slotSymbols[i];
 				go.GetComponent<UISprite>().spriteName = spriteName;
 			}
 
