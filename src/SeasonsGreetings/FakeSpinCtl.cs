@@ -142,8 +142,8 @@ namespace SeasonsGreetings {
             }
 
             string[] spriteNames = new string[resultIds.Length];
-            for (int tmp = 0; tmp < spriteNames.Length; tmp++) {
-                spriteNames[tmp] = Define.TRANS_SYMBOL_ID_TO_SPRITE_NAME[resultIds[tmp]];
+            for (int i = 0; i < spriteNames.Length; i++) {
+                spriteNames[i] = Define.TRANS_SYMBOL_ID_TO_SPRITE_NAME[resultIds[i]];
             }
 
             m_symbolId = resultIds;
