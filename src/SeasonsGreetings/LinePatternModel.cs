@@ -124,13 +124,13 @@ namespace SeasonsGreetings {
             // m_lineNo starts at 1. Lamps and lines are indexed modulo 9, so line 10 reuses lamp
             // 0, while LINE_DEF uses the full index.
             int dataIndex = m_playScript[m_showIndex].m_lineNo - 1;
-            m_lineVec[dataIndex % 9].Show(true);
-            m_bulbVec[dataIndex % 9].SetLight();
+            m_lineVec[dataIndex % SG_GameApp.LINE_COUNT].Show(true);
+            m_bulbVec[dataIndex % SG_GameApp.LINE_COUNT].SetLight();
             int[] lineData = Define.LINE_DEF[dataIndex];
             // Only the first m_lineLen cells of the line's pattern are lit; the others stay
             // dimmed.
-            for (int tmp = 0; tmp < m_playScript[m_showIndex].m_lineLen; tmp++) {
-                m_gridSymbol[lineData[tmp]].SetSymbolDark(false);
+            for (int i = 0; i < m_playScript[m_showIndex].m_lineLen; i++) {
+                m_gridSymbol[lineData[i]].SetSymbolDark(false);
             }
             // Each line's win is added to the bar as it is shown.
             SG_GameApp.instance.btnBarCtl.AddSlotBarWinMoney(m_playScript[m_showIndex].m_lineWin, true);
@@ -158,14 +158,14 @@ namespace SeasonsGreetings {
 
             //播放賠燈閃爍
             //顯示框框及播放
-            for (int tmp = 0; tmp < m_playScript.Count; tmp++) {
-                int dataIndex = m_playScript[tmp].m_lineNo - 1;
-                m_bulbVec[dataIndex % 9].Flash();
+            for (int i = 0; i < m_playScript.Count; i++) {
+                int dataIndex = m_playScript[i].m_lineNo - 1;
+                m_bulbVec[dataIndex % SG_GameApp.LINE_COUNT].Flash();
                 int[] lineData = Define.LINE_DEF[dataIndex];
-                for (int tmp2 = 0; tmp2 < m_playScript[tmp].m_lineLen; tmp2++) {
-                    m_frameVec[lineData[tmp2]].Show(true);
-                    m_frameVec[lineData[tmp2]].Play();
-                    m_gridSymbol[lineData[tmp2]].PlaySymbolEffect();
+                for (int j = 0; j < m_playScript[i].m_lineLen; j++) {
+                    m_frameVec[lineData[j]].Show(true);
+                    m_frameVec[lineData[j]].Play();
+                    m_gridSymbol[lineData[j]].PlaySymbolEffect();
                 }
             }
 
@@ -175,10 +175,10 @@ namespace SeasonsGreetings {
                 if (prizeType == 6 || prizeType == 5 || prizeType == 4) {
                     // 15 cells correspond to the 5x3 grid. Free-game symbols anywhere are lit and
                     // animated too.
-                    for (int tmp3 = 0; tmp3 < 15; tmp3++) {
-                        if (SG_GameApp.instance.m_cmdMainSpinAck.m_mainReelFace[tmp3] == (int)SeasonsGreetings.Define.FREE_GAME_NUMBER.SYMBOL_ID) {
-                            m_gridSymbol[tmp3].SetSymbolDark(false);
-                            m_gridSymbol[tmp3].PlaySymbolEffect();
+                    for (int cell = 0; cell < 15; cell++) {
+                        if (SG_GameApp.instance.m_cmdMainSpinAck.m_mainReelFace[cell] == (int)Define.FREE_GAME_NUMBER.SYMBOL_ID) {
+                            m_gridSymbol[cell].SetSymbolDark(false);
+                            m_gridSymbol[cell].PlaySymbolEffect();
                         }
                     }
                     SoundPlayer.Play(Sound.instance.SD_22Win);
@@ -196,10 +196,10 @@ namespace SeasonsGreetings {
         }
 
         void _DelayPlayBonusSymbol() {
-            for (int tmp = 0; tmp < 15; tmp++) {
-                if (SG_GameApp.instance.m_cmdMainSpinAck.m_mainReelFace[tmp] == (int)SeasonsGreetings.Define.FREE_GAME_NUMBER.SYMBOL_ID) {
-                    m_gridSymbol[tmp].SetSymbolDark(false);
-                    m_gridSymbol[tmp].PlaySymbolEffect();
+            for (int cell = 0; cell < 15; cell++) {
+                if (SG_GameApp.instance.m_cmdMainSpinAck.m_mainReelFace[cell] == (int)Define.FREE_GAME_NUMBER.SYMBOL_ID) {
+                    m_gridSymbol[cell].SetSymbolDark(false);
+                    m_gridSymbol[cell].PlaySymbolEffect();
                 }
             }
             SoundPlayer.Play(Sound.instance.SD_22Win);
@@ -255,14 +255,14 @@ namespace SeasonsGreetings {
                     // Total win divided by total bet picks the sound. A five-of-a-kind line under
                     // 10 times the bet still plays the symbol sound, below 5 times plays the
                     // smallest sound, below 10 the small one, and 10 or more the symbol sound.
-                    double money = SG_GameApp.instance.mainGameStage.totalWin / SG_GameApp.instance.mainGameStage.totalBet;
-                    if (money < 10 && SG_GameApp.instance.m_cmdMainSpinAck.m_lineInfo[maxIndex].m_lineLen == 5) {
+                    double winRatio = SG_GameApp.instance.mainGameStage.totalWin / SG_GameApp.instance.mainGameStage.totalBet;
+                    if (winRatio < 10 && SG_GameApp.instance.m_cmdMainSpinAck.m_lineInfo[maxIndex].m_lineLen == 5) {
                         _PlaySymbolWinSound(maxSymbol);
 
-                    } else if (money < 5) {
+                    } else if (winRatio < 5) {
                         SoundPlayer.Play(Sound.instance.SD_23SSmall, true);
 
-                    } else if (money < 10) {
+                    } else if (winRatio < 10) {
                         SoundPlayer.Play(Sound.instance.SD_23Small, true);
 
                     } else {
