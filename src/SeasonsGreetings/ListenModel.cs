@@ -37,7 +37,7 @@ namespace SeasonsGreetings
 
         int m_state;
 
-        List<ListenFrame> m_vec;
+        List<ListenFrame> m_frameVec;
         int m_hitCounter;    //聽牌機會次數
 
         public ListenModel()
@@ -57,13 +57,13 @@ namespace SeasonsGreetings
 
             // Requires "Panel150_ListenFrame" with children named starting with "f". They are
             // sorted by x then y so that a list index matches a reel id.
-            GameObject fJson = GameObject.Find("Panel150_ListenFrame");
-            GameObject[] gos = Utility.FindChildsStartWithName(fJson, "f");
+            GameObject framePanel = GameObject.Find("Panel150_ListenFrame");
+            GameObject[] gos = Utility.FindChildsStartWithName(framePanel, "f");
             Array.Sort(gos, Utility.SortGameObjectByXThenY);
-            m_vec = new List<ListenFrame>();
-            for (int tmp = 0; tmp < gos.Length; tmp++)
+            m_frameVec = new List<ListenFrame>();
+            for (int i = 0; i < gos.Length; i++)
             {
-                m_vec.Add(new ListenFrame(gos[tmp]));
+                m_frameVec.Add(new ListenFrame(gos[i]));
             }
             m_hitCounter = 0;
             m_state = STATE_READY;
@@ -75,9 +75,9 @@ namespace SeasonsGreetings
         public void Reset()
         {
             m_state = STATE_READY;
-            foreach (var page in m_vec)
+            foreach (var frame in m_frameVec)
             {
-                page.Show(false);
+                frame.Show(false);
             }
             m_hitCounter = 0;
         }
@@ -87,9 +87,9 @@ namespace SeasonsGreetings
             m_state = STATE_READY;
             // Unlike Reset, Release also stops all playing sound.
             SoundPlayer.StopSound();
-            foreach (var page in m_vec)
+            foreach (var frame in m_frameVec)
             {
-                page.Show(false);
+                frame.Show(false);
             }
             m_hitCounter = 0;
         }
@@ -107,31 +107,31 @@ namespace SeasonsGreetings
 
                 case STATE_READY:
                     m_state = STATE_HIT_1;
-                    m_vec[id].Show(true);
-                    m_vec[id].Play1();
+                    m_frameVec[id].Show(true);
+                    m_frameVec[id].Play1();
                     m_hitCounter++;
                     SoundPlayer.Play(Sound.instance.SD_b1);
                     break;
 
                 case STATE_HIT_1:
                     m_state = STATE_LISTENING;
-                    m_vec[id].Show(true);
-                    m_vec[id].Play1();
+                    m_frameVec[id].Show(true);
+                    m_frameVec[id].Play1();
                     m_hitCounter++;
                     SoundPlayer.Play(Sound.instance.SD_b2);
                     break;
 
                 case STATE_LISTENING:
                     m_state = STATE_LISTEN_SUCCESSED;
-                    m_vec[id].Show(true);
-                    m_vec[id].Play2();
+                    m_frameVec[id].Show(true);
+                    m_frameVec[id].Play2();
                     m_hitCounter++;
                     SoundPlayer.Play(Sound.instance.SD_b3);
                     break;
 
                 case STATE_LISTEN_SUCCESSED:
-                    m_vec[id].Show(true);
-                    m_vec[id].Play2();
+                    m_frameVec[id].Show(true);
+                    m_frameVec[id].Play2();
                     m_hitCounter++;
                     // Counts above 5 still show the ring but play no sound.
                     if (m_hitCounter == 4)
