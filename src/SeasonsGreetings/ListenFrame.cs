@@ -26,17 +26,17 @@ namespace SeasonsGreetings {
 
         void _AddShadown(GameObject src) {
             UISprite curSprite = src.GetComponent<UISprite>();
-            UISprite srcObj = NGUITools.AddSprite(src, curSprite.atlas, curSprite.spriteName);
-            srcObj.name = "shadow";
-            srcObj.depth = curSprite.depth - 1;
-            srcObj.width = curSprite.width;
-            srcObj.height = curSprite.height;
-            srcObj.color = new Color(0, 0, 0, 180f/255);
-            Vector3 current = srcObj.gameObject.transform.localPosition;
+            UISprite shadow = NGUITools.AddSprite(src, curSprite.atlas, curSprite.spriteName);
+            shadow.name = "shadow";
+            shadow.depth = curSprite.depth - 1;
+            shadow.width = curSprite.width;
+            shadow.height = curSprite.height;
+            shadow.color = new Color(0, 0, 0, 180f/255);
+            Vector3 current = shadow.gameObject.transform.localPosition;
             current.x = 4;
             current.y = -3;
-            srcObj.gameObject.transform.localPosition = current;
-            srcObj.gameObject.SetActive(true);
+            shadow.gameObject.transform.localPosition = current;
+            shadow.gameObject.SetActive(true);
         }
 
 
