@@ -64,8 +64,7 @@ namespace SeasonsGreetings {
             //特效重設參考數
             m_src.x = m_originalX;
 
-            double[][] tweenCurve;
-            tweenCurve = new double[][] { new double[] { 0.01, -0.50 }, new double[] { 0.75, 0.29 }, new double[] { 0.90, 0.08 } };
+            double[][] tweenCurve = new double[][] { new double[] { 0.01, -0.50 }, new double[] { 0.75, 0.29 }, new double[] { 0.90, 0.08 } };
             // Slides in from 1200 units to the left over 800 ms, while alpha fades in over 500 ms.
             m_tw.PushTween(0, m_src, "x", m_src.x - 1200, m_src.x, 0, 800, null, tweenCurve);
 
