@@ -516,7 +516,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
 
         setNormalSymbolShowActive(true);
         setFakeSpinShowActive(false);
-        ctrlReelScript[CENTER_SYMBOL_INDEX].spriteName = conAllSymbolSpriteName[(int)symbol_sprite_index];
+        ctrlReelScript[CENTER_SYMBOL_INDEX].spriteName = conAllSymbolSpriteName[symbol_sprite_index];
     }
 
 
@@ -619,7 +619,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             ctrlReelScript[i].spriteName = conAllSymbolSpriteName[nChoice];
         }
 
-        ctrlReelScript[CENTER_SYMBOL_INDEX].spriteName = conAllSymbolSpriteName[(int)result_symbol_index];
+        ctrlReelScript[CENTER_SYMBOL_INDEX].spriteName = conAllSymbolSpriteName[result_symbol_index];
     }
 
     //中間會顯示正常圖案，假輪圖案會轉到正位，拉回到正常界面位置
