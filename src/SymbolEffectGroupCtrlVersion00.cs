@@ -31,10 +31,10 @@ public class SymbolEffectGroupCtrlVersion00 : MonoBehaviour {
 		goEffectGroupData[nIndex].SetActive( true );	//開啟顯示
 
 		//暫停動畫
-		SymbolEffectlVersion00 Data= (SymbolEffectlVersion00) goEffectGroupData[nIndex].GetComponent("SymbolEffectlVersion00") ;
+		SymbolEffectlVersion00 effect= (SymbolEffectlVersion00) goEffectGroupData[nIndex].GetComponent("SymbolEffectlVersion00") ;
 		// Pausing first makes IsPlaying false, so PlayAnimation does not reject the restart.
-		Data.setPause();
-		Data.PlayAnimation();
+		effect.setPause();
+		effect.PlayAnimation();
 	}
 
 }
