@@ -77,8 +77,8 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
         public int nState;                      //狀態
         public int nCounter;                    //計數
 
-        public int nDelayACnt;                  //真假輪啟動延遲
-        public int nDelayBCnt;                  //自動停輪延遲
+        public int nStartDelayCnt;              //真假輪啟動延遲
+        public int nAutoStopDelayCnt;           //自動停輪延遲
         public int nDelayCCnt;                  //保留(真輪啟動延遲時，可以直接停輪)
 
         public bool bGetResultFlag;             //設定開獎結果圖片index
@@ -105,8 +105,8 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             nState = 0; //狀態
             nCounter = 0; //計數
 
-            nDelayACnt = 0; //真假輪啟動延遲
-            nDelayBCnt = 0; //自動停輪延遲
+            nStartDelayCnt = 0; //真假輪啟動延遲
+            nAutoStopDelayCnt = 0; //自動停輪延遲
             nDelayCCnt = 0; //保留(真輪啟動延遲時，可以直接停輪)
 
             bGetResultFlag = false; //設定開獎結果圖片index
@@ -234,9 +234,9 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             if (stcSpinVar.nState == (int)enumSpinState.RunFakeSpin)
             {
                 //等前一顆啟動才開始變
-                if (stcSpinVar.nDelayACnt > 0)
+                if (stcSpinVar.nStartDelayCnt > 0)
                 {
-                    stcSpinVar.nDelayACnt--;
+                    stcSpinVar.nStartDelayCnt--;
                     return;
                 }
 
@@ -264,7 +264,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             else if (stcSpinVar.nState == (int)enumSpinState.StopFakeSpin)
             {
                 //假輪未結束
-                if (stcSpinVar.nDelayBCnt >= 0 && stcSpinVar.nCounter == 0)
+                if (stcSpinVar.nAutoStopDelayCnt >= 0 && stcSpinVar.nCounter == 0)
                 {
                     ctrlFakeSpinSprite.spriteName = getFakeSpinSpriteName();
 
@@ -272,19 +272,19 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
                     //直接停輪
                     if (stcSpinVar.bDirectStop == true)
                     {
-                        stcSpinVar.nDelayBCnt = 0; //清除計數器
+                        stcSpinVar.nAutoStopDelayCnt = 0; //清除計數器
                     }
 
-                    if (stcSpinVar.nDelayBCnt > 0)
+                    if (stcSpinVar.nAutoStopDelayCnt > 0)
                     {
-                        stcSpinVar.nDelayBCnt--;
+                        stcSpinVar.nAutoStopDelayCnt--;
                         return;
                     }
                 }
 
                 // Arms the stop sound once the auto-stop delay reaches zero; bIsFakeSpinStopReel
                 // or bIsFakeSpinDirectStopReel then consume it by moving the value to 2.
-                if (stcSpinVar.nDelayBCnt == 0)
+                if (stcSpinVar.nAutoStopDelayCnt == 0)
                 {
                     //改變 stcSpinVar.nTouchSoundForReelStop 為 1
                     if (stcSpinVar.nTouchSoundForReelStop == 0)
@@ -372,9 +372,9 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             if (stcSpinVar.nState == (int)enumSpinState.RunFakeSpin)
             {
                 //等前一顆啟動才開始變
-                if (stcSpinVar.nDelayACnt > 0)
+                if (stcSpinVar.nStartDelayCnt > 0)
                 {
-                    stcSpinVar.nDelayACnt--;
+                    stcSpinVar.nStartDelayCnt--;
                     return;
                 }
 
@@ -399,18 +399,18 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
             else if (stcSpinVar.nState == (int)enumSpinState.StopFakeSpin)
             {
                 //設定先爬滾一點，再停輪
-                if (stcSpinVar.nDelayBCnt > 0 && stcSpinVar.nCounter == 0)
+                if (stcSpinVar.nAutoStopDelayCnt > 0 && stcSpinVar.nCounter == 0)
                 {
                     setRealSpinScroll(stcSpinVar.nRealScrollSpeed, false);
                     if (stcSpinVar.bDirectStop == true)
                     {
-                        stcSpinVar.nDelayBCnt = 0;
+                        stcSpinVar.nAutoStopDelayCnt = 0;
                         return;
                     }
 
-                    if (stcSpinVar.nDelayBCnt > 0)
+                    if (stcSpinVar.nAutoStopDelayCnt > 0)
                     {
-                        stcSpinVar.nDelayBCnt--;
+                        stcSpinVar.nAutoStopDelayCnt--;
                         return;
                     }
                 }
@@ -559,7 +559,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
 
         stcSpinVar.nState = (int)enumSpinState.RunFakeSpin;
         stcSpinVar.nCounter = 0;
-        stcSpinVar.nDelayACnt = nSetDelayCnt;
+        stcSpinVar.nStartDelayCnt = nSetDelayCnt;
     }
 
     //設定假輪開獎結果 有延遲時間 0為不自動停
@@ -579,7 +579,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
 
         stcSpinVar.bGetResultFlag = true;
         stcSpinVar.nFakeSpinResultIndex = result_symbol_index;
-        stcSpinVar.nDelayBCnt = nSetAutoStopCnt;
+        stcSpinVar.nAutoStopDelayCnt = nSetAutoStopCnt;
     }
 
 
@@ -707,7 +707,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
 
         stcSpinVar.nState = (int)enumSpinState.RunFakeSpin;
         stcSpinVar.nCounter = 0;
-        stcSpinVar.nDelayACnt = nSetDelayCnt;
+        stcSpinVar.nStartDelayCnt = nSetDelayCnt;
     }
 
 
@@ -962,7 +962,7 @@ public class FS_BaseSingleReelCtrl : MonoBehaviour
         stcSpinVar.bGetResultFlag = true;
 
         stcSpinVar.nRealSpinResultIndex = result_symbol_index;
-        stcSpinVar.nDelayBCnt = nSetAutoStopCnt;
+        stcSpinVar.nAutoStopDelayCnt = nSetAutoStopCnt;
     }
 
 
