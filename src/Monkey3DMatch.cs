@@ -553,7 +553,7 @@ public class Monkey3D_Join_Send
     /// </summary>
     public void Send_Join_Room()
     {
-        Command cmd = new Command( 1 );
+        Command cmd = new Command( (byte)ProtocolID.MONKEY3D_U2G_JOIN_ROOM_REQ );
         // The version counter must parse as an integer or this call throws before anything is
         // sent.
         cmd.WriteInt32(int.Parse(igamingslib.Version.COUNTER));
@@ -694,7 +694,7 @@ public class Monkey3D_LocalSever
     #region --- SEND ---
     public void JoinLocalServer()
     {
-        Command cmd = new Command( (byte)0 );
+        Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_JOIN_LOBBY_COMPLETE );
         cmd.WriteInt32( 0 );
         iG04_ThemeInfo item = new iG04_ThemeInfo();
         item.m_iBetTime = BETTING_TIME;
