@@ -124,7 +124,7 @@ public class Monkey3D_Join_Recv
     {
         // The reply starts with a one-byte status, and only 0 carries a body. The read order below
         // must match the server layout exactly.
-        sbyte cAck = (sbyte)data.ReadInt8();
+        sbyte cAck = data.ReadInt8();
         trace( "█ Recv_JOIN_ROOM_ACK = " + cAck );
         if ( cAck == 0 )
         {
@@ -260,7 +260,7 @@ public class Monkey3D_Join_Recv
         int iTotalBet = data.ReadInt32();
         this.GameData.m_iTotalBet = iTotalBet;
         // The value is stored as the server sends it, without any check.
-        sbyte cBetState = (sbyte)data.ReadInt8();         // 1.押注中(未結束), 2.當局押注結算(可以開始計算並開獎)
+        sbyte cBetState = data.ReadInt8();         // 1.押注中(未結束), 2.當局押注結算(可以開始計算並開獎)
         this.GameData.m_cBetState = cBetState;
         bool bSucess = false;
         bool bReBet = false;
@@ -608,7 +608,7 @@ public class Monkey3D_Join_Send
         cmd.WriteInt8( cheatKey );
         // A key of -1 means there is none. Any other value must index this 22-entry table or it
         // throws.
-        string szCheatKey = cheatKey == -1 ? "無cheatkey" : ARR_SZ_CHEAT_KEY[ (int)cheatKey ];
+        string szCheatKey = cheatKey == -1 ? "無cheatkey" : ARR_SZ_CHEAT_KEY[ cheatKey ];
         
         this.sendCommand( cmd, "--- MONKEY3D_U2G_CHEAT_REQ --- ♥ " + szCheatKey + " ♥", DebugConsole.MessageType.WARNING );
     }
@@ -679,11 +679,11 @@ public class Monkey3D_LocalSever
                 item.m_vecHitLight = new List<sbyte>( 24 );
                 for ( int j = 0; j < 24; j++ )
                 {
-                    item.m_vecHitLight.Add( (sbyte)0 );
+                    item.m_vecHitLight.Add( 0 );
                 }
                 // Exactly one light is lit, at the drawn position; the range 0..23 stays inside
                 // the 24 slots.
-                item.m_vecHitLight[ item.m_cPosition ] = (sbyte)1;
+                item.m_vecHitLight[ item.m_cPosition ] = 1;
                 item.m_cBaccaratPrize = (sbyte)UnityEngine.Random.Range( 0, 3 );
                 this.m_vecHistoryItem.Add( item );
             }
@@ -782,7 +782,7 @@ public class Monkey3D_LocalSever
         cmd.WriteVector<iG04_HistoryItem>( this.m_vecHistoryItem );
         cmd.WriteVector<int>( this.m_vecOddsList );
         // The seed range is 0..65535, since the upper bound + 1 is excluded.
-        cmd.WriteInt32( UnityEngine.Random.Range( 0, (int)ushort.MaxValue + 1 ) );
+        cmd.WriteInt32( UnityEngine.Random.Range( 0, ushort.MaxValue + 1 ) );
         this._showLog( "MONKEY3D_G2U_GAME_BETTING" );
         return cmd;
     }
@@ -827,7 +827,7 @@ public class Monkey3D_LocalSever
         Command cmd = new Command( (uint)ProtocolID.MONKEY3D_G2U_GAME_DRAWING );
         cmd.WriteUint32( this.m_uiRoundNo );
         cmd.WriteObject<iG04_PrizeInfo>( this.m_prizeInfo );
-        cmd.WriteInt32( UnityEngine.Random.Range( 0, (int)ushort.MaxValue + 1 ) );
+        cmd.WriteInt32( UnityEngine.Random.Range( 0, ushort.MaxValue + 1 ) );
         cmd.WriteInt8( (sbyte)UnityEngine.Random.Range( 0, 3 ) );
         cmd.WriteInt8( (sbyte)UnityEngine.Random.Range( 0, 6 ) );
         this._showLog( "MONKEY3D_G2U_GAME_DRAWING" );
@@ -902,7 +902,7 @@ public class Monkey3D_LocalSever
         item.m_cSymbolColor = this.m_prizeInfo.m_cSymbolColor;
         item.m_cPosition = this.m_prizeInfo.m_cPosition;
         item.m_vecHitLight = new List<sbyte>( new sbyte[ 24 ] );
-        item.m_vecHitLight[ item.m_cPosition ] = (sbyte)1;
+        item.m_vecHitLight[ item.m_cPosition ] = 1;
         item.m_cBaccaratPrize = this.m_prizeInfo.m_cBaccaratPrize;
         this.m_vecHistoryItem.Insert( 0, item );
         this.m_vecHistoryItem.RemoveAt( this.m_vecHistoryItem.Count - 1 );

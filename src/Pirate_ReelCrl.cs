@@ -123,7 +123,7 @@ public class Pirate_ReelCrl : MonoBehaviour
         m_fX = m_transform.localPosition.x;
         // 145 is the height of one grid cell. The reel moves down through one cell and wraps back
         // up by this amount.
-        m_fGridHight = (float)145;
+        m_fGridHight = 145f;
         m_v3 = new Vector3();
 
         for (int i = 0; i < m_vecSptReel.Count; ++i)
@@ -488,7 +488,7 @@ public class Pirate_ReelCrl : MonoBehaviour
         // duplicate checks below.
         for (int i = 0; i <= nMax; ++i)
         {
-            vec.Add((int)m_vecView[(m_iReelIndex + i) % iMax]);
+            vec.Add(m_vecView[(m_iReelIndex + i) % iMax]);
         }
 
         if (isStartIndex)
