@@ -255,13 +255,10 @@ public class Monkey3D_Join_Recv
             return;
 
         sbyte cBetAck = (sbyte)data.ReadUint8();
-        iG04_BetInfo BetRet = data.ReadObject<iG04_BetInfo>();
-        this.GameData.m_betInfo = BetRet;
-        int iTotalBet = data.ReadInt32();
-        this.GameData.m_iTotalBet = iTotalBet;
+        this.GameData.m_betInfo = data.ReadObject<iG04_BetInfo>();
+        this.GameData.m_iTotalBet = data.ReadInt32();
         // The value is stored as the server sends it, without any check.
-        sbyte cBetState = data.ReadInt8();         // 1.押注中(未結束), 2.當局押注結算(可以開始計算並開獎)
-        this.GameData.m_cBetState = cBetState;
+        this.GameData.m_cBetState = data.ReadInt8();         // 1.押注中(未結束), 2.當局押注結算(可以開始計算並開獎)
         bool bSucess = false;
         bool bReBet = false;
         bool bGsNotRecvBet = false;
