@@ -807,14 +807,14 @@ public class Monkey3D_LocalSever
             this.m_betInfo = betInfo;
             cAck = Monkey3D_Protocol.EM_BET_REQ_ERROR_CODE.EM_BET_SUCCESS;
         }
-        Command item = new Command( (uint)ProtocolID.MONKEY3D_G2U_BET_ACK );
-        item.WriteUint32( this.m_uiRoundNo );
-        item.WriteUint8( (byte)cAck );
-        item.WriteObject<iG04_BetInfo>( this.m_betInfo );
-        item.WriteInt32( this.m_betInfo.m_vecBet.Sum() );
-        item.WriteInt8( cBetState );
+        Command cmdAck = new Command( (uint)ProtocolID.MONKEY3D_G2U_BET_ACK );
+        cmdAck.WriteUint32( this.m_uiRoundNo );
+        cmdAck.WriteUint8( (byte)cAck );
+        cmdAck.WriteObject<iG04_BetInfo>( this.m_betInfo );
+        cmdAck.WriteInt32( this.m_betInfo.m_vecBet.Sum() );
+        cmdAck.WriteInt8( cBetState );
         this._showLog( "MONKEY3D_G2U_BET_ACK" );
-        return item;
+        return cmdAck;
     }
 
     // MONKEY3D_G2U_GAME_DRAWING

@@ -253,8 +253,8 @@ public class Monkey3D_GameData
         // A tick is 100 ns, so multiplying by 1e-7 gives seconds. Example: 25,000,000 ticks gives
         // 2.5 seconds. m_iStartRun must be set first, otherwise the result is the time since year
         // 1.
-        double iSecond = ( iStopRun - this.m_iStartRun ) * 0.0000001;
-        DebugConsole.Log( "◈◇ " + msg + " = " + iSecond + " 秒 ◇◈", Color.cyan );
+        double dSecond = ( iStopRun - this.m_iStartRun ) * 0.0000001;
+        DebugConsole.Log( "◈◇ " + msg + " = " + dSecond + " 秒 ◇◈", Color.cyan );
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public class Pirate_PaylineCrl : MonoBehaviour
     private List<int> m_vecFinalEndIndex;
 
     private string m_szReelName = "symbol_";
-    private float m_iSymbolDelay = 0.5f; //display宣告,不能擅自改與改時需check	
+    private float m_fSymbolDelay = 0.5f; //display宣告,不能擅自改與改時需check	
 
     private bool m_bLineShowFinish = false;
     public bool IsLineShowFinish
@@ -79,7 +79,7 @@ public class Pirate_PaylineCrl : MonoBehaviour
             m_bonusAnim[i].gameObject.SetActive(false);
         }
 
-        m_iSymbolDelay = 0.5f;
+        m_fSymbolDelay = 0.5f;
         m_vecLineIndex.Clear();
         m_vecSymbolIndex.Clear();
     }
@@ -211,12 +211,12 @@ public class Pirate_PaylineCrl : MonoBehaviour
                     // sound plays. A bonus symbol overrides it to 13.
                     if (symboID <= SYMBOL_WILD && symboID > seIndex) { seIndex = symboID; } //如果是普通圖示则取id较大的那个对应图片
                     // Once the win includes id 6 or higher, the symbol phase lasts at least 1.5 s.
-                    // A wild sets it to 2 s. m_iSymbolDelay is reset only in init, so the longer
+                    // A wild sets it to 2 s. m_fSymbolDelay is reset only in init, so the longer
                     // delay carries into later passes.
-                    if (seIndex >= 6 && m_iSymbolDelay < 1.5f) { m_iSymbolDelay = 1.5f; } //普通圖示则取id较大的那个大于6*1.5秒  
+                    if (seIndex >= 6 && m_fSymbolDelay < 1.5f) { m_fSymbolDelay = 1.5f; } //普通圖示则取id较大的那个大于6*1.5秒  
                     if (symboID == SYMBOL_WILD)
                     {
-                        m_iSymbolDelay = 2f;
+                        m_fSymbolDelay = 2f;
                         m_wildAnim[symbolIndex].gameObject.SetActive(true);
                         m_wildAnim[symbolIndex].ResetToBeginning(false);
                         m_wildAnim[symbolIndex].enabled = true;
@@ -240,7 +240,7 @@ public class Pirate_PaylineCrl : MonoBehaviour
 
             // One second of the symbol phase is spent after this wait, so only the extra beyond 1
             // s waits here. For example, a delay of 1.5 gives 0.5 s, and 0.5 gives 0.
-            float wait = m_iSymbolDelay - 1f;
+            float wait = m_fSymbolDelay - 1f;
             yield return new WaitForSeconds(wait < 0 ? 0 : wait);
 
             if (bShowBonusAnim)
