@@ -25,9 +25,9 @@ namespace DraraLio
             // other than this one are not returned.
             FieldInfo[] fieldInfoArray = this.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
-            foreach(FieldInfo i in fieldInfoArray)
+            foreach(FieldInfo field in fieldInfoArray)
             {
-                toCommand(i.GetValue(this) , cmd);
+                toCommand(field.GetValue(this) , cmd);
             }
         }
 
@@ -35,9 +35,9 @@ namespace DraraLio
         {
             FieldInfo[] fieldInfoArray = this.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
-            foreach(FieldInfo i in fieldInfoArray)
+            foreach(FieldInfo field in fieldInfoArray)
             {
-                i.SetValue(this , _toValue(cmd , i.FieldType));
+                field.SetValue(this , _toValue(cmd , field.FieldType));
             }
         }
 

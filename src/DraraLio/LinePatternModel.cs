@@ -74,7 +74,7 @@ namespace DraraLio
 		/// rightLines is changed in place: each index gets 9 added, so passing the same list twice
 		/// adds 18.
 		/// </summary>
-		public void Play(List<ST_WinLine> leftLines,List<ST_WinLine> rightLines,Action cb, int scapeTime)
+		public void Play(List<ST_WinLine> leftLines,List<ST_WinLine> rightLines,Action cb, int intervalMs)
 		{
 			m_bePlayLinePattern							= true;
 			//右侧线的索引加9
@@ -130,8 +130,8 @@ namespace DraraLio
 
 
 			m_showIndex									= 0;
-			// The first line is shown at once; the timer shows the next one every scapeTime.
-			Call.instance.AddTimeUpdate(_Show,0,scapeTime);
+			// The first line is shown at once; the timer shows the next one every intervalMs.
+			Call.instance.AddTimeUpdate(_Show,0,intervalMs);
 			_Show(null); 
 			
 		}
@@ -465,8 +465,8 @@ namespace DraraLio
 		{
 			for(int index = 0; index < m_playScript.Count; index++)
 			{
-				int szIndex								= m_playScript[index].m_index;
-				int[] def								= Define.LINE_DEF[szIndex];
+				int lineIndex							= m_playScript[index].m_index;
+				int[] def								= Define.LINE_DEF[lineIndex];
 				for(int slotId = 0; slotId < m_playScript[index].m_slotIds.Count; slotId++)
 				{
 					if(m_playScript[index].m_slotIds[slotId] == -1) //为空代表不连续
@@ -505,13 +505,13 @@ namespace DraraLio
 
 			for(int index = 0; index < m_playScript.Count; index++)
 			{
-				int szIndex								= m_playScript[index].m_index;
+				int lineIndex							= m_playScript[index].m_index;
 				
 				// Every winning line flashes its bulb together; lines from 9 up share a bulb with
 				// line index minus 9.
-				m_bulbVec[szIndex%9].Flash();
+				m_bulbVec[lineIndex%9].Flash();
 				
-				int[] def								= Define.LINE_DEF[szIndex];
+				int[] def								= Define.LINE_DEF[lineIndex];
 				for(int slotId = 0; slotId < m_playScript[index].m_slotIds.Count; slotId++)
 				{
 					if(m_playScript[index].m_slotIds[slotId] == -1) //为空代表不连续

@@ -77,8 +77,7 @@ namespace DraraLio
 			m_stopCounts ++;
 			int sym = DraraLio.MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols[id];
 			bool hit = sym == 9;
-			// This is the column, not the row: with five columns, id 7 gives column 2.
-			int RowId = (id)%5;
+			int column = id%5;
 			switch(m_state)
 			{
 				case STATE_NONE:
@@ -87,7 +86,7 @@ namespace DraraLio
 				break;
 				case STATE_READY:
 				{
-					if(hit == true && RowId == 0)
+					if(hit == true && column == 0)
 					{
 						m_state = STATE_HIT_1;
 						m_frames[id].Show(true);
@@ -101,7 +100,7 @@ namespace DraraLio
 				{
 					// Column 3 or later stopping before a second hit means columns 0 and 2 cannot
 					// both have hit, so the sequence fails.
-					if(RowId >= 3)
+					if(column >= 3)
 					{
 						foreach(ListenFrame it in m_frames)
 						{
@@ -110,7 +109,7 @@ namespace DraraLio
 						}
 						m_state = STATE_FAILED;
 					}
-					else if(hit == true && RowId == 2)
+					else if(hit == true && column == 2)
 					{
 						m_state = STATE_HIT_2;
 						m_frames[id].Show(true);
@@ -152,7 +151,7 @@ namespace DraraLio
 							m_state = STATE_FAILED;
 						}
 					}
-					else if(RowId == 4)
+					else if(column == 4)
 					{
 						m_state = STATE_LISTEN_SUCCESSED;
 						m_frames[id].Show(true);
