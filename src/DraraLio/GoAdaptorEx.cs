@@ -104,7 +104,6 @@ namespace DraraLio
                 // the transform.
                 if(m_rotation == null)
                 {
-                    m_rotation = new object();
                     float eulerZ = gameObject.transform.localEulerAngles.z;
 					// Unity reports Euler angles in 0..360; this maps them to -180..180, so 270
 					// becomes -90.
@@ -119,11 +118,6 @@ namespace DraraLio
             }
             set
             {
-                if(m_rotation == null)
-                {
-                    m_rotation = new object();
-                }
-                
                 // The setter updates the cache so the getter matches the value written, even
                 // outside -180..180.
                 m_rotation = value;

@@ -32,7 +32,7 @@ namespace DraraLio
             
             double delta = to - from;
             double deltaValue = Math.Abs(delta);
-            bool beAdd = (delta > 0) ? true : false;
+            bool beAdd = delta > 0;
             
             if(beAdd)
             {

@@ -184,8 +184,7 @@ namespace DraraLio
 			// both use the same sprite.
 			SetSymbolDark(false);
 			
-			int symbolID = m_spinCtl.curSymbolId;
-			m_playSymbolId = symbolID;
+			m_playSymbolId = m_spinCtl.curSymbolId;
 			m_bePlayingEffect = true;
 			m_flashCtl.Show(true);
 			m_flashCtl.PlayFlash(_OnFlashSymbolFinish);
@@ -210,8 +209,7 @@ namespace DraraLio
 			// ClearAllEffect shows it again.
 			m_spinPanel.SetActive(false);
 
-			int symbolID = m_spinCtl.curSymbolId;
-			m_playSymbolId = symbolID;
+			m_playSymbolId = m_spinCtl.curSymbolId;
 			m_bePlayingEffect = true;
 
 			// Only symbols 1 and 11 have animations here; any other symbol leaves bePlayingEffect
@@ -242,8 +240,7 @@ namespace DraraLio
 
 			m_spinPanel.SetActive(false);
 
-			int symbolID = m_spinCtl.curSymbolId;
-			m_playSymbolId = symbolID;
+			m_playSymbolId = m_spinCtl.curSymbolId;
 			m_bePlayingEffect = true;
 
 			switch(m_spinCtl.curSymbolId)
@@ -273,8 +270,7 @@ namespace DraraLio
 
 			m_spinPanel.SetActive(false);
 
-			int symbolID = m_spinCtl.curSymbolId;
-			m_playSymbolId = symbolID;
+			m_playSymbolId = m_spinCtl.curSymbolId;
 			m_bePlayingEffect = true;
 			
 			switch(m_spinCtl.curSymbolId)

@@ -268,11 +268,7 @@ namespace DraraLio
 				m_onEachReelReadyStop(index);
 			}
 
-			System.Object obj = new System.Object();
-			// The index is boxed into its own object so each callback reports the reel it was made
-			// for.
-			obj = index;
-			m_slots[index].spinCtl.CallStop(new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})}, ()=>{_OnSingleReelFinish((int)obj);});
+			m_slots[index].spinCtl.CallStop(new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})}, ()=>{_OnSingleReelFinish(index);});
 		}
 
 		public void StopSingleReel(int index)
@@ -342,11 +338,9 @@ namespace DraraLio
 			}
 
 			m_beTrigerHandup = true;
-			System.Object obj = new System.Object();
-			obj = index;
 			// Extra time delays the next column stop as well as this reel.
 			m_singleReelStopCountdownTime += extraTime;
-			m_slots[index].spinCtl.HandUp(extraTime, new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})},  ()=>{_OnSingleReelFinish((int)obj);});
+			m_slots[index].spinCtl.HandUp(extraTime, new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})},  ()=>{_OnSingleReelFinish(index);});
 		}
 
 		public void SetDirectStopMode(int index)

@@ -114,7 +114,7 @@ namespace DraraLio
 			Array.Reverse(frameNames);
 			m_clothAnimation.ResetAnimationFrames(frameNames);
 			m_state = STATE_PLAYING;
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 			m_clothAnimation.SetBeginIndex(0);
 			m_clothAnimation.Show(true);
 			// One frame passes after Show so the first frame is drawn before play begins.
