@@ -16,14 +16,14 @@ namespace DraraLio
 		/// <summary>
 		/// State 2 is never assigned here, but the check still treats it as rolling.
 		/// </summary>
-		public override bool		isRolling					{ get { return m_state == 2 || m_state == 5 || m_state == 3 || m_state == 4; } } //滚动中
+		public override bool		isRolling					{ get { return m_state == STATE_SPIN_UP_ACC || m_state == STATE_STOPING || m_state == STATE_SPINING || m_state == STATE_HAND_UP; } } //滚动中
 		
-		public override void		ResetState()				{ m_state = 1;						}
+		public override void		ResetState()				{ m_state = STATE_READY;						}
 
 		public FakeSpinCtl(GameObject[] slotSymbolsObj,GameObject fakeSpinObj,string fakeSpinAnimationPrefix,
 	                   TweenLine stopTweenLine,int[] viewableIndex)
 		{
-			m_state										= 0; //习惯0是1的前置状态
+			m_state										= STATE_NONE; //习惯0是1的前置状态
 
 			m_slotSymbols								= slotSymbolsObj;
 			m_stopTweenLine								= stopTweenLine;
@@ -36,7 +36,7 @@ namespace DraraLio
 
 			_ApplySlotSymbolViewable();
 
-			m_state										= 1;
+			m_state										= STATE_READY;
 		}
 
 
@@ -56,11 +56,11 @@ namespace DraraLio
 
 		public override void	Update(float deltaTime)
 		{
-			if(m_state == 5)
+			if(m_state == STATE_STOPING)
 			{
 				m_stopTweenLine.Update(deltaTime);
 			}
-			else if(m_state == 4) //假滚手动停
+			else if(m_state == STATE_HAND_UP) //假滚手动停
 			{
 				// The countdown is in whole milliseconds, so a frame under half a millisecond
 				// rounds to zero and subtracts nothing.
@@ -77,12 +77,12 @@ namespace DraraLio
 		private void _OnStopFinish()
 		{
 			// Only a stop that is in progress may finish, so a second call does nothing.
-			if(m_state != 5) 
+			if(m_state != STATE_STOPING) 
 			{
 				return;
 			}
             		
-			m_state										= 6;
+			m_state										= STATE_STOPED;
 			
 			//恢复显示的符号(简化代码,不考虑显示符号的开销了)
 			foreach(GameObject obj in m_slotSymbols)
@@ -101,7 +101,7 @@ namespace DraraLio
 		public override void		Spin()
 		{
 			// Spin only starts from the ready state, so a second call while rolling is ignored.
-			if(m_state != 1) 
+			if(m_state != STATE_READY) 
 			{
 				return;
 			}
@@ -118,7 +118,7 @@ namespace DraraLio
 			m_fakeSpin.SetRandomBeginIndex();
 			m_fakeSpin.Play(0,null);
             
-			m_state										= 3;
+			m_state										= STATE_SPINING;
 			m_handupTime								= 0;
 
 			m_beDirectStop								= false;
@@ -142,7 +142,7 @@ namespace DraraLio
 		}
 		public override void		CallStop(int[] resultIds,Action finishCb)
 		{
-			if(m_state != 3 && m_state != 4) 
+			if(m_state != STATE_SPINING && m_state != STATE_HAND_UP) 
 			{
 				return;
 			}
@@ -170,7 +170,7 @@ namespace DraraLio
 
 			// State 5 must be set before _OnStopFinish, which returns early in any other state;
 			// the stop tween is skipped and the stop finishes at once.
-			m_state										= 5;
+			m_state										= STATE_STOPING;
 
 			//特殊处理,简化代码
 			_OnStopFinish();
@@ -179,12 +179,12 @@ namespace DraraLio
 		{
 			// Hand stop is only accepted while spinning; extraTime is in milliseconds and counted
 			// down in Update.
-			if(m_state != 2 && m_state != 3)
+			if(m_state != STATE_SPIN_UP_ACC && m_state != STATE_SPINING)
 			{
 				return;
 			}
             
-			m_state										= 4;
+			m_state										= STATE_HAND_UP;
 			
 			m_handupTime								= extraTime;
 			m_symbolId									= resultIds;
@@ -203,7 +203,7 @@ namespace DraraLio
 		}
 		#endregion
 
-		private int			m_state							= 0;
+		private int			m_state							= STATE_NONE;
 
 		private GameObject[]m_slotSymbols;
 		private Action		m_finishCb;

@@ -299,7 +299,7 @@ namespace DraraLio
                     
                     // hitIndex is the first of two side-by-side matching slots; hitIndex+1 must be
                     // a valid slot.
-                    int hitIndex								= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FEATURE1_FEATURE1,1,MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols);
+                    int hitIndex								= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FEATURE1_FEATURE1,(int)spin.GetWin.eSymbolId.MAN,MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols);
                     
                     m_gridSymbol[hitIndex].SetSymbolDark(false);
                     m_gridSymbol[hitIndex+1].SetSymbolDark(false);
@@ -330,7 +330,7 @@ namespace DraraLio
                         gridSymbol.SetSymbolDark(true);
                     }
                     
-                    int hitIndex								= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FEATURE2_FEATURE2,1,MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols);
+                    int hitIndex								= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FEATURE2_FEATURE2,(int)spin.GetWin.eSymbolId.MAN,MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols);
                     
                     m_gridSymbol[hitIndex].SetSymbolDark(false);
                     m_gridSymbol[hitIndex+1].SetSymbolDark(false);
@@ -377,7 +377,7 @@ namespace DraraLio
                 gridSymbol.SetSymbolDark(true);
             }
             
-            int hitIndex				= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FREE_FREE,1,face);
+            int hitIndex				= Utility.IsHitPairPattern((int)spin.GetWin.eSymbolId.FREE_FREE,(int)spin.GetWin.eSymbolId.MAN,face);
             
             m_gridSymbol[hitIndex].SetSymbolDark(false);
             m_gridSymbol[hitIndex+1].SetSymbolDark(false);

@@ -76,7 +76,7 @@ namespace DraraLio
 			}
 			m_stopCounts ++;
 			int sym = DraraLio.MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols[id];
-			bool hit = sym == 9;
+			bool hit = sym == (int)spin.GetWin.eSymbolId.BONUS;
 			int column = id%5;
 			switch(m_state)
 			{

@@ -216,12 +216,12 @@ namespace DraraLio
 			// true with nothing to clear it, and PlayFeature2 and PlayFree do the same.
 			switch(m_spinCtl.curSymbolId)
 			{	
-				case 1:
+				case (int)spin.GetWin.eSymbolId.MAN:
 					m_feature1RightAnimationCtl.Show(true);
 					m_feature1RightAnimationCtl.SetBeginIndex(0);
 					m_feature1RightAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
 				break;
-				case 11:
+				case (int)spin.GetWin.eSymbolId.FEATURE1_FEATURE1:
 					m_feature1LeftAnimationCtl.Show(true);				
 					m_feature1LeftAnimationCtl.SetBeginIndex(0);
 					m_feature1LeftAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
@@ -245,12 +245,12 @@ namespace DraraLio
 
 			switch(m_spinCtl.curSymbolId)
 			{
-				case 1:
+				case (int)spin.GetWin.eSymbolId.MAN:
 					m_feature2RightAnimationCtl.Show(true);
 					m_feature2RightAnimationCtl.SetBeginIndex(0);
 					m_feature2RightAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
 				break;
-				case 12:
+				case (int)spin.GetWin.eSymbolId.FEATURE2_FEATURE2:
 					m_feature2LeftAnimationCtl.Show(true);				
 					m_feature2LeftAnimationCtl.SetBeginIndex(0);
 					m_feature2LeftAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
@@ -275,12 +275,12 @@ namespace DraraLio
 			
 			switch(m_spinCtl.curSymbolId)
 			{
-				case 1:
+				case (int)spin.GetWin.eSymbolId.MAN:
 					m_freeRightAnimationCtl.Show(true);
 					m_freeRightAnimationCtl.SetBeginIndex(0);
 					m_freeRightAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
 				break;
-				case 10:
+				case (int)spin.GetWin.eSymbolId.FREE_FREE:
 					m_freeLeftAnimationCtl.Show(true);				
 					m_freeLeftAnimationCtl.SetBeginIndex(0);
 					m_freeLeftAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
@@ -317,19 +317,19 @@ namespace DraraLio
 				{
 					switch(MG_GameApp.instance.m_cmdMainSpinAck.m_result)
 					{
-						case 2:
+						case spin.GetWin.eResult.JP_MATCH_JP:
 							m_bonusAnimationSprite.atlas = m_bonusAnimationAtlas[1];
 							m_bonusAnimationCtl.namePrefix = "b1_";
 							m_bonusAnimationCtl.SetBeginIndex(0);
 							m_bonusAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
 						break;
-						case 3:
+						case spin.GetWin.eResult.JP_MATCH_BONUS:
 							m_bonusAnimationSprite.atlas = m_bonusAnimationAtlas[2];
 							m_bonusAnimationCtl.namePrefix = "b2_";
 							m_bonusAnimationCtl.SetBeginIndex(0);
 							m_bonusAnimationCtl.Play(1, ()=>{m_bePlayingEffect = false;});
 						break;
-						case 4:
+						case spin.GetWin.eResult.JP_MATCH_FEATUTE:
 							m_bonusAnimationSprite.atlas = m_bonusAnimationAtlas[3];
 							m_bonusAnimationCtl.namePrefix = "b3_";
 							m_bonusAnimationCtl.SetBeginIndex(0);

@@ -55,13 +55,13 @@ namespace DraraLio
 		private bool m_beReqStopAll;
 		private int m_sequenceStopIndex;
 
-		private int m_state = 1;
+		private int m_state = STATE_READY;
 
 
 		public bool isRolling
 		{
 			// Spin, stoppable and stop count as rolling; ready and end do not.
-			get{return m_state == 2 || m_state == 3 || m_state == 4;}
+			get{return m_state == STATE_SPIN || m_state == STATE_STOPABLE || m_state == STATE_STOP;}
 		}
 		private bool m_beTrigerHandup;
 
