@@ -77,8 +77,7 @@ namespace DraraLio
 			m_tw.PushTween(0,m_go1,"scale",1,1.12,0,200,null,new double[][]{new double[]{0.4,0.4}});
 			m_tw.PushTween(0,m_go1,"scale",1.12,1,200,400,null,new double[][]{new double[]{0.6,-0.4}});
 			m_tw.PushEnd();
-			// Start with 0 seems to loop, while 1 plays once, going by how 0 and 1 are used with
-			// PushEnd elsewhere.
+			// A count of 0 loops the pulse until Stop.
 			m_tw.Start(null,0);
 		}
 		

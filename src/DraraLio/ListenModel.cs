@@ -75,7 +75,7 @@ namespace DraraLio
 				return ;
 			}
 			m_stopCounts ++;
-			int sym = DraraLio.MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols[id];
+			int sym = MG_GameApp.instance.m_cmdMainSpinAck.m_resultSymbols[id];
 			bool hit = sym == (int)spin.GetWin.eSymbolId.BONUS;
 			int column = id%5;
 			switch(m_state)

@@ -110,7 +110,7 @@ namespace DraraLio
 			for(int i = 0; i < m_slots.Length; i++)
 			{
 				// Each reel shows three symbols, with the result in the middle between random
-				// neighbours drawn from the result symbol.
+				// neighbours other than the result symbol.
 				m_slots[i].spinCtl.SetReelFace(new int[]{Utility.GetRandomSymbolId(new int[]{reelFace[i]}), reelFace[i], Utility.GetRandomSymbolId(new int[]{reelFace[i]})});
 			}
 		}

@@ -50,7 +50,7 @@ namespace DraraLio
 
 			psJob.AddJob(_blackTrans(cb1,cb2), true);
 		}
-        private System.Collections.IEnumerator _blackTrans(System.Action cb1, System.Action cb2)
+        private IEnumerator _blackTrans(System.Action cb1, System.Action cb2)
 		{
 			m_blackTrans.gameObject.SetActive(true);
 
