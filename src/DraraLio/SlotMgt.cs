@@ -55,13 +55,13 @@ namespace DraraLio
 		private bool m_beReqStopAll;
 		private int m_sequenceStopIndex;
 
-		private int m_state = 1;
+		private int m_state = STATE_READY;
 
 
 		public bool isRolling
 		{
 			// Spin, stoppable and stop count as rolling; ready and end do not.
-			get{return m_state == 2 || m_state == 3 || m_state == 4;}
+			get{return m_state == STATE_SPIN || m_state == STATE_STOPABLE || m_state == STATE_STOP;}
 		}
 		private bool m_beTrigerHandup;
 
@@ -110,7 +110,7 @@ namespace DraraLio
 			for(int i = 0; i < m_slots.Length; i++)
 			{
 				// Each reel shows three symbols, with the result in the middle between random
-				// neighbours drawn from the result symbol.
+				// neighbours other than the result symbol.
 				m_slots[i].spinCtl.SetReelFace(new int[]{Utility.GetRandomSymbolId(new int[]{reelFace[i]}), reelFace[i], Utility.GetRandomSymbolId(new int[]{reelFace[i]})});
 			}
 		}
@@ -268,11 +268,7 @@ namespace DraraLio
 				m_onEachReelReadyStop(index);
 			}
 
-			System.Object obj = new System.Object();
-			// The index is boxed into its own object so each callback reports the reel it was made
-			// for.
-			obj = index;
-			m_slots[index].spinCtl.CallStop(new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})}, ()=>{_OnSingleReelFinish((int)obj);});
+			m_slots[index].spinCtl.CallStop(new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})}, ()=>{_OnSingleReelFinish(index);});
 		}
 
 		public void StopSingleReel(int index)
@@ -342,11 +338,9 @@ namespace DraraLio
 			}
 
 			m_beTrigerHandup = true;
-			System.Object obj = new System.Object();
-			obj = index;
 			// Extra time delays the next column stop as well as this reel.
 			m_singleReelStopCountdownTime += extraTime;
-			m_slots[index].spinCtl.HandUp(extraTime, new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})},  ()=>{_OnSingleReelFinish((int)obj);});
+			m_slots[index].spinCtl.HandUp(extraTime, new int[]{Utility.GetRandomSymbolId(new int[]{m_spinResult[index]}), m_spinResult[index], Utility.GetRandomSymbolId(new int[]{m_spinResult[index]})},  ()=>{_OnSingleReelFinish(index);});
 		}
 
 		public void SetDirectStopMode(int index)

@@ -50,7 +50,7 @@ namespace DraraLio
 
 			psJob.AddJob(_blackTrans(cb1,cb2), true);
 		}
-        private System.Collections.IEnumerator _blackTrans(System.Action cb1, System.Action cb2)
+        private IEnumerator _blackTrans(System.Action cb1, System.Action cb2)
 		{
 			m_blackTrans.gameObject.SetActive(true);
 
@@ -114,7 +114,7 @@ namespace DraraLio
 			Array.Reverse(frameNames);
 			m_clothAnimation.ResetAnimationFrames(frameNames);
 			m_state = STATE_PLAYING;
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 			m_clothAnimation.SetBeginIndex(0);
 			m_clothAnimation.Show(true);
 			// One frame passes after Show so the first frame is drawn before play begins.
