@@ -89,7 +89,7 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 			randomTreeAni();
 		}
 		if(m_bMapAniShow){
-			onShowMapAniTestTween();
+			onShowMapAniTween();
 		}
 		if(m_bSymbolAniShow){
 			onShowSymbolAniTween();
@@ -155,9 +155,9 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 
 		m_bMapAniShow = true;
 		
-		m_SndMgr.PlayChkLoop(11, false, 1f);
+		m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.SYMBOL_TREE, false, 1f);
 	}
-	public void onShowMapAniTestTween(){
+	public void onShowMapAniTween(){
 		
 		if(m_goMapTreeRock.activeSelf == false){
 			m_goMapTreeRock.SetActive(true);
@@ -224,11 +224,11 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 			// its own sound there.
 			if(m_iBonusSymbol == 5){
 				m_bCarAniShow = true;
-				m_SndMgr.PlayChkLoop(18, false, 1f);
+				m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.SYMBOL_CAR, false, 1f);
 			}else{
 			m_bSymbolAniShow = true;
 				if(m_iBonusSymbol == 6){
-				   m_SndMgr.PlayChkLoop(17, false, 0.9f);
+				   m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.SYMBOL_CAMERA, false, 0.9f);
 				}
 			}
 		}
@@ -518,26 +518,26 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 		// Maps animal symbols 0 to 4 onto sound ids 12 to 16. Any other value gives 0.
 		switch(m_iBonusSymbol){
 		case 0:
-			return 12;
+			return Africa_BonusSoundMgr.SYMBOL_LION;
 		case 1:
-			return 13;
+			return Africa_BonusSoundMgr.SYMBOL_ELEPHANT;
 		case 2:
-			return 14;
+			return Africa_BonusSoundMgr.SYMBOL_RHINOCEROS;
 		case 3:
-			return 15;
+			return Africa_BonusSoundMgr.SYMBOL_ZEBRA;
 		case 4:
-			return 16;
+			return Africa_BonusSoundMgr.SYMBOL_OSTRICH;
 		}
 		return 0;
 	}
 	/// <summary>
-	/// num 1 goes on to the odds and shine display. Any other value notifies the caller right away.
+	/// endType 1 goes on to the odds and shine display. Any other value notifies the caller right away.
 	/// m_bthisMapIsOver is set either way after the delay.
 	/// </summary>
-	IEnumerator symbolEndChange(float times, int num){
-		yield return new WaitForSeconds(times);
+	IEnumerator symbolEndChange(float delay, int endType){
+		yield return new WaitForSeconds(delay);
 		m_bthisMapIsOver = true;
-		if(num == 1){
+		if(endType == 1){
 			m_bSymbolOddsShow = true;
 			
 			m_aniSymbolShine.ResetToBeginning(false);
@@ -557,8 +557,8 @@ public class Africa_BonusMapHnd : MonoBehaviour {
 			m_cbSymbolAniOk();
 		}
 	}
-	IEnumerator oddsDisable(float times){
-		yield return new WaitForSeconds(times);
+	IEnumerator oddsDisable(float delay){
+		yield return new WaitForSeconds(delay);
  		m_bSymbolOddsShow = false;
 		m_goOddsLabel.SetActive(false);
 	}
