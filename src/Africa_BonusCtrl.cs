@@ -323,9 +323,9 @@ public class Africa_BonusCtrl : MonoBehaviour
         m_goBonusAll.SetActive(true);
         Debug.Log("start into bonus");
 
-        // A next status of 2 means a fresh round, which always starts at level 0; any other status
+        // A next status of LOAD_FREE_GAME means a fresh round, which always starts at level 0; any other status
         // is a restored session that keeps its saved level.
-        if (m_bNetwork && Africa_GameData.m_iNextStatus == 2)
+        if (m_bNetwork && Africa_GameData.m_iNextStatus == (int)Africa_GameData.enGameState.LOAD_FREE_GAME)
         {
             Africa_GameData.m_iCurBonusLevel = 0;
         }
@@ -357,22 +357,22 @@ public class Africa_BonusCtrl : MonoBehaviour
         {
             // On restore, the bet, total bet and win so far come from the recovery data, because
             // no spin in this session has produced them yet.
-            if (Africa_GameData.m_iNextStatus != 2) //recovery
+            if (Africa_GameData.m_iNextStatus != (int)Africa_GameData.enGameState.LOAD_FREE_GAME) //recovery
             {
-                iG17_RecoverData RECOVERY_D = Africa_GameData.m_recoverData;
+                iG17_RecoverData recoverData = Africa_GameData.m_recoverData;
                 //times
-                m_timesHnd.setInitShow(RECOVERY_D.m_iRemainingBonusTimes);
+                m_timesHnd.setInitShow(recoverData.m_iRemainingBonusTimes);
 
                 //most bot
-                m_botbarHnd.m_txtBet.text = RECOVERY_D.m_iCurLineBet + "";
+                m_botbarHnd.m_txtBet.text = recoverData.m_iCurLineBet + "";
 
                 // Total bet is line bet times lines, e.g. 10 per line on 25 lines gives 250.
-                int TOTAL_BET = RECOVERY_D.m_iCurLineBet * RECOVERY_D.m_iCurSelectLine;
-                m_botbarHnd.m_txtTotalBet.text = TOTAL_BET + "";
+                int totalBet = recoverData.m_iCurLineBet * recoverData.m_iCurSelectLine;
+                m_botbarHnd.m_txtTotalBet.text = totalBet + "";
                 //最初總下注值
-                Africa_GameData.m_iTotalBet = TOTAL_BET;
+                Africa_GameData.m_iTotalBet = totalBet;
 
-                m_botbarHnd.m_numaniWin.SetTargetNumberNow(RECOVERY_D.m_iBonusWin);
+                m_botbarHnd.m_numaniWin.SetTargetNumberNow(recoverData.m_iBonusWin);
             }
             else //init
             { }
@@ -388,7 +388,7 @@ public class Africa_BonusCtrl : MonoBehaviour
 
         // A restored round skips the start banner and goes straight to INIT, where the board is
         // rebuilt from the recovered item layout.
-        if (Africa_GameData.m_iNextStatus != 2)  //is recovery
+        if (Africa_GameData.m_iNextStatus != (int)Africa_GameData.enGameState.LOAD_FREE_GAME)  //is recovery
         {
             m_iStu = BonusState.INIT;
 
@@ -452,7 +452,7 @@ public class Africa_BonusCtrl : MonoBehaviour
         if (m_bNetwork)
         {
             //for recovery
-            if (Africa_GameData.m_iNextStatus != 2)
+            if (Africa_GameData.m_iNextStatus != (int)Africa_GameData.enGameState.LOAD_FREE_GAME)
             {
                 // On restore, the level and the already-opened slots come from the recovery data
                 // rather than from the live game data.
@@ -558,15 +558,15 @@ public class Africa_BonusCtrl : MonoBehaviour
             m_topBar.SetMoneyNow(m_iNowMoney);
 
             _Clear();
-            // Item 6 is an extra-picks result and item 5 a stage change; every other item is a
+            // Item 6 is a used try and item 5 a stage change; every other item is a
             // prize, after which the board either allows another pick or moves to the next stage.
             switch (Africa_GameData.m_iBonusItem)
             {
                 case 6:
-                    // A next status of 2 means the round goes on, so the pick counter animates and
+                    // A next status of LOAD_FREE_GAME means the round goes on, so the pick counter animates and
                     // play resumes; any other status ends the round in the win screen once the
                     // counter finishes.
-                    if (Africa_GameData.m_iNextStatus == 2)
+                    if (Africa_GameData.m_iNextStatus == (int)Africa_GameData.enGameState.LOAD_FREE_GAME)
                     {
                         m_timesHnd.setTimesDecrease(Africa_GameData.m_iRemainingBonusTimes, onTimesOk);
                         m_iStu = BonusState.WAIT_TIMES_OK;
@@ -655,7 +655,7 @@ public class Africa_BonusCtrl : MonoBehaviour
             m_youWinHnd.m_numAniWin.SetFinishRollingCB(onYouWinRollingOK);
             m_youWinHnd.showYouWin(Africa_GameData.m_iAccumulateBonusWin);
 
-            m_SndMgr.PlayChkLoop(20, true, 0.8f);
+            m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.YOU_WIN, true, 0.8f);
         }
     }
 	void ShowResult()
@@ -689,7 +689,7 @@ public class Africa_BonusCtrl : MonoBehaviour
     {
         if(isPressed)
         {
-            m_SndMgr.PlayChkLoop(0, false,0.5f);
+            m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.BONUS_START_TAKE_BTN, false,0.5f);
             m_bStart = true;
             Debug.LogWarning("===== onStartClick =====");
         }
@@ -707,7 +707,7 @@ public class Africa_BonusCtrl : MonoBehaviour
             Debug.LogWarning("===== onTakeClick =====");
 
             m_SndMgr.StopAll();
-            m_SndMgr.PlayChkLoop(0, false, 0.5f);
+            m_SndMgr.PlayChkLoop(Africa_BonusSoundMgr.BONUS_START_TAKE_BTN, false, 0.5f);
 
             m_btnTake.isEnabled = false;
 
@@ -821,7 +821,7 @@ public class Africa_BonusCtrl : MonoBehaviour
     {
         switch (Africa_GameData.m_iBonusItem)
         {
-            // Extra-pick and stage results have no odds animation, so the pick counts as shown at
+            // Used-try and stage results have no odds animation, so the pick counts as shown at
             // once.
             case 6://free time
                 onMapSymbolOK();
@@ -858,11 +858,11 @@ public class Africa_BonusCtrl : MonoBehaviour
         // Levels 0 and 2 both use music 3; any other level uses its level number plus one.
         if (Africa_GameData.m_iCurBonusLevel == 0)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else if (Africa_GameData.m_iCurBonusLevel == 2)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else
         {
@@ -950,17 +950,17 @@ public class Africa_BonusCtrl : MonoBehaviour
 
         m_tweenBK.gameObject.SetActive(true);
 
-        m_SndMgr.Play(1);
+        m_SndMgr.Play(Africa_BonusSoundMgr.BONUS_LEAF);
 
         yield return new WaitForSeconds(waitStay);
 
         if (Africa_GameData.m_iCurBonusLevel == 0)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else if (Africa_GameData.m_iCurBonusLevel == 2)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else
         {
@@ -1000,11 +1000,11 @@ public class Africa_BonusCtrl : MonoBehaviour
 
         if (Africa_GameData.m_recoverData.m_iCurBonusLevel == 0)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else if(Africa_GameData.m_recoverData.m_iCurBonusLevel == 2)
         {
-            m_SndMgr.PlayMusic(3);
+            m_SndMgr.PlayMusic(Africa_BonusSoundMgr.BONUS_BGM1_3);
         }
         else
         {
@@ -1089,7 +1089,7 @@ public class Africa_BonusCtrl : MonoBehaviour
 
         Debug.Log("set map btn collider");
     }
-    void setStageFullMap(int gameLv, List<iG17_BonusItem> m_MapInfo = null)
+    void setStageFullMap(int gameLv, List<iG17_BonusItem> mapInfo = null)
     {
         for (int i = 0; i < m_goFullMap.Count; i++)
         {
@@ -1111,22 +1111,22 @@ public class Africa_BonusCtrl : MonoBehaviour
             m_vecTreeNotClicked.Clear();  
         }
 
-        // m_MapInfo is indexed by map slot, not by position in the stage list, so it must cover
+        // mapInfo is indexed by map slot, not by position in the stage list, so it must cover
         // every slot named in Symbol_Show_In_Each_Stage (up to slot 13).
-        if (m_MapInfo != null)
+        if (mapInfo != null)
         {
             // 用來確認每關符號顯示什麼
             for (int j = 0; j < Symbol_Show_In_Each_Stage[gameLv].Count; j++)
             {  
                 // 如果該關有TreeRock 則啟用並加入vecTreeNotClicked
-                if (m_MapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex == -1)
+                if (mapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex == -1)
                 {
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goMapTreeRock.SetActive(true);
                     // 用來標記未被點擊的Treerock
                     m_vecTreeNotClicked.Add(Symbol_Show_In_Each_Stage[gameLv][j]);
                 }
 
-                else if(m_MapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex == 5)
+                else if(mapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex == 5)
                 {
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goCarNextStage.SetActive(false);
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goCarOddsLabel.GetComponent<UILabel>().text = m_stgAllHnd.m_vecStageHnd[Africa_GameData.m_recoverData.m_iCurBonusLevel % 5].m_txtOdds.text;
@@ -1140,7 +1140,7 @@ public class Africa_BonusCtrl : MonoBehaviour
                 {
                     // Any other item is an uncovered prize; its sprite name is built from the item
                     // index, e.g. item 3 gives "SelectSymbol_3_0".
-                    m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goAnimalSymbol.GetComponent<UISprite>().spriteName = "SelectSymbol_" + m_MapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex + "_0";
+                    m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goAnimalSymbol.GetComponent<UISprite>().spriteName = "SelectSymbol_" + mapInfo[Symbol_Show_In_Each_Stage[gameLv][j]].m_iItemIndex + "_0";
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goAnimalSymbol.transform.localScale = new Vector3(1, 1, 1);
                     m_vecMapHnd[Symbol_Show_In_Each_Stage[gameLv][j]].m_goAnimalSymbol.SetActive(true);
 
