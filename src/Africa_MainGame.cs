@@ -96,7 +96,7 @@ public class Africa_MainGame : MonoBehaviour
     private float m_fStopReelAudioVol = .80f;
 
     // 線段和線段見輪播的 waiting time
-    private float m_iWaitLoopTime = 1.3f;
+    private float m_fWaitLoopTime = 1.3f;
 
     #region Unity callbacks
 
@@ -171,7 +171,7 @@ public class Africa_MainGame : MonoBehaviour
             case State.WAIT_SETTLE_ACK: WaitSettleAck(); break;
             case State.SHOW_RESULT: ShowResult(); break;
             case State.SHOW_INTO_BONUS: ShowIntoBonus(); break;
-            case State.CHANGE_INTO_BONUS: ChangIntoBonus(); break;
+            case State.CHANGE_INTO_BONUS: ChangeIntoBonus(); break;
             case State.CHK_BONUS_END: ChkBonusEnd(); break;
             case State.CHANGE_INTO_JP: ChangeIntoJP(); break;
             case State.CHK_JP_END: ChkJPEnd(); break;
@@ -247,8 +247,7 @@ public class Africa_MainGame : MonoBehaviour
                     }
                 }
 
-                var resultFace = Africa_GameData.m_vecMainReelFace;
-                GlobalResource.m_WheelMgr.setFirstSptReelFace(resultFace.ToArray());
+                GlobalResource.m_WheelMgr.setFirstSptReelFace(Africa_GameData.m_vecMainReelFace.ToArray());
 
                 iG_RatioCtrl.Instance.Ratio = Africa_GameData.m_themeSetting.m_iRatio;
                 Debug.Log("Africa_GameData.m_themeSetting.m_iRatio = " + Africa_GameData.m_themeSetting.m_iRatio);
@@ -381,8 +380,7 @@ public class Africa_MainGame : MonoBehaviour
             // Winnings are added later in ShowResult.
             _updUsrMoney(Africa_Client.Instance.m_userClient.money, true);
 
-            var resultFace = Africa_GameData.m_vecFirstReelFace;
-            m_WheelMgr.setResultReelFace(resultFace.ToArray());
+            m_WheelMgr.setResultReelFace(Africa_GameData.m_vecFirstReelFace.ToArray());
             _ChkFrameToShow();
 
             _ChkStopAudio();
@@ -709,8 +707,7 @@ public class Africa_MainGame : MonoBehaviour
             // Cleared first so the line display and the win amount start only once.
             m_bFstLineResult = false;
             _onShowAllWinLine();
-            int winMoney = Africa_GameData.m_iTotalWin;
-            GlobalResource.SlotBar.SetWinMoneyNow(winMoney);
+            GlobalResource.SlotBar.SetWinMoneyNow(Africa_GameData.m_iTotalWin);
         }
 
         
@@ -734,7 +731,7 @@ public class Africa_MainGame : MonoBehaviour
                             // on bet 50 gives 30, which shows the big-win panel; 50 or more shows
                             // mega-win; 10 or more shows the normal you-win panel. Below 10 no
                             // panel is shown. The divisor is the bet from GameData, not m_iTotalBet.
-                            float fratio = (float)winMoney / (float)Africa_GameData.m_iTotalBet;
+                            float fratio = (float)winMoney / Africa_GameData.m_iTotalBet;
                             if (fratio >= 50f)
                             {
                                 GlobalResource.YouWinHnd.showMegaWin(winMoney);
@@ -863,7 +860,7 @@ public class Africa_MainGame : MonoBehaviour
     /// The wild animations are cleared here as well as in _initShow. This path is also reached
     /// directly from a resumed free game.
     /// </summary>
-    void ChangIntoBonus()
+    void ChangeIntoBonus()
     {
         for (int i = 0; i < 5; i++)
         {
@@ -1031,7 +1028,7 @@ public class Africa_MainGame : MonoBehaviour
         if (m_iWinLineNowIndex < showResultMgr.m_vecWinLineList.Count)
         {
             // A single line is held for 1.3 s, and the full-line view for 1.6 s.
-            m_iWaitLoopTime = 1.3f;
+            m_fWaitLoopTime = 1.3f;
             SndMgr.StopSound();
 
             //線的資料顯示
@@ -1092,7 +1089,7 @@ public class Africa_MainGame : MonoBehaviour
         }
 		else if(m_iWinLineNowIndex == showResultMgr.m_vecWinLineList.Count)
         {
-            m_iWaitLoopTime = 1.6f;
+            m_fWaitLoopTime = 1.6f;
             //各線算結完成，顯示有中線的線型
             SndMgr.StopSound();
             showResultMgr.disableWinFrame();
@@ -1101,7 +1098,7 @@ public class Africa_MainGame : MonoBehaviour
             m_iWinLineNowIndex = 0;
         }
 
-        yield return new WaitForSeconds(m_iWaitLoopTime);
+        yield return new WaitForSeconds(m_fWaitLoopTime);
 
         
         SndMgr.StopSound();
@@ -1193,22 +1190,22 @@ public class Africa_MainGame : MonoBehaviour
     private void _ChkFrameToShow()
     {
         m_iBonusStartReel = 0;
-        int idxMagic = 0;
+        int bonusCount = 0;
         for (m_iBonusStartReel = 0; m_iBonusStartReel < 4; m_iBonusStartReel++)
         {
             if (Africa_GameData.m_vecMainReelFace[m_iBonusStartReel] == ConstInGame.Symbol_Bonus)
             {
-                idxMagic++;
+                bonusCount++;
             }
             if (Africa_GameData.m_vecMainReelFace[m_iBonusStartReel + 5] == ConstInGame.Symbol_Bonus)
             {
-                idxMagic++;
+                bonusCount++;
             }
             if (Africa_GameData.m_vecMainReelFace[m_iBonusStartReel + 10] == ConstInGame.Symbol_Bonus)
             {
-                idxMagic++;
+                bonusCount++;
             }
-            if (idxMagic >= 2)
+            if (bonusCount >= 2)
             {
                 m_bShowFrame = true;
                 break;
