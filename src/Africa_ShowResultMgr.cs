@@ -87,12 +87,10 @@ public class Africa_ShowResultMgr : MonoBehaviour {
 	/// winning symbol.
 	/// </summary>
 	public void showWinFrameGrid (int lineIndex, List<byte> vecResult) {
-		string tmpStrnum = "lineIndex = " + lineIndex + " ";
 		for (int i = 0; i < 5; i++) {
 			if (vecResult [i] != 255) {
 				m_vecGoWinFrame [vecResult [i]].SetActive (true);
 			}
-			tmpStrnum = tmpStrnum + vecResult [i] + " ,";
 		}
 	}
 

@@ -40,11 +40,11 @@ public class Africa_BonusStageAllHnd : MonoBehaviour
 	public void setInitValue( int gameLevel ,List<int> levelOdds ){
 		m_bInitValue = true;
 		int vecStageCount = m_vecStageHnd.Count;
-		// Start of the window holding gameLevel, e.g. 5 slots, level 7: tmpJump = 5, so stages 6
+		// Start of the window holding gameLevel, e.g. 5 slots, level 7: firstLevel = 5, so stages 6
 		// to 10 are shown.
-		int tmpJump = gameLevel/vecStageCount*vecStageCount;
-		for(int i=tmpJump; i<vecStageCount+tmpJump; i++){
-			// levelOdds needs at least tmpJump + slot count entries; i+1 is the displayed stage
+		int firstLevel = gameLevel/vecStageCount*vecStageCount;
+		for(int i=firstLevel; i<vecStageCount+firstLevel; i++){
+			// levelOdds needs at least firstLevel + slot count entries; i+1 is the displayed stage
 			// number.
 			m_vecStageHnd[i%vecStageCount].setInitValue( i+1, levelOdds[i] );
 			if( i < gameLevel ){

@@ -23,11 +23,11 @@ public class Africa_BonusTimesAllHnd : MonoBehaviour
 	{
 		// times is used as the list index of the icon to remove, so it must be less than the icon
 		// count; a hidden icon is shown first so its animation is visible.
-		Africa_BonusTimesHnd tmpTimeHnd = m_vecTimesHnd[times];
-		if( !tmpTimeHnd.gameObject.activeInHierarchy ) {
-			tmpTimeHnd.gameObject.SetActive(true);
+		Africa_BonusTimesHnd timesHnd = m_vecTimesHnd[times];
+		if( !timesHnd.gameObject.activeInHierarchy ) {
+			timesHnd.gameObject.SetActive(true);
 		}
-		tmpTimeHnd.disappear( onTimesOk );
+		timesHnd.disappear( onTimesOk );
 	}
 }
 
