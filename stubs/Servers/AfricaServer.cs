@@ -149,7 +149,7 @@ public class AfricaServer : SlotServer
 		if (m_settle.m_iNextStatus == (int)Africa_GameData.enGameState.LOAD_FREE_GAME)
 		{
 			m_bBonus = true;
-			m_bonus = new iG17_BonusInfo { m_iRemainingBonusTimes = START_TRIES, m_iNextStatus = 2 };
+			m_bonus = new iG17_BonusInfo { m_iRemainingBonusTimes = START_TRIES, m_iNextStatus = (int)Africa_GameData.enGameState.LOAD_FREE_GAME };
 		}
 		Send(P.SPIN_SETTLE_ACK, m_settle);
 		SendMoney();
