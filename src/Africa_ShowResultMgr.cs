@@ -88,7 +88,7 @@ public class Africa_ShowResultMgr : MonoBehaviour {
 	/// </summary>
 	public void showWinFrameGrid (int lineIndex, List<byte> vecResult) {
 		for (int i = 0; i < 5; i++) {
-			if (vecResult [i] != 255) {
+			if (vecResult [i] != ConstInGame.Win_Symbol_Blank) {
 				m_vecGoWinFrame [vecResult [i]].SetActive (true);
 			}
 		}
