@@ -65,7 +65,7 @@ public class ControlManager : MonoBehaviour
         // Each of the 10 time buckets spans 400 / 10 = 40 seconds, so bucket i covers [40·i,
         // 40·(i+1)]. Bucket lookups in SetPlay and GetFish depend on this width, so change
         // m_CutPart and this together.
-        m_iInterval = (int)(400 / m_CutPart);
+        m_iInterval = 400 / m_CutPart;
 
     }
     private void Start()
@@ -217,7 +217,7 @@ public class ControlManager : MonoBehaviour
                 return LineListScript[i].SetFishDeath(fishID, index);
             }
         }
-        return -1; ;
+        return -1;
     }
     public struct DataIndex
     {
@@ -450,7 +450,7 @@ public class ControlManager : MonoBehaviour
                 sFishStatus theFish = new sFishStatus();
                 theFish.GroupOder = LineListScript[m_LineListScript[i]].GroupOrder;
                 theFish.GroupID = LineListScript[m_LineListScript[i]].ParentGroupID;
-                theFish.LineID = LineListScript[m_LineListScript[i]].m_LineID; ;
+                theFish.LineID = LineListScript[m_LineListScript[i]].m_LineID;
                 // A Flash_Fish line reports Flash_Fish only for the fish at m_FishKindIndex. Every
                 // other fish on that line is reported as Normal. Other kinds pass through
                 // unchanged.
@@ -496,7 +496,7 @@ public class ControlManager : MonoBehaviour
         }
         // The main group is parented under the UI camera with a reset local transform, so its
         // layout is in camera space.
-        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
         if (m_MainGroup != null)
         {
             m_MainGroupDef = (MainGroupDefine)m_MainGroup.GetComponentInChildren(typeof(MainGroupDefine));
@@ -588,7 +588,7 @@ public class ControlManager : MonoBehaviour
         }
         // The given group is cloned directly rather than loaded from Resources. The clone keeps
         // the group's name when the group table lists it, or stays unnamed.
-        GameObject obj = Instantiate(Group.gameObject) as GameObject;
+        GameObject obj = Instantiate(Group.gameObject);
         if (Group != null)
         {
             obj.name = tempTable;
@@ -614,7 +614,7 @@ public class ControlManager : MonoBehaviour
     {
         // Loads Resources/Prefab/<Name>. The result is added to m_GroupList and gets an OrderID
         // the same way SetScheduleInUnity does.
-        GameObject obj = Instantiate(Resources.Load("Prefab/" + Name) as GameObject) as GameObject;
+        GameObject obj = Instantiate(Resources.Load("Prefab/" + Name) as GameObject);
         if (obj != null)
         {
             obj.name = Name;
@@ -644,7 +644,7 @@ public class ControlManager : MonoBehaviour
                 tempTable = mGroupNameList[i].NameTable;
             }
         }
-        GameObject obj = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+        GameObject obj = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
         if (obj != null)
         {
             obj.name = tempTable;
@@ -785,7 +785,7 @@ public class ControlManager : MonoBehaviour
             if (mMainGroupNameList[i].NameTable == "M_Catch_Fish" || mMainGroupNameList[i].NameTable == "M_Flash_Fish" || mMainGroupNameList[i].NameTable == "M_Wind_Fish" || mMainGroupNameList[i].NameTable == "M_Bomb_Crab")
                 continue;
             #endregion              
-            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject) as GameObject;
+            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
             XmlElement SubFishCount = xmlDoc.CreateElement("Data");
@@ -833,7 +833,7 @@ public class ControlManager : MonoBehaviour
                             XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
                             try
                             {
-                                GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject) as GameObject;
+                                GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                                 SubGroupElem.AppendChild(SubGroupName);
                                 SubGroupElem.AppendChild(SubGroupID);
 
@@ -970,7 +970,7 @@ public class ControlManager : MonoBehaviour
             if (mMainGroupNameList[i].NameTable != "M_Catch_Fish" && mMainGroupNameList[i].NameTable != "M_Flash_Fish" && mMainGroupNameList[i].NameTable != "M_Wind_Fish" && mMainGroupNameList[i].NameTable != "M_Bomb_Crab")
                 continue;
             #endregion              
-            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject) as GameObject;
+            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
             XmlElement SubFishCount = xmlDoc.CreateElement("Data");
@@ -1010,7 +1010,7 @@ public class ControlManager : MonoBehaviour
                             SubGroupID.InnerText = mGroupNameList[k].nID.ToString();
 
                             XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
-                            GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject) as GameObject;
+                            GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                             SubGroupElem.AppendChild(SubGroupName);
                             SubGroupElem.AppendChild(SubGroupID);
 
@@ -1143,9 +1143,9 @@ public class ControlManager : MonoBehaviour
             for (int i = 0; i < LineScript.m_FishID.Length; i++)
             {
                 if (i == 0)
-                    tempString = ((int)LineScript.m_FishID[i]).ToString();
+                    tempString = LineScript.m_FishID[i].ToString();
                 else
-                    tempString += "," + ((int)LineScript.m_FishID[i]).ToString();
+                    tempString += "," + LineScript.m_FishID[i].ToString();
             }
             SubFish.InnerText = tempString;
 
@@ -1233,7 +1233,7 @@ public class ControlManager : MonoBehaviour
             Group.AppendChild(GroupID);
             try
             {
-                GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject) as GameObject;
+                GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject);
                 LineControl[] nLine = moveGroup.GetComponentsInChildren<LineControl>();
                 for (int j = 0; j < nLine.Length; j++)
                 {
@@ -1280,9 +1280,7 @@ public class ControlManager : MonoBehaviour
         for (int i = 0; i < LineNode.m_FishID.Length; i++)
         {
             XmlElement oFish = xmlDoc.CreateElement("Fish");
-            string sFish = "";
-            sFish = ((int)LineNode.m_FishID[i]).ToString();
-            oFish.InnerText = sFish;
+            oFish.InnerText = LineNode.m_FishID[i].ToString();
             Serial.AppendChild(oFish);
         }
 
@@ -1446,7 +1444,7 @@ public class ControlManager : MonoBehaviour
                     XmlNode serial = data.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
-                    string[] texts = child.InnerText.Split(','); ;
+                    string[] texts = child.InnerText.Split(',');
                     sGroupID TempID = new sGroupID();
                     TempID.NameTable = texts[0];
                     TempID.nID = int.Parse(texts[1]);
@@ -1495,7 +1493,7 @@ public class ControlManager : MonoBehaviour
                     XmlNode serial = data.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
-                    string[] texts = child.InnerText.Split(',');;
+                    string[] texts = child.InnerText.Split(',');
                     sGroupID TempID = new sGroupID();
                     TempID.NameTable =  texts[0];
                     TempID.nID = int.Parse(texts[1]);
@@ -1641,7 +1639,7 @@ public class ControlManager : MonoBehaviour
         float TotalTime = 0;
         try
         {
-            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
             MainGroupDefine MainGroup = thisGroup.GetComponent<MainGroupDefine>();
             if (thisGroup != null)
             {

@@ -198,7 +198,7 @@ public class OK2_LocalSever {
 		this.m_vecMainScript[0].m_iMainScriptID			= scriptID;
 		this.m_vecMainScript[0].m_iMainScriptFrame		= scriptTime;
 		// The int overload of Random.Range excludes its max, so the scene ID is 0..5.
-		this.m_vecMainScript[0].m_iMainScriptSceneID	= (int)UnityEngine.Random.Range(0, 6);
+		this.m_vecMainScript[0].m_iMainScriptSceneID	= UnityEngine.Random.Range(0, 6);
 		this.m_vecMainScript[0].m_iSubScriptID.Clear();
 		this.m_vecMainScript[0].m_iSubScriptTimeRec.Clear();
 		

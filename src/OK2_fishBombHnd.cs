@@ -75,7 +75,7 @@ public class OK2_fishBombHnd : OK2_fishHnd
     public override void init(int iMainScriptID, int FishKind, bool bDontDel)
     {
         // Drop a pending self-explosion from this instance's previous life before it is reused.
-        base.CancelInvoke("_ExploSelf");
+        CancelInvoke("_ExploSelf");
 
         // The marker tween is reset to the origin before the base init runs.
         m_twBombCirclePos.from = Vector3.zero;
@@ -121,7 +121,7 @@ public class OK2_fishBombHnd : OK2_fishHnd
         _ToBig(_bigToBeGotten);
 
         //防呆 120秒後自動爆炸
-        base.Invoke("_ExploSelf", 120f);
+        Invoke("_ExploSelf", 120f);
     }
     /// <summary>
     /// 自己停留超過指定秒數自己爆炸，防呆
@@ -150,8 +150,8 @@ public class OK2_fishBombHnd : OK2_fishHnd
 
         // Restarted timer: if the move tweens never finish, the blast request is sent after 10
         // seconds anyway.
-        base.CancelInvoke("_CallSendBlastREQ");
-        base.Invoke("_CallSendBlastREQ", 10f);
+        CancelInvoke("_CallSendBlastREQ");
+        Invoke("_CallSendBlastREQ", 10f);
 
         // First blast: the crab moves from its death position to the origin; later blasts instead
         // move the range marker to (toX, toY).

@@ -186,7 +186,7 @@ public class OK2_winScoreHnd : MonoBehaviour {
 	public delegate void cbFunc(Vector3 v3Pos, int Score, Vector3 v3ToPos);
 
 	private void Awake() {
-		m_twScale = base.gameObject.GetComponent<TweenScale>();
+		m_twScale = gameObject.GetComponent<TweenScale>();
 		if(m_twScale == null) {
 			Debug.LogError("get TweenScale Err !");
 			return;
@@ -655,22 +655,22 @@ public class OK2_AwardMsgHnd : MonoBehaviour {
 			m_amDragon
 		};
 
-		m_sptOddsBg			= base.gameObject.GetComponent<UISprite>();
-		m_twScale			= base.gameObject.GetComponent<TweenScale>();
+		m_sptOddsBg			= gameObject.GetComponent<UISprite>();
+		m_twScale			= gameObject.GetComponent<TweenScale>();
 		m_twScale.enabled	= false;
-		m_twAlpha			= base.gameObject.GetComponent<TweenAlpha>();
+		m_twAlpha			= gameObject.GetComponent<TweenAlpha>();
 		if(m_twAlpha == null) {
-			m_twAlpha = base.gameObject.AddComponent<TweenAlpha>();
+			m_twAlpha = gameObject.AddComponent<TweenAlpha>();
 		}
 		m_twAlpha.enabled	= false;
 		m_twAlpha.duration	= DEF_FADE_TIME;
 		m_twAlpha.style		= UITweener.Style.Once;
 		// The fade runs once over 0.2 s, and its end is reported through m_cbFadeOut.
-		m_twAlpha.eventReceiver = base.gameObject;
+		m_twAlpha.eventReceiver = gameObject;
 
-		m_twPosition	= base.gameObject.GetComponent<TweenPosition>();
+		m_twPosition	= gameObject.GetComponent<TweenPosition>();
 		if(m_twPosition == null) {
-			m_twPosition	= base.gameObject.AddComponent<TweenPosition>();
+			m_twPosition	= gameObject.AddComponent<TweenPosition>();
 			m_twPosition.from	= Vector3.zero;
 			m_twPosition.to	= new Vector3(0f, 60f, 0f);
 			m_twPosition.duration	= 0.6f;
