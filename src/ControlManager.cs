@@ -23,12 +23,12 @@ public class ControlManager : MonoBehaviour
     public List<sGroupID> mGroupNameList = new List<sGroupID>();
     public List<sGroupID> mMainGroupNameList = new List<sGroupID>();
     public List<DrawGizmos.sFishData> m_Data = new List<DrawGizmos.sFishData>();
-    List<int> m_LineListScript = new List<int>();
+    List<int> m_NowBucket = new List<int>();
     //設置切割細緻性
     int m_CutPart = 10;
     int m_iInterval;
     List<List<int>> m_LineList = new List<List<int>>();
-    Dictionary<int, DrawGizmos> MyDic = new Dictionary<int, DrawGizmos>();
+    Dictionary<int, DrawGizmos> m_FirstLineByID = new Dictionary<int, DrawGizmos>();
     float m_CountTime;
 
     static int m_FishIdCount = 0;
@@ -126,21 +126,21 @@ public class ControlManager : MonoBehaviour
                         nGroupID = mGroupNameList[j].nID;
                     }
                 }
-                GroupDefine nGroup = moveGroup.GetComponent<GroupDefine>();
+                GroupDefine groupDef = moveGroup.GetComponent<GroupDefine>();
                 // Lines are collected in FishNameList order when that list is filled. Otherwise
                 // they are collected in child order, taking only children tagged EditorOnly.
                 // m_LineOrder is the position within whichever order applies, and the server
                 // tables use the same two rules.
-                if (nGroup != null && nGroup.FishNameList != null && nGroup.FishNameList.Length != 0)
+                if (groupDef != null && groupDef.FishNameList != null && groupDef.FishNameList.Length != 0)
                 {
-                    for (int j = 0; j < nGroup.FishNameList.Length; j++)
+                    for (int j = 0; j < groupDef.FishNameList.Length; j++)
                     {
-                        GameObject Fish = moveGroup.transform.FindChild(nGroup.FishNameList[j]).gameObject;
-                        if (Fish != null)
+                        GameObject lineObj = moveGroup.transform.FindChild(groupDef.FishNameList[j]).gameObject;
+                        if (lineObj != null)
                         {
                             // Each line's path component sits on a child named Node0.
                             // AccessInitial runs before the IDs are assigned.
-                            LineListScript.Add(Fish.transform.FindChild("Node0").GetComponent<DrawGizmos>());
+                            LineListScript.Add(lineObj.transform.FindChild("Node0").GetComponent<DrawGizmos>());
                             LineListScript[LineListScript.Count - 1].AccessInitial();
                             LineListScript[LineListScript.Count - 1].ParentGroupID = nGroupID;
                             LineListScript[LineListScript.Count - 1].m_LineOrder = j;
@@ -195,12 +195,12 @@ public class ControlManager : MonoBehaviour
         return -1;
     }
 
-    public bool SetFishDeath(int FishIdCount)
+    public bool SetFishDeath(int SerialID)
     {
         // Stops at the first line that accepts the ID. Returns false when no line holds it.
         for (int i = 0; i < LineListScript.Count; ++i)
         {
-            if (LineListScript[i].SetFishDeath(FishIdCount))
+            if (LineListScript[i].SetFishDeath(SerialID))
                 return true;
         }
         return false;
@@ -404,14 +404,14 @@ public class ControlManager : MonoBehaviour
     {
         // Dictionary.Add throws on a duplicate LineId. FindInDictionary checks ContainsKey first,
         // so that call path does not hit it.
-        MyDic.Add(LineId, LineListScript[index]);
+        m_FirstLineByID.Add(LineId, LineListScript[index]);
     }
 
     void FindInDictionary(int index, int LineId)
     {
-        if (MyDic.ContainsKey(LineId))
+        if (m_FirstLineByID.ContainsKey(LineId))
         {
-            LineListScript[index].SetMyDic(MyDic[LineId].GetMyDic());
+            LineListScript[index].SetPosDic(m_FirstLineByID[LineId].GetPosDic());
         }
         else
         {
@@ -425,44 +425,44 @@ public class ControlManager : MonoBehaviour
         for (int i = 0; i < m_CutPart; i++)
         {
             // The bucket is chosen from the query time. If no bucket matches, for example when
-            // fTime is over 400, m_LineListScript keeps the list from the previous call.
+            // fTime is over 400, m_NowBucket keeps the list from the previous call.
             if (m_iInterval * i <= fTime && fTime <= m_iInterval * (i + 1))
             {
-                m_LineListScript = m_LineList[i];
+                m_NowBucket = m_LineList[i];
                 break;
             }
         }
-        for (int i = 0; i < m_LineListScript.Count; ++i)
+        for (int i = 0; i < m_NowBucket.Count; ++i)
         {
             // Lines that share an m_LineID share the dictionary of the first line registered under
             // that ID. A repeated registration or a missing key is swallowed here, so lookup
             // failures never stop the frame.
             try
             {
-                FindInDictionary(m_LineListScript[i], LineListScript[m_LineListScript[i]].m_LineID);
+                FindInDictionary(m_NowBucket[i], LineListScript[m_NowBucket[i]].m_LineID);
             }
             catch (Exception)
             {
             }
-            m_Data = LineListScript[m_LineListScript[i]].GetFishData(fTime, true);
+            m_Data = LineListScript[m_NowBucket[i]].GetFishData(fTime, true);
             for (int j = 0; j < m_Data.Count; ++j)
             {
                 sFishStatus theFish = new sFishStatus();
-                theFish.GroupOder = LineListScript[m_LineListScript[i]].GroupOrder;
-                theFish.GroupID = LineListScript[m_LineListScript[i]].ParentGroupID;
-                theFish.LineID = LineListScript[m_LineListScript[i]].m_LineID;
+                theFish.GroupOder = LineListScript[m_NowBucket[i]].GroupOrder;
+                theFish.GroupID = LineListScript[m_NowBucket[i]].ParentGroupID;
+                theFish.LineID = LineListScript[m_NowBucket[i]].m_LineID;
                 // A Flash_Fish line reports Flash_Fish only for the fish at m_FishKindIndex. Every
                 // other fish on that line is reported as Normal. Other kinds pass through
                 // unchanged.
-                theFish.FishKind = (int)(LineListScript[m_LineListScript[i]].m_FishKind == DrawGizmos.eFishKind.Flash_Fish
-                    ? (LineListScript[m_LineListScript[i]].m_FishKindIndex == m_Data[j].Index ? LineListScript[m_LineListScript[i]].m_FishKind : DrawGizmos.eFishKind.Normal)
-                    : LineListScript[m_LineListScript[i]].m_FishKind);
+                theFish.FishKind = (int)(LineListScript[m_NowBucket[i]].m_FishKind == DrawGizmos.eFishKind.Flash_Fish
+                    ? (LineListScript[m_NowBucket[i]].m_FishKindIndex == m_Data[j].Index ? LineListScript[m_NowBucket[i]].m_FishKind : DrawGizmos.eFishKind.Normal)
+                    : LineListScript[m_NowBucket[i]].m_FishKind);
                 theFish.ID = m_Data[j].ID;
                 theFish.Position = m_Data[j].Position;
                 theFish.NextPosition = m_Data[j].NextPosition;
                 // The serial ID comes from the line's m_FishCount at the fish's index within the
                 // line, not from the fish's ID field.
-                theFish.SerialID = LineListScript[m_LineListScript[i]].m_FishCount[m_Data[j].Index];
+                theFish.SerialID = LineListScript[m_NowBucket[i]].m_FishCount[m_Data[j].Index];
                 // The caller's array grows one slot at a time when it is too short, so after a
                 // call its length is at least the fish count plus one.
                 if (array.Length <= fishIndex)
@@ -482,25 +482,25 @@ public class ControlManager : MonoBehaviour
 
     public void SetMainGroup(int indexName)
     {
-        // When no main-group ID matches, tempTable stays empty and m_fTotalTime keeps its previous
+        // When no main-group ID matches, tableName stays empty and m_fTotalTime keeps its previous
         // value.
-        string tempTable =  string.Empty;
+        string tableName =  string.Empty;
         for (int i = 0; i < mMainGroupNameList.Count; i++)
         {
             if (mMainGroupNameList[i].nID == indexName)
             {
-                tempTable = mMainGroupNameList[i].NameTable;
+                tableName = mMainGroupNameList[i].NameTable;
                 m_fTotalTime = mMainGroupNameList[i].TotalTime;
                 break;
             }
         }
         // The main group is parented under the UI camera with a reset local transform, so its
         // layout is in camera space.
-        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
+        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
         if (m_MainGroup != null)
         {
             m_MainGroupDef = (MainGroupDefine)m_MainGroup.GetComponentInChildren(typeof(MainGroupDefine));
-            m_MainGroup.name = tempTable;
+            m_MainGroup.name = tableName;
             m_MainGroup.transform.parent = m_UI_Camera.transform;
             m_MainGroup.transform.localScale = Vector3.one;
             m_MainGroup.transform.localPosition = Vector3.zero;
@@ -578,12 +578,12 @@ public class ControlManager : MonoBehaviour
 
     public int SetScheduleInUnity(int index, GroupDefine Group)
     {
-        string tempTable = string.Empty;
+        string tableName = string.Empty;
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
             if (mGroupNameList[i].NameTable == Group.name)
             {
-                tempTable = mGroupNameList[i].NameTable;
+                tableName = mGroupNameList[i].NameTable;
             }
         }
         // The given group is cloned directly rather than loaded from Resources. The clone keeps
@@ -591,7 +591,7 @@ public class ControlManager : MonoBehaviour
         GameObject obj = Instantiate(Group.gameObject);
         if (Group != null)
         {
-            obj.name = tempTable;
+            obj.name = tableName;
             obj.transform.parent = m_UI_Camera.transform;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
@@ -635,19 +635,19 @@ public class ControlManager : MonoBehaviour
 
     public int SetSchedule(int indexName)
     {
-        string tempTable = string.Empty;
+        string tableName = string.Empty;
         // The last entry with a matching ID wins. With no match, the path becomes "Prefab/" alone.
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
             if (mGroupNameList[i].nID == indexName)
             {
-                tempTable = mGroupNameList[i].NameTable;
+                tableName = mGroupNameList[i].NameTable;
             }
         }
-        GameObject obj = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
+        GameObject obj = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
         if (obj != null)
         {
-            obj.name = tempTable;
+            obj.name = tableName;
             obj.transform.parent = m_UI_Camera.transform;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
@@ -672,7 +672,7 @@ public class ControlManager : MonoBehaviour
         LineListScript.Clear();
         for (int i = 0; i < m_CutPart; i++)
             m_LineList[i].Clear();
-        MyDic.Clear();
+        m_FirstLineByID.Clear();
         DestroyImmediate(m_MainGroup);
         // The serial counter is static, so resetting it here restarts serial IDs at 0 for every
         // instance.
@@ -729,9 +729,9 @@ public class ControlManager : MonoBehaviour
             // Element names are Serial1, Serial2 and so on. LoadMainGroup reads children by
             // position, not by name: the first child is "Name,ID" and the second is TotalTime.
             XmlElement serialelement = xmlDoc.CreateElement("Serial" + (i + 1).ToString());
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable + "," + mMainGroupNameList[i].nID;
-            serialelement.AppendChild(SubFishCount);
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable + "," + mMainGroupNameList[i].nID;
+            serialelement.AppendChild(SubData);
 
             //加入總時間
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
@@ -759,9 +759,9 @@ public class ControlManager : MonoBehaviour
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
             XmlElement serialelement = xmlDoc.CreateElement("Serial" + (i + 1).ToString());
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mGroupNameList[i].NameTable + "," + mGroupNameList[i].nID;
-            serialelement.AppendChild(SubFishCount);
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mGroupNameList[i].NameTable + "," + mGroupNameList[i].nID;
+            serialelement.AppendChild(SubData);
             elmRoot.AppendChild(serialelement);
         }
         StreamWriter sw = System.IO.File.CreateText(path);
@@ -788,8 +788,8 @@ public class ControlManager : MonoBehaviour
             GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable;
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable;
 
             //MainGroupID
             XmlElement SubMainGroupID = xmlDoc.CreateElement("ID");
@@ -800,7 +800,7 @@ public class ControlManager : MonoBehaviour
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
             SubTotalTime.InnerText = GetMainGroupToatalTime(mMainGroupNameList[i].nID).ToString();
 
-            serialelement.AppendChild(SubFishCount);
+            serialelement.AppendChild(SubData);
             serialelement.AppendChild(SubMainGroupID);
             serialelement.AppendChild(SubFishTotal);
             serialelement.AppendChild(SubTotalTime);
@@ -830,32 +830,32 @@ public class ControlManager : MonoBehaviour
                             XmlElement SubGroupID = xmlDoc.CreateElement("ID");
                             SubGroupID.InnerText = mGroupNameList[k].nID.ToString();
 
-                            XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
+                            XmlElement SubLineNum = xmlDoc.CreateElement("LineNum");
                             try
                             {
-                                GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
+                                GameObject groupObj = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                                 SubGroupElem.AppendChild(SubGroupName);
                                 SubGroupElem.AppendChild(SubGroupID);
 
-                                if (Line != null)
+                                if (groupObj != null)
                                 {
-                                    GroupDefine mGroup = Line.GetComponent<GroupDefine>();
+                                    GroupDefine mGroup = groupObj.GetComponent<GroupDefine>();
                                     // LineNum is the length of FishNameList, even when the Line
                                     // entries below come from EditorOnly children.
-                                    SubFishTotal2.InnerText = mGroup.FishNameList.Length.ToString();
-                                    SubGroupElem.AppendChild(SubFishTotal2);
+                                    SubLineNum.InnerText = mGroup.FishNameList.Length.ToString();
+                                    SubGroupElem.AppendChild(SubLineNum);
 
                                     if (mGroup != null && mGroup.FishNameList != null && mGroup.FishNameList.Length != 0)
                                     {
                                         for (int l = 0; l < mGroup.FishNameList.Length; l++)
                                         {
-                                            GameObject Fish = Line.transform.FindChild(mGroup.FishNameList[l]).gameObject;
+                                            GameObject lineObj = groupObj.transform.FindChild(mGroup.FishNameList[l]).gameObject;
                                             // Only lines that received an ID in CreateLineData are
                                             // written. Lines skipped there, such as those with no
                                             // fish, do not appear.
-                                            if (myDict.ContainsKey(Fish.name))
+                                            if (myDict.ContainsKey(lineObj.name))
                                             {
-                                                int nTo = myDict[Fish.name];
+                                                int nTo = myDict[lineObj.name];
                                                 XmlElement SubLineID = xmlDoc.CreateElement("Line");
                                                 SubLineID.InnerText = nTo.ToString();
                                                 SubGroupElem.AppendChild(SubLineID);
@@ -864,7 +864,7 @@ public class ControlManager : MonoBehaviour
                                     }
                                     else
                                     {
-                                        foreach (Transform tran in Line.transform)
+                                        foreach (Transform tran in groupObj.transform)
                                         {
                                             if (tran.CompareTag("EditorOnly"))
                                             {
@@ -878,7 +878,7 @@ public class ControlManager : MonoBehaviour
                                             }
                                         }
                                     }
-                                    GroupDefine tempDef = Line.GetComponent<GroupDefine>();
+                                    GroupDefine tempDef = groupObj.GetComponent<GroupDefine>();
                                     if (tempDef != null)
                                     {
                                         XmlElement SubKind = xmlDoc.CreateElement("Kind");
@@ -934,7 +934,7 @@ public class ControlManager : MonoBehaviour
                                         }
                                         SubGroupElem.AppendChild(SubGroupEndTime);
                                     }
-                                    DestroyImmediate(Line);
+                                    DestroyImmediate(groupObj);
                                 }
                             }
                             catch (Exception ex)
@@ -973,8 +973,8 @@ public class ControlManager : MonoBehaviour
             GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable;
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable;
 
             //MainGroupID
             XmlElement SubMainGroupID = xmlDoc.CreateElement("ID");
@@ -985,7 +985,7 @@ public class ControlManager : MonoBehaviour
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
             SubTotalTime.InnerText = GetMainGroupToatalTime(mMainGroupNameList[i].nID).ToString();
 
-            serialelement.AppendChild(SubFishCount);
+            serialelement.AppendChild(SubData);
             serialelement.AppendChild(SubMainGroupID);
             serialelement.AppendChild(SubFishTotal);
             serialelement.AppendChild(SubTotalTime);
@@ -1009,25 +1009,25 @@ public class ControlManager : MonoBehaviour
                             XmlElement SubGroupID = xmlDoc.CreateElement("ID");
                             SubGroupID.InnerText = mGroupNameList[k].nID.ToString();
 
-                            XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
-                            GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
+                            XmlElement SubLineNum = xmlDoc.CreateElement("LineNum");
+                            GameObject groupObj = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                             SubGroupElem.AppendChild(SubGroupName);
                             SubGroupElem.AppendChild(SubGroupID);
 
-                            if (Line != null)
+                            if (groupObj != null)
                             {
-                                GroupDefine mGroup = Line.GetComponent<GroupDefine>();
-                                SubFishTotal2.InnerText = mGroup.FishNameList.Length.ToString();
-                                SubGroupElem.AppendChild(SubFishTotal2);
+                                GroupDefine mGroup = groupObj.GetComponent<GroupDefine>();
+                                SubLineNum.InnerText = mGroup.FishNameList.Length.ToString();
+                                SubGroupElem.AppendChild(SubLineNum);
 
                                 if (mGroup != null && mGroup.FishNameList != null && mGroup.FishNameList.Length != 0)
                                 {
                                     for (int l = 0; l < mGroup.FishNameList.Length; l++)
                                     {
-                                        GameObject Fish = Line.transform.FindChild(mGroup.FishNameList[l]).gameObject;
-                                        if (myDict.ContainsKey(Fish.name))
+                                        GameObject lineObj = groupObj.transform.FindChild(mGroup.FishNameList[l]).gameObject;
+                                        if (myDict.ContainsKey(lineObj.name))
                                         {
-                                            int nTo = myDict[Fish.name];
+                                            int nTo = myDict[lineObj.name];
                                             XmlElement SubLineID = xmlDoc.CreateElement("Line");
                                             SubLineID.InnerText = nTo.ToString();
                                             SubGroupElem.AppendChild(SubLineID);
@@ -1036,7 +1036,7 @@ public class ControlManager : MonoBehaviour
                                 }
                                 else
                                 {
-                                    foreach (Transform tran in Line.transform)
+                                    foreach (Transform tran in groupObj.transform)
                                     {
                                         if (tran.CompareTag("EditorOnly"))
                                         {
@@ -1050,7 +1050,7 @@ public class ControlManager : MonoBehaviour
                                         }
                                     }
                                 }
-                                GroupDefine tempDef = Line.GetComponent<GroupDefine>();
+                                GroupDefine tempDef = groupObj.GetComponent<GroupDefine>();
                                 if (tempDef != null)
                                 {
                                     XmlElement SubKind = xmlDoc.CreateElement("Kind");
@@ -1102,7 +1102,7 @@ public class ControlManager : MonoBehaviour
                                     }
                                     SubGroupElem.AppendChild(SubGroupEndTime);
                                 }
-                                DestroyImmediate(Line);
+                                DestroyImmediate(groupObj);
                             }
                             serialelement.AppendChild(SubGroupElem);
                         }
@@ -1123,7 +1123,7 @@ public class ControlManager : MonoBehaviour
     /// Writes one line row and returns the next free ID. The counter stays unchanged when the path
     /// is null or has no fish, so such lines get no ID.
     /// </summary>
-    int SaveLineData(DrawGizmos LineScript, XmlElement elmRoot, XmlDocument xmlDoc, string filenfame, int nIDCount)
+    int SaveLineData(DrawGizmos LineScript, XmlElement elmRoot, XmlDocument xmlDoc, string lineName, int nIDCount)
     {
         if (LineScript != null && LineScript.m_FishID.Length != 0)
         {
@@ -1132,8 +1132,8 @@ public class ControlManager : MonoBehaviour
             // reads the ID from that text.
             PlayTag = xmlDoc.CreateElement("Serial" + (nIDCount + 1).ToString());
             //ID	
-            XmlElement SubFishCount = xmlDoc.CreateElement("ID");
-            SubFishCount.InnerText = filenfame + "," + nIDCount.ToString();
+            XmlElement SubID = xmlDoc.CreateElement("ID");
+            SubID.InnerText = lineName + "," + nIDCount.ToString();
 
             //新增魚資料
             XmlElement SubFish = xmlDoc.CreateElement("Fish");
@@ -1153,7 +1153,7 @@ public class ControlManager : MonoBehaviour
             //魚類型
             XmlElement SubFishKind = xmlDoc.CreateElement("FishKind");
             SubFishKind.InnerText = ((int)LineScript.m_FishKind).ToString();
-            PlayTag.AppendChild(SubFishCount);
+            PlayTag.AppendChild(SubID);
             PlayTag.AppendChild(SubFish);
             PlayTag.AppendChild(SubFishKind);
             //結束時間
@@ -1262,36 +1262,36 @@ public class ControlManager : MonoBehaviour
 
     }
 
-    void SaveGroupData(string Line, DrawGizmos LineNode, XmlDocument xmlDoc, XmlElement Player_Object, Dictionary<string, int> myDict)
+    void SaveGroupData(string LineName, DrawGizmos LineNode, XmlDocument xmlDoc, XmlElement GroupElem, Dictionary<string, int> myDict)
     {
-        XmlElement Serial = xmlDoc.CreateElement("Line");
+        XmlElement LineElem = xmlDoc.CreateElement("Line");
 
-        XmlElement Title = xmlDoc.CreateElement("LineID");
+        XmlElement LineIDElem = xmlDoc.CreateElement("LineID");
         //由key找到Value
-        int nLineID = myDict[Line];
-        Title.InnerText = nLineID.ToString();
-        Player_Object.AppendChild(Serial);
-        Serial.AppendChild(Title);
+        int nLineID = myDict[LineName];
+        LineIDElem.InnerText = nLineID.ToString();
+        GroupElem.AppendChild(LineElem);
+        LineElem.AppendChild(LineIDElem);
 
         XmlElement oFishList = xmlDoc.CreateElement("FishNum");
         oFishList.InnerText = LineNode.m_FishID.Length.ToString();
-        Serial.AppendChild(oFishList);
+        LineElem.AppendChild(oFishList);
 
         for (int i = 0; i < LineNode.m_FishID.Length; i++)
         {
             XmlElement oFish = xmlDoc.CreateElement("Fish");
             oFish.InnerText = LineNode.m_FishID[i].ToString();
-            Serial.AppendChild(oFish);
+            LineElem.AppendChild(oFish);
         }
 
         XmlElement oFishKind = xmlDoc.CreateElement("FishKind");
         oFishKind.InnerText = ((int)LineNode.m_FishKind).ToString();
-        Serial.AppendChild(oFishKind);
+        LineElem.AppendChild(oFishKind);
 
         XmlElement oFishKindIndex = xmlDoc.CreateElement("FishKindIndex");
         // An m_FishKindIndex past the end of the fish list is exported as 0.
         oFishKindIndex.InnerText = LineNode.m_FishKindIndex >= LineNode.m_FishID.Length ? "0" : LineNode.m_FishKindIndex.ToString();
-        Serial.AppendChild(oFishKindIndex);
+        LineElem.AppendChild(oFishKindIndex);
     }
 
     /// <summary>
@@ -1388,9 +1388,9 @@ public class ControlManager : MonoBehaviour
                 #endregion
                 for (int j = 0; j < LinesList.Count; j++)
                 {
-                    DrawGizmos DrawGizmos = LinesList[j].transform.FindChild("Node0").GetComponent<DrawGizmos>();
+                    DrawGizmos lineScript = LinesList[j].transform.FindChild("Node0").GetComponent<DrawGizmos>();
                     int nTempID = LastID;
-                    LastID = SaveLineData(DrawGizmos, elmRoot, xmlDoc, LinesList[j].name, LastID);
+                    LastID = SaveLineData(lineScript, elmRoot, xmlDoc, LinesList[j].name, LastID);
                     if (LastID != nTempID)
                         myDict[LinesList[j].name] = nTempID;
                 }
@@ -1432,16 +1432,16 @@ public class ControlManager : MonoBehaviour
             // Each child of the MainGroup root holds a "Name,ID" first child and a TotalTime
             // second child, the layout SaveMainGroup writes. Any parse error is logged, and the
             // rows read so far are kept.
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("MainGroup");
-            Debug.Log("Data.count = " + playerList.Count);
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("MainGroup");
+            Debug.Log("Data.count = " + rootList.Count);
             mMainGroupNameList.Clear();
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
                     string[] texts = child.InnerText.Split(',');
@@ -1479,18 +1479,18 @@ public class ControlManager : MonoBehaviour
             Debug.LogWarning("xmlDoc new OK");
             xmlDoc.LoadXml(Text.text);
             Debug.Log("xmlDoc = " + xmlDoc.ToString());
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("Group");
-            Debug.Log("Data.count = " + playerList.Count);
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("Group");
+            Debug.Log("Data.count = " + rootList.Count);
             // The group table replaces the list instead of appending, so reloading does not
             // duplicate entries.
             mGroupNameList.Clear();
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
                     string[] texts = child.InnerText.Split(',');
@@ -1539,15 +1539,15 @@ public class ControlManager : MonoBehaviour
         {
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(Text.text);
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("Group");
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("Group");
 
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
                     string[] texts = child.InnerText.Split(',');
@@ -1575,20 +1575,20 @@ public class ControlManager : MonoBehaviour
 
     public int GetGroupFishCount(int GroupID)
     {
-        int nCount = 0;
+        int index = 0;
         for (int i = 0, len = mGroupNameList.Count; i < len; i++)
         {
             if (mGroupNameList[i].nID == GroupID)
             {
-                nCount = i;
+                index = i;
                 break;
             }
         }
         // If no ID matches, index 0 is used after logging the error, so the first table entry's
         // count is returned.
-        if (mGroupNameList[nCount].nID != GroupID)
+        if (mGroupNameList[index].nID != GroupID)
             Debug.LogError("get GroupName err!");
-        GameObject thisGroup = Resources.Load("Prefab/" + mGroupNameList[nCount].NameTable) as GameObject;
+        GameObject thisGroup = Resources.Load("Prefab/" + mGroupNameList[index].NameTable) as GameObject;
         GroupDefine g = thisGroup.GetComponent<GroupDefine>();
         return g.m_GroupFishCount;
     }
@@ -1623,23 +1623,23 @@ public class ControlManager : MonoBehaviour
     public float GetMainGroupToatalTime(int MainGroupID)
     {
         //1.依ID指定使用GroupID
-        string tempTable = "";
+        string tableName = "";
         for (int i = 0, len = mMainGroupNameList.Count; i < len; i++)
         {
             if (mMainGroupNameList[i].nID == MainGroupID)
             {
-                tempTable = mMainGroupNameList[i].NameTable;
+                tableName = mMainGroupNameList[i].NameTable;
                 break;
             }
         }
         // An unknown ID is logged and then fails on the empty prefab path, which returns 0.
-        if (tempTable == "")
+        if (tableName == "")
             Debug.LogError("get GroupName err!");
         //用於取得時間
         float TotalTime = 0;
         try
         {
-            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject);
+            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
             MainGroupDefine MainGroup = thisGroup.GetComponent<MainGroupDefine>();
             if (thisGroup != null)
             {
@@ -1667,7 +1667,7 @@ public class ControlManager : MonoBehaviour
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.ToString() + "GroupName:" + tempTable);
+            Debug.LogError(ex.ToString() + "GroupName:" + tableName);
         }
         return 0;
     }
@@ -1676,17 +1676,17 @@ public class ControlManager : MonoBehaviour
     {
         // Searches every line at fTime for the serial ID. If none matches, an all-zero status is
         // returned.
-        List<DrawGizmos.sFishData> m_Data = new List<DrawGizmos.sFishData>();
+        List<DrawGizmos.sFishData> fishData = new List<DrawGizmos.sFishData>();
         sFishStatus mFish = new sFishStatus();
         for (int i = 0; i < LineListScript.Count; i++)
         {
-            m_Data = LineListScript[i].GetFishData(fTime, true);
-            for (int j = 0; j < m_Data.Count; j++)
+            fishData = LineListScript[i].GetFishData(fTime, true);
+            for (int j = 0; j < fishData.Count; j++)
             {
-                if (m_Data[j].SerialID == SerialID)
+                if (fishData[j].SerialID == SerialID)
                 {
-                    mFish.Position = m_Data[j].Position;
-                    mFish.NextPosition = m_Data[j].NextPosition;
+                    mFish.Position = fishData[j].Position;
+                    mFish.NextPosition = fishData[j].NextPosition;
                     return mFish;
                 }
             }

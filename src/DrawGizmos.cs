@@ -165,12 +165,12 @@ public class DrawGizmos : MonoBehaviour
 		return m_fStartTime + m_DelayTime;
 	}
 
-	public Dictionary<int, Vector3> GetMyDic()
+	public Dictionary<int, Vector3> GetPosDic()
 	{
 		return m_dicPos;
 	}
 
-	public void SetMyDic(Dictionary<int, Vector3> dic)
+	public void SetPosDic(Dictionary<int, Vector3> dic)
 	{
 		m_dicPos = dic;
 	}
