@@ -106,14 +106,14 @@ public class ControlManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the DrawGizmos path of every line in the group at position indexName of
-    /// m_GroupList. It returns indexName, or -1 when that position does not exist.
+    /// Registers the DrawGizmos path of every line in the group at position groupOrder of
+    /// m_GroupList. It returns groupOrder, or -1 when that position does not exist.
     /// </summary>
-    int GetLineData(int indexName)
+    int GetLineData(int groupOrder)
     {
         for (int i = 0; i < m_GroupList.Count; i++)
         {
-            if (i == indexName)
+            if (i == groupOrder)
             {
                 GameObject moveGroup = m_GroupList[i];
                 int nGroupID = -1;
@@ -144,7 +144,7 @@ public class ControlManager : MonoBehaviour
                             LineListScript[LineListScript.Count - 1].AccessInitial();
                             LineListScript[LineListScript.Count - 1].ParentGroupID = nGroupID;
                             LineListScript[LineListScript.Count - 1].m_LineOrder = j;
-                            LineListScript[LineListScript.Count - 1].GroupOrder = indexName;
+                            LineListScript[LineListScript.Count - 1].GroupOrder = groupOrder;
                         }
                     }
                 }
@@ -159,12 +159,12 @@ public class ControlManager : MonoBehaviour
                             LineListScript[LineListScript.Count - 1].AccessInitial();
                             LineListScript[LineListScript.Count - 1].ParentGroupID = nGroupID;
                             LineListScript[LineListScript.Count - 1].m_LineOrder = index;
-                            LineListScript[LineListScript.Count - 1].GroupOrder = indexName;
+                            LineListScript[LineListScript.Count - 1].GroupOrder = groupOrder;
                             ++index;
                         }
                     }
                 }
-                return indexName;
+                return groupOrder;
             }
         }
         return -1;
@@ -480,14 +480,14 @@ public class ControlManager : MonoBehaviour
         array[fishIndex] = data;
     }
 
-    public void SetMainGroup(int indexName)
+    public void SetMainGroup(int mainGroupID)
     {
         // When no main-group ID matches, tableName stays empty and m_fTotalTime keeps its previous
         // value.
         string tableName =  string.Empty;
         for (int i = 0; i < mMainGroupNameList.Count; i++)
         {
-            if (mMainGroupNameList[i].nID == indexName)
+            if (mMainGroupNameList[i].nID == mainGroupID)
             {
                 tableName = mMainGroupNameList[i].NameTable;
                 m_fTotalTime = mMainGroupNameList[i].TotalTime;
@@ -530,11 +530,11 @@ public class ControlManager : MonoBehaviour
         if (!igamingslib.VersionEx.IS_RELEASE_VERSION)
             Invoke("_saveFps" , 2000f);
     }
-    public void SetPlay(int indexName, float fTime)
+    public void SetPlay(int groupOrder, float fTime)
     {
         for (int j = 0; j < LineListScript.Count; j++)
         {
-            if (indexName == LineListScript[j].GroupOrder)
+            if (groupOrder == LineListScript[j].GroupOrder)
             {
                 // SetStart hands out serial IDs beginning at the running counter and returns how
                 // many it used. Adding that count keeps serial IDs unique across every line
@@ -633,13 +633,13 @@ public class ControlManager : MonoBehaviour
             return -1;
     }
 
-    public int SetSchedule(int indexName)
+    public int SetSchedule(int groupID)
     {
         string tableName = string.Empty;
         // The last entry with a matching ID wins. With no match, the path becomes "Prefab/" alone.
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
-            if (mGroupNameList[i].nID == indexName)
+            if (mGroupNameList[i].nID == groupID)
             {
                 tableName = mGroupNameList[i].NameTable;
             }
