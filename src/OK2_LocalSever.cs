@@ -167,8 +167,7 @@ public class OK2_LocalSever {
 		
 		// A fixed list of five ints is appended after the player list. The client must read it in
 		// this position.
-		List<int> tempList = new List<int>(){2, 4, 6, 8, 10};
-		cmdSend.WriteVector<int>(tempList);
+		cmdSend.WriteVector<int>(new List<int>(){2, 4, 6, 8, 10});
 		
 		this._showLog("OCEANKING2_G2U_GAME_INFO_ACK");
 		return cmdSend;

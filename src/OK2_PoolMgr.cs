@@ -199,26 +199,22 @@ public class OK2_PoolMgr : MonoBehaviour {
 	
 	public Transform CreateScore()
 	{
-		Transform goScore = m_poolScore.Spawn( m_ScorePrefab );
-		return goScore;
+		return m_poolScore.Spawn( m_ScorePrefab );
 	}
 	
 	public Transform CreateCoin()
 	{
-		Transform goCoin = m_poolCoin.Spawn( m_CoinPrefab );
-		return goCoin;
+		return m_poolCoin.Spawn( m_CoinPrefab );
 	}
 
 	public Transform CreateCoinEfft()
 	{
-		Transform goCoinEfft = m_poolCoinEfft.Spawn( m_CoinEfftPrefab );
-		return goCoinEfft;
+		return m_poolCoinEfft.Spawn( m_CoinEfftPrefab );
 	}
 
 	public Transform CreateHead()
 	{
-		Transform goHead = m_poolHead.Spawn( m_HeadPrefab );
-		return goHead;
+		return m_poolHead.Spawn( m_HeadPrefab );
 	}
 	
 	public void ClearFish( Transform tfFish, float delayTime = 0 )

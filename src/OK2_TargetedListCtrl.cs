@@ -230,7 +230,7 @@ public class OK2_TargetedListCtrl : MonoBehaviour
 
 				int typeID = m_vecTagtID[i];
 
-				string secName = string.Empty;
+				string sprName = string.Empty;
 				if( typeID == DEF_ID_CRAB )
 				{
 					bool bHasCrab = true;
@@ -262,11 +262,11 @@ public class OK2_TargetedListCtrl : MonoBehaviour
 						btnHnd.m_szNameSuffix = crabID;
 						btnHnd.m_btn.pressedSprite = DEF_BTN_NAME_PRASS + crabID;
 						btnHnd.m_btn.disabledSprite = DEF_BTN_NAME_DISABLE + crabID;
-						secName = DEF_BTN_NAME_NOR + crabID;
+						sprName = DEF_BTN_NAME_NOR + crabID;
 					}
 					else
 					{
-						secName = DEF_BTN_NAME_DISABLE + crabID;
+						sprName = DEF_BTN_NAME_DISABLE + crabID;
 					}
 					// Clicks on the crab slot report the actual crab type rather than the marker
 					// ID.
@@ -274,54 +274,54 @@ public class OK2_TargetedListCtrl : MonoBehaviour
 				}
 				else
 				{
-					secName = ( isFishInScene( typeID )? DEF_BTN_NAME_NOR : DEF_BTN_NAME_DISABLE ) + btnHnd.m_szNameSuffix;
+					sprName = ( isFishInScene( typeID )? DEF_BTN_NAME_NOR : DEF_BTN_NAME_DISABLE ) + btnHnd.m_szNameSuffix;
 				}
 
-				btnHnd.m_btn.normalSprite = secName;
-				btnHnd.m_btn.hoverSprite = secName;
+				btnHnd.m_btn.normalSprite = sprName;
+				btnHnd.m_btn.hoverSprite = sprName;
 			}
 		}
 	}
 
 	/// <summary>
-	/// Lightning and wind match by FishKind 2 and 3; every other ID matches the fish ID. The fish
-	/// must also pass isInScene with -10.
+	/// Lightning and wind match by FishKind Flash_Fish and Wind_Fish; every other ID matches the fish
+	/// ID. The fish must also pass isInScene with -10.
 	/// </summary>
 	public bool isFishInScene(int TypeID)
 	{
 		bool bIsFish = false;
-		ControlManager.sFishStatus[] fishStsArr_local = GameData.m_arrFishInfo;
+		ControlManager.sFishStatus[] arrFishSts = GameData.m_arrFishInfo;
 		
-		if( fishStsArr_local == null )
+		if( arrFishSts == null )
 		{
 			return false;
 		}
 
-		for( int i = 0, j = fishStsArr_local.Length ; i < j ; i++ )
+		for( int i = 0, j = arrFishSts.Length ; i < j ; i++ )
 		{
-			ControlManager.sFishStatus fishSts_local = fishStsArr_local[i];
+			ControlManager.sFishStatus fishSts = arrFishSts[i];
 			// A SerialID of -1 ends the used part of the array; later entries are not checked.
-			if( fishSts_local.SerialID == -1 )
+			if( fishSts.SerialID == -1 )
 			{
 				break;
 			}
 			bool bHitFish = false;
 			if( TypeID == DEF_ID_LIGHTNING 
-				&& fishSts_local.FishKind == 2 )
+				&& fishSts.FishKind == (int)DrawGizmos.eFishKind.Flash_Fish )
 			{
 				bHitFish = true;
 			}
 			else if( TypeID == DEF_ID_WIND 
-				&& fishSts_local.FishKind == 3 )
+				&& fishSts.FishKind == (int)DrawGizmos.eFishKind.Wind_Fish )
 			{
 				bHitFish = true;
 			}
-			else if( fishSts_local.ID == TypeID )
+			else if( fishSts.ID == TypeID )
 			{
 				bHitFish = true;
 			}
 			if( bHitFish 
-				&& GameData.isInScene( fishSts_local.Position , -10 ) )
+				&& GameData.isInScene( fishSts.Position , -10 ) )
 			{
 				bIsFish = true;
 				break;

@@ -153,10 +153,10 @@ public class OK2_dragonHnd : MonoBehaviour
 
     public void setShowByTime(float appearTime, float nowTime)
     {
-        float minus = nowTime - appearTime;
+        float elapsed = nowTime - appearTime;
 
         //負責顯示的Sprite
-        int frame = (int)(minus * m_ani.framesPerSecond);
+        int frame = (int)(elapsed * m_ani.framesPerSecond);
 
         gotoFrame(frame);
     }
