@@ -109,7 +109,7 @@ public class ControlManager : MonoBehaviour
     /// Registers the DrawGizmos path of every line in the group at position groupOrder of
     /// m_GroupList. It returns groupOrder, or -1 when that position does not exist.
     /// </summary>
-    int GetLineData(int groupOrder)
+    int AddGroupLines(int groupOrder)
     {
         for (int i = 0; i < m_GroupList.Count; i++)
         {
@@ -598,10 +598,10 @@ public class ControlManager : MonoBehaviour
             obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
-            // OrderID is the clone's position in m_GroupList. GetLineData and SetPlay locate the
+            // OrderID is the clone's position in m_GroupList. AddGroupLines and SetPlay locate the
             // group's lines by this order.
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             // Clones are registered for timing and then hidden.
             obj.SetActive(false);
             return gGroup.OrderID;
@@ -625,7 +625,7 @@ public class ControlManager : MonoBehaviour
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             obj.SetActive(false);
             return gGroup.OrderID;
         }
@@ -655,7 +655,7 @@ public class ControlManager : MonoBehaviour
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             obj.SetActive(false);
             return gGroup.OrderID;
         }
@@ -916,19 +916,19 @@ public class ControlManager : MonoBehaviour
                                         // lines: delay plus VirtualPlay, taking the maximum. For
                                         // example, delay 10 with lines of 20 and 25 gives 35. If
                                         // nothing matches, the element stays empty.
-                                        float nCompareTime = 0;
+                                        float groupEnd = 0;
                                         LineControl[] nLine = nGroup[j].GetComponentsInChildren<LineControl>();
                                         for (int n = 0; n < nLine.Length; n++)
                                         {
-                                            DrawGizmos nFind = nLine[n].GetComponentInChildren<DrawGizmos>();
+                                            DrawGizmos lineScript = nLine[n].GetComponentInChildren<DrawGizmos>();
                                             for (int m = 0; m < mMain.GroupDelayTime.Count; m++)
                                             {
                                                 if (nGroup[j].name == mMain.GroupDelayTime[m].GroupName)
                                                 {
-                                                    float nTemp = mMain.GroupDelayTime[m].GroupDelayTime + nFind.VirtualPlay();
-                                                    if (nTemp > nCompareTime)
-                                                        nCompareTime = nTemp;
-                                                    SubGroupEndTime.InnerText = nCompareTime.ToString();
+                                                    float lineEnd = mMain.GroupDelayTime[m].GroupDelayTime + lineScript.VirtualPlay();
+                                                    if (lineEnd > groupEnd)
+                                                        groupEnd = lineEnd;
+                                                    SubGroupEndTime.InnerText = groupEnd.ToString();
                                                 }
                                             }
                                         }
@@ -1084,19 +1084,19 @@ public class ControlManager : MonoBehaviour
 
                                     //GroupEndTime
                                     XmlElement SubGroupEndTime = xmlDoc.CreateElement("GroupEndTime");
-                                    float nCompareTime = 0;
+                                    float groupEnd = 0;
                                     LineControl[] nLine = nGroup[j].GetComponentsInChildren<LineControl>();
                                     for (int n = 0; n < nLine.Length; n++)
                                     {
-                                        DrawGizmos nFind = nLine[n].GetComponentInChildren<DrawGizmos>();
+                                        DrawGizmos lineScript = nLine[n].GetComponentInChildren<DrawGizmos>();
                                         for (int m = 0; m < mMain.GroupDelayTime.Count; m++)
                                         {
                                             if (nGroup[j].name == mMain.GroupDelayTime[m].GroupName)
                                             {
-                                                float nTemp = mMain.GroupDelayTime[m].GroupDelayTime + nFind.VirtualPlay();
-                                                if (nTemp > nCompareTime)
-                                                    nCompareTime = nTemp;
-                                                SubGroupEndTime.InnerText = nCompareTime.ToString();
+                                                float lineEnd = mMain.GroupDelayTime[m].GroupDelayTime + lineScript.VirtualPlay();
+                                                if (lineEnd > groupEnd)
+                                                    groupEnd = lineEnd;
+                                                SubGroupEndTime.InnerText = groupEnd.ToString();
                                             }
                                         }
                                     }
@@ -1237,10 +1237,10 @@ public class ControlManager : MonoBehaviour
                 LineControl[] nLine = moveGroup.GetComponentsInChildren<LineControl>();
                 for (int j = 0; j < nLine.Length; j++)
                 {
-                    DrawGizmos nGizmos = nLine[j].GetComponentInChildren<DrawGizmos>();
+                    DrawGizmos lineScript = nLine[j].GetComponentInChildren<DrawGizmos>();
                     try
                     {
-                        SaveGroupData(nLine[j].name, nGizmos, xmlDoc, Group, myDict);
+                        SaveGroupData(nLine[j].name, lineScript, xmlDoc, Group, myDict);
                     }
                     catch (Exception ex)
                     {
@@ -1356,12 +1356,12 @@ public class ControlManager : MonoBehaviour
         {
             try
             {
-                GameObject folder = Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject;
+                GameObject groupPrefab = Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject;
                 #region 讀資料
                 List<GameObject> LinesList = new List<GameObject>();
                 try
                 {
-                    foreach (Transform tran in folder.transform)
+                    foreach (Transform tran in groupPrefab.transform)
                     {
                         if (tran.CompareTag("EditorOnly"))
                         {
@@ -1509,20 +1509,20 @@ public class ControlManager : MonoBehaviour
         //暫時用於編輯狀態
         if (MainGroup != null)
         {
-            MainGroupDefine nMainGrop = MainGroup.GetComponent<MainGroupDefine>();
+            MainGroupDefine mainGroupDef = MainGroup.GetComponent<MainGroupDefine>();
             GroupDefine[] nGroup = MainGroup.GetComponentsInChildren<GroupDefine>();
             for (int i = 0; i < nGroup.Length; i++)
             {
-                for (int j = 0; j < nMainGrop.GroupDelayTime.Count; j++)
+                for (int j = 0; j < mainGroupDef.GroupDelayTime.Count; j++)
                 {
-                    if (nGroup[i].name == nMainGrop.GroupDelayTime[j].GroupName)
+                    if (nGroup[i].name == mainGroupDef.GroupDelayTime[j].GroupName)
                     {
                         // Groups are matched to delay rows by name here, and child position i is
                         // passed to SetPlay as the group order.
                         if (nGroup[i].m_Loop && nGroup[i].m_LoopCount > 0 && nGroup[i].m_LoopIntervalTime > 0)
-                            _setScript(nGroup[i], i, nGroup[i].m_LoopCount, nGroup[i].m_LoopIntervalTime, nMainGrop.GroupDelayTime[j].GroupDelayTime, m_fTotalTime);
+                            _setScript(nGroup[i], i, nGroup[i].m_LoopCount, nGroup[i].m_LoopIntervalTime, mainGroupDef.GroupDelayTime[j].GroupDelayTime, m_fTotalTime);
                         else
-                            SetPlay(i, nMainGrop.GroupDelayTime[j].GroupDelayTime);
+                            SetPlay(i, mainGroupDef.GroupDelayTime[j].GroupDelayTime);
                     }
                 }
             }
@@ -1649,13 +1649,13 @@ public class ControlManager : MonoBehaviour
                     LineControl[] Line = Group[j].GetComponentsInChildren<LineControl>();
                     for (int i = 0; i < Line.Length; i++)
                     {
-                        DrawGizmos nFind = Line[i].GetComponentInChildren<DrawGizmos>();
+                        DrawGizmos lineScript = Line[i].GetComponentInChildren<DrawGizmos>();
                         // The total time is the latest finish over all lines: group delay plus
                         // line VirtualPlay, taking the maximum. For example, delay 10 and run 25
                         // give 35. Delay row j is paired with child group j by position.
-                        float nTemp = MainGroup.GroupDelayTime[j].GroupDelayTime + nFind.VirtualPlay();
-                        if (nTemp > TotalTime)
-                            TotalTime = nTemp;
+                        float lineEnd = MainGroup.GroupDelayTime[j].GroupDelayTime + lineScript.VirtualPlay();
+                        if (lineEnd > TotalTime)
+                            TotalTime = lineEnd;
                     }
                 }
                 // The temporary clone is destroyed before returning so it never stays in the
