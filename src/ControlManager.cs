@@ -228,18 +228,17 @@ public class ControlManager : MonoBehaviour
     }
     public DataIndex GetDataIndex(int fishIndex)
     {
-        DataIndex fData;
-        fData = new DataIndex();
+        DataIndex fData = new DataIndex();
         // When no line knows fishIndex, a zeroed DataIndex is returned. That cannot be told apart
         // from group 0, line 0, index 0.
         for (int i = 0; i < LineListScript.Count; i++)
         {
-            int Id = LineListScript[i].CheckIDCount(fishIndex);
-            if (Id != -1)
+            int index = LineListScript[i].CheckIDCount(fishIndex);
+            if (index != -1)
             {
                 fData.nGroup = LineListScript[i].ParentGroupID;
                 fData.nLine = LineListScript[i].m_LineOrder;
-                fData.nIndex = Id;
+                fData.nIndex = index;
                 fData.nGroupOrder = LineListScript[i].GroupOrder;
                 return fData;
             }
@@ -1182,16 +1181,15 @@ public class ControlManager : MonoBehaviour
             SubBaseLinePos.InnerText = baseLinePos.x.ToString() + "," + baseLinePos.y.ToString() + "," + baseLinePos.z.ToString();
             PlayTag.AppendChild(SubBaseLinePos);
 
-            XmlElement SubNode = xmlDoc.CreateElement("NodeList");
+            XmlElement SubNodeList = xmlDoc.CreateElement("NodeList");
             List<Vector3> ListNode = LineScript.GetNodePositionList();
             for (int i = 0; i < ListNode.Count; i++)
             {
-                XmlElement SubNodeList = xmlDoc.CreateElement("Node");
-                string tempNode = ListNode[i].x.ToString() + "," + ListNode[i].y.ToString() + "," + ListNode[i].z.ToString();
-                SubNodeList.InnerText = tempNode;
-                SubNode.AppendChild(SubNodeList);
+                XmlElement SubNode = xmlDoc.CreateElement("Node");
+                SubNode.InnerText = ListNode[i].x.ToString() + "," + ListNode[i].y.ToString() + "," + ListNode[i].z.ToString();
+                SubNodeList.AppendChild(SubNode);
             }
-            PlayTag.AppendChild(SubNode);
+            PlayTag.AppendChild(SubNodeList);
 
             // Each speed-curve key is saved as inTangent, outTangent, tangentMode, time and value,
             // in that order.
@@ -1273,9 +1271,9 @@ public class ControlManager : MonoBehaviour
         GroupElem.AppendChild(LineElem);
         LineElem.AppendChild(LineIDElem);
 
-        XmlElement oFishList = xmlDoc.CreateElement("FishNum");
-        oFishList.InnerText = LineNode.m_FishID.Length.ToString();
-        LineElem.AppendChild(oFishList);
+        XmlElement oFishNum = xmlDoc.CreateElement("FishNum");
+        oFishNum.InnerText = LineNode.m_FishID.Length.ToString();
+        LineElem.AppendChild(oFishNum);
 
         for (int i = 0; i < LineNode.m_FishID.Length; i++)
         {
