@@ -23,12 +23,12 @@ public class ControlManager : MonoBehaviour
     public List<sGroupID> mGroupNameList = new List<sGroupID>();
     public List<sGroupID> mMainGroupNameList = new List<sGroupID>();
     public List<DrawGizmos.sFishData> m_Data = new List<DrawGizmos.sFishData>();
-    List<int> m_LineListScript = new List<int>();
+    List<int> m_NowBucket = new List<int>();
     //設置切割細緻性
     int m_CutPart = 10;
     int m_iInterval;
     List<List<int>> m_LineList = new List<List<int>>();
-    Dictionary<int, DrawGizmos> MyDic = new Dictionary<int, DrawGizmos>();
+    Dictionary<int, DrawGizmos> m_FirstLineByID = new Dictionary<int, DrawGizmos>();
     float m_CountTime;
 
     static int m_FishIdCount = 0;
@@ -65,7 +65,7 @@ public class ControlManager : MonoBehaviour
         // Each of the 10 time buckets spans 400 / 10 = 40 seconds, so bucket i covers [40·i,
         // 40·(i+1)]. Bucket lookups in SetPlay and GetFish depend on this width, so change
         // m_CutPart and this together.
-        m_iInterval = (int)(400 / m_CutPart);
+        m_iInterval = 400 / m_CutPart;
 
     }
     private void Start()
@@ -106,14 +106,14 @@ public class ControlManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the DrawGizmos path of every line in the group at position indexName of
-    /// m_GroupList. It returns indexName, or -1 when that position does not exist.
+    /// Registers the DrawGizmos path of every line in the group at position groupOrder of
+    /// m_GroupList. It returns groupOrder, or -1 when that position does not exist.
     /// </summary>
-    int GetLineData(int indexName)
+    int AddGroupLines(int groupOrder)
     {
         for (int i = 0; i < m_GroupList.Count; i++)
         {
-            if (i == indexName)
+            if (i == groupOrder)
             {
                 GameObject moveGroup = m_GroupList[i];
                 int nGroupID = -1;
@@ -126,25 +126,25 @@ public class ControlManager : MonoBehaviour
                         nGroupID = mGroupNameList[j].nID;
                     }
                 }
-                GroupDefine nGroup = moveGroup.GetComponent<GroupDefine>();
+                GroupDefine groupDef = moveGroup.GetComponent<GroupDefine>();
                 // Lines are collected in FishNameList order when that list is filled. Otherwise
                 // they are collected in child order, taking only children tagged EditorOnly.
                 // m_LineOrder is the position within whichever order applies, and the server
                 // tables use the same two rules.
-                if (nGroup != null && nGroup.FishNameList != null && nGroup.FishNameList.Length != 0)
+                if (groupDef != null && groupDef.FishNameList != null && groupDef.FishNameList.Length != 0)
                 {
-                    for (int j = 0; j < nGroup.FishNameList.Length; j++)
+                    for (int j = 0; j < groupDef.FishNameList.Length; j++)
                     {
-                        GameObject Fish = moveGroup.transform.FindChild(nGroup.FishNameList[j]).gameObject;
-                        if (Fish != null)
+                        GameObject lineObj = moveGroup.transform.FindChild(groupDef.FishNameList[j]).gameObject;
+                        if (lineObj != null)
                         {
                             // Each line's path component sits on a child named Node0.
                             // AccessInitial runs before the IDs are assigned.
-                            LineListScript.Add(Fish.transform.FindChild("Node0").GetComponent<DrawGizmos>());
+                            LineListScript.Add(lineObj.transform.FindChild("Node0").GetComponent<DrawGizmos>());
                             LineListScript[LineListScript.Count - 1].AccessInitial();
                             LineListScript[LineListScript.Count - 1].ParentGroupID = nGroupID;
                             LineListScript[LineListScript.Count - 1].m_LineOrder = j;
-                            LineListScript[LineListScript.Count - 1].GroupOrder = indexName;
+                            LineListScript[LineListScript.Count - 1].GroupOrder = groupOrder;
                         }
                     }
                 }
@@ -159,12 +159,12 @@ public class ControlManager : MonoBehaviour
                             LineListScript[LineListScript.Count - 1].AccessInitial();
                             LineListScript[LineListScript.Count - 1].ParentGroupID = nGroupID;
                             LineListScript[LineListScript.Count - 1].m_LineOrder = index;
-                            LineListScript[LineListScript.Count - 1].GroupOrder = indexName;
+                            LineListScript[LineListScript.Count - 1].GroupOrder = groupOrder;
                             ++index;
                         }
                     }
                 }
-                return indexName;
+                return groupOrder;
             }
         }
         return -1;
@@ -195,12 +195,12 @@ public class ControlManager : MonoBehaviour
         return -1;
     }
 
-    public bool SetFishDeath(int FishIdCount)
+    public bool SetFishDeath(int SerialID)
     {
         // Stops at the first line that accepts the ID. Returns false when no line holds it.
         for (int i = 0; i < LineListScript.Count; ++i)
         {
-            if (LineListScript[i].SetFishDeath(FishIdCount))
+            if (LineListScript[i].SetFishDeath(SerialID))
                 return true;
         }
         return false;
@@ -217,7 +217,7 @@ public class ControlManager : MonoBehaviour
                 return LineListScript[i].SetFishDeath(fishID, index);
             }
         }
-        return -1; ;
+        return -1;
     }
     public struct DataIndex
     {
@@ -228,18 +228,17 @@ public class ControlManager : MonoBehaviour
     }
     public DataIndex GetDataIndex(int fishIndex)
     {
-        DataIndex fData;
-        fData = new DataIndex();
+        DataIndex fData = new DataIndex();
         // When no line knows fishIndex, a zeroed DataIndex is returned. That cannot be told apart
         // from group 0, line 0, index 0.
         for (int i = 0; i < LineListScript.Count; i++)
         {
-            int Id = LineListScript[i].CheckIDCount(fishIndex);
-            if (Id != -1)
+            int index = LineListScript[i].CheckIDCount(fishIndex);
+            if (index != -1)
             {
                 fData.nGroup = LineListScript[i].ParentGroupID;
                 fData.nLine = LineListScript[i].m_LineOrder;
-                fData.nIndex = Id;
+                fData.nIndex = index;
                 fData.nGroupOrder = LineListScript[i].GroupOrder;
                 return fData;
             }
@@ -404,14 +403,14 @@ public class ControlManager : MonoBehaviour
     {
         // Dictionary.Add throws on a duplicate LineId. FindInDictionary checks ContainsKey first,
         // so that call path does not hit it.
-        MyDic.Add(LineId, LineListScript[index]);
+        m_FirstLineByID.Add(LineId, LineListScript[index]);
     }
 
     void FindInDictionary(int index, int LineId)
     {
-        if (MyDic.ContainsKey(LineId))
+        if (m_FirstLineByID.ContainsKey(LineId))
         {
-            LineListScript[index].SetMyDic(MyDic[LineId].GetMyDic());
+            LineListScript[index].SetPosDic(m_FirstLineByID[LineId].GetPosDic());
         }
         else
         {
@@ -425,44 +424,44 @@ public class ControlManager : MonoBehaviour
         for (int i = 0; i < m_CutPart; i++)
         {
             // The bucket is chosen from the query time. If no bucket matches, for example when
-            // fTime is over 400, m_LineListScript keeps the list from the previous call.
+            // fTime is over 400, m_NowBucket keeps the list from the previous call.
             if (m_iInterval * i <= fTime && fTime <= m_iInterval * (i + 1))
             {
-                m_LineListScript = m_LineList[i];
+                m_NowBucket = m_LineList[i];
                 break;
             }
         }
-        for (int i = 0; i < m_LineListScript.Count; ++i)
+        for (int i = 0; i < m_NowBucket.Count; ++i)
         {
             // Lines that share an m_LineID share the dictionary of the first line registered under
             // that ID. A repeated registration or a missing key is swallowed here, so lookup
             // failures never stop the frame.
             try
             {
-                FindInDictionary(m_LineListScript[i], LineListScript[m_LineListScript[i]].m_LineID);
+                FindInDictionary(m_NowBucket[i], LineListScript[m_NowBucket[i]].m_LineID);
             }
             catch (Exception)
             {
             }
-            m_Data = LineListScript[m_LineListScript[i]].GetFishData(fTime, true);
+            m_Data = LineListScript[m_NowBucket[i]].GetFishData(fTime, true);
             for (int j = 0; j < m_Data.Count; ++j)
             {
                 sFishStatus theFish = new sFishStatus();
-                theFish.GroupOder = LineListScript[m_LineListScript[i]].GroupOrder;
-                theFish.GroupID = LineListScript[m_LineListScript[i]].ParentGroupID;
-                theFish.LineID = LineListScript[m_LineListScript[i]].m_LineID; ;
+                theFish.GroupOder = LineListScript[m_NowBucket[i]].GroupOrder;
+                theFish.GroupID = LineListScript[m_NowBucket[i]].ParentGroupID;
+                theFish.LineID = LineListScript[m_NowBucket[i]].m_LineID;
                 // A Flash_Fish line reports Flash_Fish only for the fish at m_FishKindIndex. Every
                 // other fish on that line is reported as Normal. Other kinds pass through
                 // unchanged.
-                theFish.FishKind = (int)(LineListScript[m_LineListScript[i]].m_FishKind == DrawGizmos.eFishKind.Flash_Fish
-                    ? (LineListScript[m_LineListScript[i]].m_FishKindIndex == m_Data[j].Index ? LineListScript[m_LineListScript[i]].m_FishKind : DrawGizmos.eFishKind.Normal)
-                    : LineListScript[m_LineListScript[i]].m_FishKind);
+                theFish.FishKind = (int)(LineListScript[m_NowBucket[i]].m_FishKind == DrawGizmos.eFishKind.Flash_Fish
+                    ? (LineListScript[m_NowBucket[i]].m_FishKindIndex == m_Data[j].Index ? LineListScript[m_NowBucket[i]].m_FishKind : DrawGizmos.eFishKind.Normal)
+                    : LineListScript[m_NowBucket[i]].m_FishKind);
                 theFish.ID = m_Data[j].ID;
                 theFish.Position = m_Data[j].Position;
                 theFish.NextPosition = m_Data[j].NextPosition;
                 // The serial ID comes from the line's m_FishCount at the fish's index within the
                 // line, not from the fish's ID field.
-                theFish.SerialID = LineListScript[m_LineListScript[i]].m_FishCount[m_Data[j].Index];
+                theFish.SerialID = LineListScript[m_NowBucket[i]].m_FishCount[m_Data[j].Index];
                 // The caller's array grows one slot at a time when it is too short, so after a
                 // call its length is at least the fish count plus one.
                 if (array.Length <= fishIndex)
@@ -480,27 +479,27 @@ public class ControlManager : MonoBehaviour
         array[fishIndex] = data;
     }
 
-    public void SetMainGroup(int indexName)
+    public void SetMainGroup(int mainGroupID)
     {
-        // When no main-group ID matches, tempTable stays empty and m_fTotalTime keeps its previous
+        // When no main-group ID matches, tableName stays empty and m_fTotalTime keeps its previous
         // value.
-        string tempTable =  string.Empty;
+        string tableName =  string.Empty;
         for (int i = 0; i < mMainGroupNameList.Count; i++)
         {
-            if (mMainGroupNameList[i].nID == indexName)
+            if (mMainGroupNameList[i].nID == mainGroupID)
             {
-                tempTable = mMainGroupNameList[i].NameTable;
+                tableName = mMainGroupNameList[i].NameTable;
                 m_fTotalTime = mMainGroupNameList[i].TotalTime;
                 break;
             }
         }
         // The main group is parented under the UI camera with a reset local transform, so its
         // layout is in camera space.
-        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+        m_MainGroup = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
         if (m_MainGroup != null)
         {
             m_MainGroupDef = (MainGroupDefine)m_MainGroup.GetComponentInChildren(typeof(MainGroupDefine));
-            m_MainGroup.name = tempTable;
+            m_MainGroup.name = tableName;
             m_MainGroup.transform.parent = m_UI_Camera.transform;
             m_MainGroup.transform.localScale = Vector3.one;
             m_MainGroup.transform.localPosition = Vector3.zero;
@@ -530,11 +529,11 @@ public class ControlManager : MonoBehaviour
         if (!igamingslib.VersionEx.IS_RELEASE_VERSION)
             Invoke("_saveFps" , 2000f);
     }
-    public void SetPlay(int indexName, float fTime)
+    public void SetPlay(int groupOrder, float fTime)
     {
         for (int j = 0; j < LineListScript.Count; j++)
         {
-            if (indexName == LineListScript[j].GroupOrder)
+            if (groupOrder == LineListScript[j].GroupOrder)
             {
                 // SetStart hands out serial IDs beginning at the running counter and returns how
                 // many it used. Adding that count keeps serial IDs unique across every line
@@ -578,30 +577,30 @@ public class ControlManager : MonoBehaviour
 
     public int SetScheduleInUnity(int index, GroupDefine Group)
     {
-        string tempTable = string.Empty;
+        string tableName = string.Empty;
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
             if (mGroupNameList[i].NameTable == Group.name)
             {
-                tempTable = mGroupNameList[i].NameTable;
+                tableName = mGroupNameList[i].NameTable;
             }
         }
         // The given group is cloned directly rather than loaded from Resources. The clone keeps
         // the group's name when the group table lists it, or stays unnamed.
-        GameObject obj = Instantiate(Group.gameObject) as GameObject;
+        GameObject obj = Instantiate(Group.gameObject);
         if (Group != null)
         {
-            obj.name = tempTable;
+            obj.name = tableName;
             obj.transform.parent = m_UI_Camera.transform;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
-            // OrderID is the clone's position in m_GroupList. GetLineData and SetPlay locate the
+            // OrderID is the clone's position in m_GroupList. AddGroupLines and SetPlay locate the
             // group's lines by this order.
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             // Clones are registered for timing and then hidden.
             obj.SetActive(false);
             return gGroup.OrderID;
@@ -614,7 +613,7 @@ public class ControlManager : MonoBehaviour
     {
         // Loads Resources/Prefab/<Name>. The result is added to m_GroupList and gets an OrderID
         // the same way SetScheduleInUnity does.
-        GameObject obj = Instantiate(Resources.Load("Prefab/" + Name) as GameObject) as GameObject;
+        GameObject obj = Instantiate(Resources.Load("Prefab/" + Name) as GameObject);
         if (obj != null)
         {
             obj.name = Name;
@@ -625,7 +624,7 @@ public class ControlManager : MonoBehaviour
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             obj.SetActive(false);
             return gGroup.OrderID;
         }
@@ -633,21 +632,21 @@ public class ControlManager : MonoBehaviour
             return -1;
     }
 
-    public int SetSchedule(int indexName)
+    public int SetSchedule(int groupID)
     {
-        string tempTable = string.Empty;
+        string tableName = string.Empty;
         // The last entry with a matching ID wins. With no match, the path becomes "Prefab/" alone.
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
-            if (mGroupNameList[i].nID == indexName)
+            if (mGroupNameList[i].nID == groupID)
             {
-                tempTable = mGroupNameList[i].NameTable;
+                tableName = mGroupNameList[i].NameTable;
             }
         }
-        GameObject obj = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+        GameObject obj = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
         if (obj != null)
         {
-            obj.name = tempTable;
+            obj.name = tableName;
             obj.transform.parent = m_UI_Camera.transform;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
@@ -655,7 +654,7 @@ public class ControlManager : MonoBehaviour
             m_GroupList.Add(obj);
             GroupDefine gGroup = obj.GetComponent<GroupDefine>();
             gGroup.OrderID = m_GroupList.Count - 1;
-            GetLineData(gGroup.OrderID);
+            AddGroupLines(gGroup.OrderID);
             obj.SetActive(false);
             return gGroup.OrderID;
         }
@@ -672,7 +671,7 @@ public class ControlManager : MonoBehaviour
         LineListScript.Clear();
         for (int i = 0; i < m_CutPart; i++)
             m_LineList[i].Clear();
-        MyDic.Clear();
+        m_FirstLineByID.Clear();
         DestroyImmediate(m_MainGroup);
         // The serial counter is static, so resetting it here restarts serial IDs at 0 for every
         // instance.
@@ -729,9 +728,9 @@ public class ControlManager : MonoBehaviour
             // Element names are Serial1, Serial2 and so on. LoadMainGroup reads children by
             // position, not by name: the first child is "Name,ID" and the second is TotalTime.
             XmlElement serialelement = xmlDoc.CreateElement("Serial" + (i + 1).ToString());
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable + "," + mMainGroupNameList[i].nID;
-            serialelement.AppendChild(SubFishCount);
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable + "," + mMainGroupNameList[i].nID;
+            serialelement.AppendChild(SubData);
 
             //加入總時間
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
@@ -759,9 +758,9 @@ public class ControlManager : MonoBehaviour
         for (int i = 0; i < mGroupNameList.Count; i++)
         {
             XmlElement serialelement = xmlDoc.CreateElement("Serial" + (i + 1).ToString());
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mGroupNameList[i].NameTable + "," + mGroupNameList[i].nID;
-            serialelement.AppendChild(SubFishCount);
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mGroupNameList[i].NameTable + "," + mGroupNameList[i].nID;
+            serialelement.AppendChild(SubData);
             elmRoot.AppendChild(serialelement);
         }
         StreamWriter sw = System.IO.File.CreateText(path);
@@ -785,11 +784,11 @@ public class ControlManager : MonoBehaviour
             if (mMainGroupNameList[i].NameTable == "M_Catch_Fish" || mMainGroupNameList[i].NameTable == "M_Flash_Fish" || mMainGroupNameList[i].NameTable == "M_Wind_Fish" || mMainGroupNameList[i].NameTable == "M_Bomb_Crab")
                 continue;
             #endregion              
-            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject) as GameObject;
+            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable;
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable;
 
             //MainGroupID
             XmlElement SubMainGroupID = xmlDoc.CreateElement("ID");
@@ -800,7 +799,7 @@ public class ControlManager : MonoBehaviour
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
             SubTotalTime.InnerText = GetMainGroupToatalTime(mMainGroupNameList[i].nID).ToString();
 
-            serialelement.AppendChild(SubFishCount);
+            serialelement.AppendChild(SubData);
             serialelement.AppendChild(SubMainGroupID);
             serialelement.AppendChild(SubFishTotal);
             serialelement.AppendChild(SubTotalTime);
@@ -830,32 +829,32 @@ public class ControlManager : MonoBehaviour
                             XmlElement SubGroupID = xmlDoc.CreateElement("ID");
                             SubGroupID.InnerText = mGroupNameList[k].nID.ToString();
 
-                            XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
+                            XmlElement SubLineNum = xmlDoc.CreateElement("LineNum");
                             try
                             {
-                                GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject) as GameObject;
+                                GameObject groupObj = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                                 SubGroupElem.AppendChild(SubGroupName);
                                 SubGroupElem.AppendChild(SubGroupID);
 
-                                if (Line != null)
+                                if (groupObj != null)
                                 {
-                                    GroupDefine mGroup = Line.GetComponent<GroupDefine>();
+                                    GroupDefine mGroup = groupObj.GetComponent<GroupDefine>();
                                     // LineNum is the length of FishNameList, even when the Line
                                     // entries below come from EditorOnly children.
-                                    SubFishTotal2.InnerText = mGroup.FishNameList.Length.ToString();
-                                    SubGroupElem.AppendChild(SubFishTotal2);
+                                    SubLineNum.InnerText = mGroup.FishNameList.Length.ToString();
+                                    SubGroupElem.AppendChild(SubLineNum);
 
                                     if (mGroup != null && mGroup.FishNameList != null && mGroup.FishNameList.Length != 0)
                                     {
                                         for (int l = 0; l < mGroup.FishNameList.Length; l++)
                                         {
-                                            GameObject Fish = Line.transform.FindChild(mGroup.FishNameList[l]).gameObject;
+                                            GameObject lineObj = groupObj.transform.FindChild(mGroup.FishNameList[l]).gameObject;
                                             // Only lines that received an ID in CreateLineData are
                                             // written. Lines skipped there, such as those with no
                                             // fish, do not appear.
-                                            if (myDict.ContainsKey(Fish.name))
+                                            if (myDict.ContainsKey(lineObj.name))
                                             {
-                                                int nTo = myDict[Fish.name];
+                                                int nTo = myDict[lineObj.name];
                                                 XmlElement SubLineID = xmlDoc.CreateElement("Line");
                                                 SubLineID.InnerText = nTo.ToString();
                                                 SubGroupElem.AppendChild(SubLineID);
@@ -864,7 +863,7 @@ public class ControlManager : MonoBehaviour
                                     }
                                     else
                                     {
-                                        foreach (Transform tran in Line.transform)
+                                        foreach (Transform tran in groupObj.transform)
                                         {
                                             if (tran.CompareTag("EditorOnly"))
                                             {
@@ -878,7 +877,7 @@ public class ControlManager : MonoBehaviour
                                             }
                                         }
                                     }
-                                    GroupDefine tempDef = Line.GetComponent<GroupDefine>();
+                                    GroupDefine tempDef = groupObj.GetComponent<GroupDefine>();
                                     if (tempDef != null)
                                     {
                                         XmlElement SubKind = xmlDoc.CreateElement("Kind");
@@ -916,25 +915,25 @@ public class ControlManager : MonoBehaviour
                                         // lines: delay plus VirtualPlay, taking the maximum. For
                                         // example, delay 10 with lines of 20 and 25 gives 35. If
                                         // nothing matches, the element stays empty.
-                                        float nCompareTime = 0;
+                                        float groupEnd = 0;
                                         LineControl[] nLine = nGroup[j].GetComponentsInChildren<LineControl>();
                                         for (int n = 0; n < nLine.Length; n++)
                                         {
-                                            DrawGizmos nFind = nLine[n].GetComponentInChildren<DrawGizmos>();
+                                            DrawGizmos lineScript = nLine[n].GetComponentInChildren<DrawGizmos>();
                                             for (int m = 0; m < mMain.GroupDelayTime.Count; m++)
                                             {
                                                 if (nGroup[j].name == mMain.GroupDelayTime[m].GroupName)
                                                 {
-                                                    float nTemp = mMain.GroupDelayTime[m].GroupDelayTime + nFind.VirtualPlay();
-                                                    if (nTemp > nCompareTime)
-                                                        nCompareTime = nTemp;
-                                                    SubGroupEndTime.InnerText = nCompareTime.ToString();
+                                                    float lineEnd = mMain.GroupDelayTime[m].GroupDelayTime + lineScript.VirtualPlay();
+                                                    if (lineEnd > groupEnd)
+                                                        groupEnd = lineEnd;
+                                                    SubGroupEndTime.InnerText = groupEnd.ToString();
                                                 }
                                             }
                                         }
                                         SubGroupElem.AppendChild(SubGroupEndTime);
                                     }
-                                    DestroyImmediate(Line);
+                                    DestroyImmediate(groupObj);
                                 }
                             }
                             catch (Exception ex)
@@ -970,11 +969,11 @@ public class ControlManager : MonoBehaviour
             if (mMainGroupNameList[i].NameTable != "M_Catch_Fish" && mMainGroupNameList[i].NameTable != "M_Flash_Fish" && mMainGroupNameList[i].NameTable != "M_Wind_Fish" && mMainGroupNameList[i].NameTable != "M_Bomb_Crab")
                 continue;
             #endregion              
-            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject) as GameObject;
+            GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mMainGroupNameList[i].NameTable) as GameObject);
             MainGroupDefine mMain = moveGroup.GetComponent<MainGroupDefine>();
             XmlElement serialelement = xmlDoc.CreateElement("MainGroup");
-            XmlElement SubFishCount = xmlDoc.CreateElement("Data");
-            SubFishCount.InnerText = mMainGroupNameList[i].NameTable;
+            XmlElement SubData = xmlDoc.CreateElement("Data");
+            SubData.InnerText = mMainGroupNameList[i].NameTable;
 
             //MainGroupID
             XmlElement SubMainGroupID = xmlDoc.CreateElement("ID");
@@ -985,7 +984,7 @@ public class ControlManager : MonoBehaviour
             XmlElement SubTotalTime = xmlDoc.CreateElement("TotalTime");
             SubTotalTime.InnerText = GetMainGroupToatalTime(mMainGroupNameList[i].nID).ToString();
 
-            serialelement.AppendChild(SubFishCount);
+            serialelement.AppendChild(SubData);
             serialelement.AppendChild(SubMainGroupID);
             serialelement.AppendChild(SubFishTotal);
             serialelement.AppendChild(SubTotalTime);
@@ -1009,25 +1008,25 @@ public class ControlManager : MonoBehaviour
                             XmlElement SubGroupID = xmlDoc.CreateElement("ID");
                             SubGroupID.InnerText = mGroupNameList[k].nID.ToString();
 
-                            XmlElement SubFishTotal2 = xmlDoc.CreateElement("LineNum");
-                            GameObject Line = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject) as GameObject;
+                            XmlElement SubLineNum = xmlDoc.CreateElement("LineNum");
+                            GameObject groupObj = Instantiate(Resources.Load("Prefab/" + mGroupNameList[k].NameTable) as GameObject);
                             SubGroupElem.AppendChild(SubGroupName);
                             SubGroupElem.AppendChild(SubGroupID);
 
-                            if (Line != null)
+                            if (groupObj != null)
                             {
-                                GroupDefine mGroup = Line.GetComponent<GroupDefine>();
-                                SubFishTotal2.InnerText = mGroup.FishNameList.Length.ToString();
-                                SubGroupElem.AppendChild(SubFishTotal2);
+                                GroupDefine mGroup = groupObj.GetComponent<GroupDefine>();
+                                SubLineNum.InnerText = mGroup.FishNameList.Length.ToString();
+                                SubGroupElem.AppendChild(SubLineNum);
 
                                 if (mGroup != null && mGroup.FishNameList != null && mGroup.FishNameList.Length != 0)
                                 {
                                     for (int l = 0; l < mGroup.FishNameList.Length; l++)
                                     {
-                                        GameObject Fish = Line.transform.FindChild(mGroup.FishNameList[l]).gameObject;
-                                        if (myDict.ContainsKey(Fish.name))
+                                        GameObject lineObj = groupObj.transform.FindChild(mGroup.FishNameList[l]).gameObject;
+                                        if (myDict.ContainsKey(lineObj.name))
                                         {
-                                            int nTo = myDict[Fish.name];
+                                            int nTo = myDict[lineObj.name];
                                             XmlElement SubLineID = xmlDoc.CreateElement("Line");
                                             SubLineID.InnerText = nTo.ToString();
                                             SubGroupElem.AppendChild(SubLineID);
@@ -1036,7 +1035,7 @@ public class ControlManager : MonoBehaviour
                                 }
                                 else
                                 {
-                                    foreach (Transform tran in Line.transform)
+                                    foreach (Transform tran in groupObj.transform)
                                     {
                                         if (tran.CompareTag("EditorOnly"))
                                         {
@@ -1050,7 +1049,7 @@ public class ControlManager : MonoBehaviour
                                         }
                                     }
                                 }
-                                GroupDefine tempDef = Line.GetComponent<GroupDefine>();
+                                GroupDefine tempDef = groupObj.GetComponent<GroupDefine>();
                                 if (tempDef != null)
                                 {
                                     XmlElement SubKind = xmlDoc.CreateElement("Kind");
@@ -1084,25 +1083,25 @@ public class ControlManager : MonoBehaviour
 
                                     //GroupEndTime
                                     XmlElement SubGroupEndTime = xmlDoc.CreateElement("GroupEndTime");
-                                    float nCompareTime = 0;
+                                    float groupEnd = 0;
                                     LineControl[] nLine = nGroup[j].GetComponentsInChildren<LineControl>();
                                     for (int n = 0; n < nLine.Length; n++)
                                     {
-                                        DrawGizmos nFind = nLine[n].GetComponentInChildren<DrawGizmos>();
+                                        DrawGizmos lineScript = nLine[n].GetComponentInChildren<DrawGizmos>();
                                         for (int m = 0; m < mMain.GroupDelayTime.Count; m++)
                                         {
                                             if (nGroup[j].name == mMain.GroupDelayTime[m].GroupName)
                                             {
-                                                float nTemp = mMain.GroupDelayTime[m].GroupDelayTime + nFind.VirtualPlay();
-                                                if (nTemp > nCompareTime)
-                                                    nCompareTime = nTemp;
-                                                SubGroupEndTime.InnerText = nCompareTime.ToString();
+                                                float lineEnd = mMain.GroupDelayTime[m].GroupDelayTime + lineScript.VirtualPlay();
+                                                if (lineEnd > groupEnd)
+                                                    groupEnd = lineEnd;
+                                                SubGroupEndTime.InnerText = groupEnd.ToString();
                                             }
                                         }
                                     }
                                     SubGroupElem.AppendChild(SubGroupEndTime);
                                 }
-                                DestroyImmediate(Line);
+                                DestroyImmediate(groupObj);
                             }
                             serialelement.AppendChild(SubGroupElem);
                         }
@@ -1123,7 +1122,7 @@ public class ControlManager : MonoBehaviour
     /// Writes one line row and returns the next free ID. The counter stays unchanged when the path
     /// is null or has no fish, so such lines get no ID.
     /// </summary>
-    int SaveLineData(DrawGizmos LineScript, XmlElement elmRoot, XmlDocument xmlDoc, string filenfame, int nIDCount)
+    int SaveLineData(DrawGizmos LineScript, XmlElement elmRoot, XmlDocument xmlDoc, string lineName, int nIDCount)
     {
         if (LineScript != null && LineScript.m_FishID.Length != 0)
         {
@@ -1132,8 +1131,8 @@ public class ControlManager : MonoBehaviour
             // reads the ID from that text.
             PlayTag = xmlDoc.CreateElement("Serial" + (nIDCount + 1).ToString());
             //ID	
-            XmlElement SubFishCount = xmlDoc.CreateElement("ID");
-            SubFishCount.InnerText = filenfame + "," + nIDCount.ToString();
+            XmlElement SubID = xmlDoc.CreateElement("ID");
+            SubID.InnerText = lineName + "," + nIDCount.ToString();
 
             //新增魚資料
             XmlElement SubFish = xmlDoc.CreateElement("Fish");
@@ -1143,9 +1142,9 @@ public class ControlManager : MonoBehaviour
             for (int i = 0; i < LineScript.m_FishID.Length; i++)
             {
                 if (i == 0)
-                    tempString = ((int)LineScript.m_FishID[i]).ToString();
+                    tempString = LineScript.m_FishID[i].ToString();
                 else
-                    tempString += "," + ((int)LineScript.m_FishID[i]).ToString();
+                    tempString += "," + LineScript.m_FishID[i].ToString();
             }
             SubFish.InnerText = tempString;
 
@@ -1153,7 +1152,7 @@ public class ControlManager : MonoBehaviour
             //魚類型
             XmlElement SubFishKind = xmlDoc.CreateElement("FishKind");
             SubFishKind.InnerText = ((int)LineScript.m_FishKind).ToString();
-            PlayTag.AppendChild(SubFishCount);
+            PlayTag.AppendChild(SubID);
             PlayTag.AppendChild(SubFish);
             PlayTag.AppendChild(SubFishKind);
             //結束時間
@@ -1182,16 +1181,15 @@ public class ControlManager : MonoBehaviour
             SubBaseLinePos.InnerText = baseLinePos.x.ToString() + "," + baseLinePos.y.ToString() + "," + baseLinePos.z.ToString();
             PlayTag.AppendChild(SubBaseLinePos);
 
-            XmlElement SubNode = xmlDoc.CreateElement("NodeList");
+            XmlElement SubNodeList = xmlDoc.CreateElement("NodeList");
             List<Vector3> ListNode = LineScript.GetNodePositionList();
             for (int i = 0; i < ListNode.Count; i++)
             {
-                XmlElement SubNodeList = xmlDoc.CreateElement("Node");
-                string tempNode = ListNode[i].x.ToString() + "," + ListNode[i].y.ToString() + "," + ListNode[i].z.ToString();
-                SubNodeList.InnerText = tempNode;
-                SubNode.AppendChild(SubNodeList);
+                XmlElement SubNode = xmlDoc.CreateElement("Node");
+                SubNode.InnerText = ListNode[i].x.ToString() + "," + ListNode[i].y.ToString() + "," + ListNode[i].z.ToString();
+                SubNodeList.AppendChild(SubNode);
             }
-            PlayTag.AppendChild(SubNode);
+            PlayTag.AppendChild(SubNodeList);
 
             // Each speed-curve key is saved as inTangent, outTangent, tangentMode, time and value,
             // in that order.
@@ -1233,14 +1231,14 @@ public class ControlManager : MonoBehaviour
             Group.AppendChild(GroupID);
             try
             {
-                GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject) as GameObject;
+                GameObject moveGroup = Instantiate(Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject);
                 LineControl[] nLine = moveGroup.GetComponentsInChildren<LineControl>();
                 for (int j = 0; j < nLine.Length; j++)
                 {
-                    DrawGizmos nGizmos = nLine[j].GetComponentInChildren<DrawGizmos>();
+                    DrawGizmos lineScript = nLine[j].GetComponentInChildren<DrawGizmos>();
                     try
                     {
-                        SaveGroupData(nLine[j].name, nGizmos, xmlDoc, Group, myDict);
+                        SaveGroupData(nLine[j].name, lineScript, xmlDoc, Group, myDict);
                     }
                     catch (Exception ex)
                     {
@@ -1262,38 +1260,36 @@ public class ControlManager : MonoBehaviour
 
     }
 
-    void SaveGroupData(string Line, DrawGizmos LineNode, XmlDocument xmlDoc, XmlElement Player_Object, Dictionary<string, int> myDict)
+    void SaveGroupData(string LineName, DrawGizmos LineNode, XmlDocument xmlDoc, XmlElement GroupElem, Dictionary<string, int> myDict)
     {
-        XmlElement Serial = xmlDoc.CreateElement("Line");
+        XmlElement LineElem = xmlDoc.CreateElement("Line");
 
-        XmlElement Title = xmlDoc.CreateElement("LineID");
+        XmlElement LineIDElem = xmlDoc.CreateElement("LineID");
         //由key找到Value
-        int nLineID = myDict[Line];
-        Title.InnerText = nLineID.ToString();
-        Player_Object.AppendChild(Serial);
-        Serial.AppendChild(Title);
+        int nLineID = myDict[LineName];
+        LineIDElem.InnerText = nLineID.ToString();
+        GroupElem.AppendChild(LineElem);
+        LineElem.AppendChild(LineIDElem);
 
-        XmlElement oFishList = xmlDoc.CreateElement("FishNum");
-        oFishList.InnerText = LineNode.m_FishID.Length.ToString();
-        Serial.AppendChild(oFishList);
+        XmlElement oFishNum = xmlDoc.CreateElement("FishNum");
+        oFishNum.InnerText = LineNode.m_FishID.Length.ToString();
+        LineElem.AppendChild(oFishNum);
 
         for (int i = 0; i < LineNode.m_FishID.Length; i++)
         {
             XmlElement oFish = xmlDoc.CreateElement("Fish");
-            string sFish = "";
-            sFish = ((int)LineNode.m_FishID[i]).ToString();
-            oFish.InnerText = sFish;
-            Serial.AppendChild(oFish);
+            oFish.InnerText = LineNode.m_FishID[i].ToString();
+            LineElem.AppendChild(oFish);
         }
 
         XmlElement oFishKind = xmlDoc.CreateElement("FishKind");
         oFishKind.InnerText = ((int)LineNode.m_FishKind).ToString();
-        Serial.AppendChild(oFishKind);
+        LineElem.AppendChild(oFishKind);
 
         XmlElement oFishKindIndex = xmlDoc.CreateElement("FishKindIndex");
         // An m_FishKindIndex past the end of the fish list is exported as 0.
         oFishKindIndex.InnerText = LineNode.m_FishKindIndex >= LineNode.m_FishID.Length ? "0" : LineNode.m_FishKindIndex.ToString();
-        Serial.AppendChild(oFishKindIndex);
+        LineElem.AppendChild(oFishKindIndex);
     }
 
     /// <summary>
@@ -1358,12 +1354,12 @@ public class ControlManager : MonoBehaviour
         {
             try
             {
-                GameObject folder = Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject;
+                GameObject groupPrefab = Resources.Load("Prefab/" + mGroupNameList[i].NameTable) as GameObject;
                 #region 讀資料
                 List<GameObject> LinesList = new List<GameObject>();
                 try
                 {
-                    foreach (Transform tran in folder.transform)
+                    foreach (Transform tran in groupPrefab.transform)
                     {
                         if (tran.CompareTag("EditorOnly"))
                         {
@@ -1390,9 +1386,9 @@ public class ControlManager : MonoBehaviour
                 #endregion
                 for (int j = 0; j < LinesList.Count; j++)
                 {
-                    DrawGizmos DrawGizmos = LinesList[j].transform.FindChild("Node0").GetComponent<DrawGizmos>();
+                    DrawGizmos lineScript = LinesList[j].transform.FindChild("Node0").GetComponent<DrawGizmos>();
                     int nTempID = LastID;
-                    LastID = SaveLineData(DrawGizmos, elmRoot, xmlDoc, LinesList[j].name, LastID);
+                    LastID = SaveLineData(lineScript, elmRoot, xmlDoc, LinesList[j].name, LastID);
                     if (LastID != nTempID)
                         myDict[LinesList[j].name] = nTempID;
                 }
@@ -1434,19 +1430,19 @@ public class ControlManager : MonoBehaviour
             // Each child of the MainGroup root holds a "Name,ID" first child and a TotalTime
             // second child, the layout SaveMainGroup writes. Any parse error is logged, and the
             // rows read so far are kept.
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("MainGroup");
-            Debug.Log("Data.count = " + playerList.Count);
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("MainGroup");
+            Debug.Log("Data.count = " + rootList.Count);
             mMainGroupNameList.Clear();
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
-                    string[] texts = child.InnerText.Split(','); ;
+                    string[] texts = child.InnerText.Split(',');
                     sGroupID TempID = new sGroupID();
                     TempID.NameTable = texts[0];
                     TempID.nID = int.Parse(texts[1]);
@@ -1481,21 +1477,21 @@ public class ControlManager : MonoBehaviour
             Debug.LogWarning("xmlDoc new OK");
             xmlDoc.LoadXml(Text.text);
             Debug.Log("xmlDoc = " + xmlDoc.ToString());
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("Group");
-            Debug.Log("Data.count = " + playerList.Count);
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("Group");
+            Debug.Log("Data.count = " + rootList.Count);
             // The group table replaces the list instead of appending, so reloading does not
             // duplicate entries.
             mGroupNameList.Clear();
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
-                    string[] texts = child.InnerText.Split(',');;
+                    string[] texts = child.InnerText.Split(',');
                     sGroupID TempID = new sGroupID();
                     TempID.NameTable =  texts[0];
                     TempID.nID = int.Parse(texts[1]);
@@ -1511,20 +1507,20 @@ public class ControlManager : MonoBehaviour
         //暫時用於編輯狀態
         if (MainGroup != null)
         {
-            MainGroupDefine nMainGrop = MainGroup.GetComponent<MainGroupDefine>();
+            MainGroupDefine mainGroupDef = MainGroup.GetComponent<MainGroupDefine>();
             GroupDefine[] nGroup = MainGroup.GetComponentsInChildren<GroupDefine>();
             for (int i = 0; i < nGroup.Length; i++)
             {
-                for (int j = 0; j < nMainGrop.GroupDelayTime.Count; j++)
+                for (int j = 0; j < mainGroupDef.GroupDelayTime.Count; j++)
                 {
-                    if (nGroup[i].name == nMainGrop.GroupDelayTime[j].GroupName)
+                    if (nGroup[i].name == mainGroupDef.GroupDelayTime[j].GroupName)
                     {
                         // Groups are matched to delay rows by name here, and child position i is
                         // passed to SetPlay as the group order.
                         if (nGroup[i].m_Loop && nGroup[i].m_LoopCount > 0 && nGroup[i].m_LoopIntervalTime > 0)
-                            _setScript(nGroup[i], i, nGroup[i].m_LoopCount, nGroup[i].m_LoopIntervalTime, nMainGrop.GroupDelayTime[j].GroupDelayTime, m_fTotalTime);
+                            _setScript(nGroup[i], i, nGroup[i].m_LoopCount, nGroup[i].m_LoopIntervalTime, mainGroupDef.GroupDelayTime[j].GroupDelayTime, m_fTotalTime);
                         else
-                            SetPlay(i, nMainGrop.GroupDelayTime[j].GroupDelayTime);
+                            SetPlay(i, mainGroupDef.GroupDelayTime[j].GroupDelayTime);
                     }
                 }
             }
@@ -1541,15 +1537,15 @@ public class ControlManager : MonoBehaviour
         {
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(Text.text);
-            XmlNodeList playerList = xmlDoc.GetElementsByTagName("Group");
+            XmlNodeList rootList = xmlDoc.GetElementsByTagName("Group");
 
-            for (int i = 0; i < playerList.Count; i++)
+            for (int i = 0; i < rootList.Count; i++)
             {
-                XmlNode Data = playerList.Item(i);
-                XmlNodeList data = Data.ChildNodes;
-                for (int j = 0; j < data.Count; ++j)
+                XmlNode root = rootList.Item(i);
+                XmlNodeList rows = root.ChildNodes;
+                for (int j = 0; j < rows.Count; ++j)
                 {
-                    XmlNode serial = data.Item(j);
+                    XmlNode serial = rows.Item(j);
                     XmlNodeList childList = serial.ChildNodes;
                     XmlNode child = childList.Item(0);
                     string[] texts = child.InnerText.Split(',');
@@ -1577,20 +1573,20 @@ public class ControlManager : MonoBehaviour
 
     public int GetGroupFishCount(int GroupID)
     {
-        int nCount = 0;
+        int index = 0;
         for (int i = 0, len = mGroupNameList.Count; i < len; i++)
         {
             if (mGroupNameList[i].nID == GroupID)
             {
-                nCount = i;
+                index = i;
                 break;
             }
         }
         // If no ID matches, index 0 is used after logging the error, so the first table entry's
         // count is returned.
-        if (mGroupNameList[nCount].nID != GroupID)
+        if (mGroupNameList[index].nID != GroupID)
             Debug.LogError("get GroupName err!");
-        GameObject thisGroup = Resources.Load("Prefab/" + mGroupNameList[nCount].NameTable) as GameObject;
+        GameObject thisGroup = Resources.Load("Prefab/" + mGroupNameList[index].NameTable) as GameObject;
         GroupDefine g = thisGroup.GetComponent<GroupDefine>();
         return g.m_GroupFishCount;
     }
@@ -1625,23 +1621,23 @@ public class ControlManager : MonoBehaviour
     public float GetMainGroupToatalTime(int MainGroupID)
     {
         //1.依ID指定使用GroupID
-        string tempTable = "";
+        string tableName = "";
         for (int i = 0, len = mMainGroupNameList.Count; i < len; i++)
         {
             if (mMainGroupNameList[i].nID == MainGroupID)
             {
-                tempTable = mMainGroupNameList[i].NameTable;
+                tableName = mMainGroupNameList[i].NameTable;
                 break;
             }
         }
         // An unknown ID is logged and then fails on the empty prefab path, which returns 0.
-        if (tempTable == "")
+        if (tableName == "")
             Debug.LogError("get GroupName err!");
         //用於取得時間
         float TotalTime = 0;
         try
         {
-            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tempTable) as GameObject) as GameObject;
+            GameObject thisGroup = Instantiate(Resources.Load("Prefab/" + tableName) as GameObject);
             MainGroupDefine MainGroup = thisGroup.GetComponent<MainGroupDefine>();
             if (thisGroup != null)
             {
@@ -1651,13 +1647,13 @@ public class ControlManager : MonoBehaviour
                     LineControl[] Line = Group[j].GetComponentsInChildren<LineControl>();
                     for (int i = 0; i < Line.Length; i++)
                     {
-                        DrawGizmos nFind = Line[i].GetComponentInChildren<DrawGizmos>();
+                        DrawGizmos lineScript = Line[i].GetComponentInChildren<DrawGizmos>();
                         // The total time is the latest finish over all lines: group delay plus
                         // line VirtualPlay, taking the maximum. For example, delay 10 and run 25
                         // give 35. Delay row j is paired with child group j by position.
-                        float nTemp = MainGroup.GroupDelayTime[j].GroupDelayTime + nFind.VirtualPlay();
-                        if (nTemp > TotalTime)
-                            TotalTime = nTemp;
+                        float lineEnd = MainGroup.GroupDelayTime[j].GroupDelayTime + lineScript.VirtualPlay();
+                        if (lineEnd > TotalTime)
+                            TotalTime = lineEnd;
                     }
                 }
                 // The temporary clone is destroyed before returning so it never stays in the
@@ -1669,7 +1665,7 @@ public class ControlManager : MonoBehaviour
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.ToString() + "GroupName:" + tempTable);
+            Debug.LogError(ex.ToString() + "GroupName:" + tableName);
         }
         return 0;
     }
@@ -1678,17 +1674,17 @@ public class ControlManager : MonoBehaviour
     {
         // Searches every line at fTime for the serial ID. If none matches, an all-zero status is
         // returned.
-        List<DrawGizmos.sFishData> m_Data = new List<DrawGizmos.sFishData>();
+        List<DrawGizmos.sFishData> fishData = new List<DrawGizmos.sFishData>();
         sFishStatus mFish = new sFishStatus();
         for (int i = 0; i < LineListScript.Count; i++)
         {
-            m_Data = LineListScript[i].GetFishData(fTime, true);
-            for (int j = 0; j < m_Data.Count; j++)
+            fishData = LineListScript[i].GetFishData(fTime, true);
+            for (int j = 0; j < fishData.Count; j++)
             {
-                if (m_Data[j].SerialID == SerialID)
+                if (fishData[j].SerialID == SerialID)
                 {
-                    mFish.Position = m_Data[j].Position;
-                    mFish.NextPosition = m_Data[j].NextPosition;
+                    mFish.Position = fishData[j].Position;
+                    mFish.NextPosition = fishData[j].NextPosition;
                     return mFish;
                 }
             }

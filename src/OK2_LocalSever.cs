@@ -167,8 +167,7 @@ public class OK2_LocalSever {
 		
 		// A fixed list of five ints is appended after the player list. The client must read it in
 		// this position.
-		List<int> tempList = new List<int>(){2, 4, 6, 8, 10};
-		cmdSend.WriteVector<int>(tempList);
+		cmdSend.WriteVector<int>(new List<int>(){2, 4, 6, 8, 10});
 		
 		this._showLog("OCEANKING2_G2U_GAME_INFO_ACK");
 		return cmdSend;
@@ -198,7 +197,7 @@ public class OK2_LocalSever {
 		this.m_vecMainScript[0].m_iMainScriptID			= scriptID;
 		this.m_vecMainScript[0].m_iMainScriptFrame		= scriptTime;
 		// The int overload of Random.Range excludes its max, so the scene ID is 0..5.
-		this.m_vecMainScript[0].m_iMainScriptSceneID	= (int)UnityEngine.Random.Range(0, 6);
+		this.m_vecMainScript[0].m_iMainScriptSceneID	= UnityEngine.Random.Range(0, 6);
 		this.m_vecMainScript[0].m_iSubScriptID.Clear();
 		this.m_vecMainScript[0].m_iSubScriptTimeRec.Clear();
 		
