@@ -72,7 +72,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 		
 		for( int i=0; i<m_bouns01_TotamControls.Length; i++ )
 		{
-            AmazonStar_AnimeInfo totamGlow = AmazonStar_Define.BounsGame_SymbolAnime[4 + i];
+            AmazonStar_AnimeInfo totamGlow = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns01_Totem_GlowIndex + i];
 			if( m_listOfResultNow[i] == 31 )
 			{	
 				m_bouns01_TotamControls[i].PlaySymbolAnime(false, totamGlow, true, false);
@@ -136,7 +136,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 			{
 				if(m_listOfResultNow[mIndexOfNowAnimingTotam] == 31)
 				{
-                    AmazonStar_AnimeInfo    totamGlow   =   AmazonStar_Define.BounsGame_SymbolAnime[4 + mIndexOfNowAnimingTotam];
+                    AmazonStar_AnimeInfo    totamGlow   =   AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns01_Totem_GlowIndex + mIndexOfNowAnimingTotam];
 					m_bouns01_TotamControls[mIndexOfNowAnimingTotam].PlaySymbolAnime(false, totamGlow, true);
                     break;
 				}
@@ -196,7 +196,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
     {
 		Debug.Log("m_bouns01_TotamControls : ShowEffect!!!!!!!!!!!!!!!!");
 		goNextStage	=	nextStage;
-		AmazonStar_AnimeInfo	totamWinGift	=	AmazonStar_Define.BounsGame_SymbolAnime[ 0 + mIndexOfSelect ];
+		AmazonStar_AnimeInfo	totamWinGift	=	AmazonStar_Define.BounsGame_SymbolAnime[ AmazonStar_Define.bouns01_Totem_BrokeIndex + mIndexOfSelect ];
 		m_bouns01_TotamControls[mIndexOfSelect].PlaySymbolAnime(false, totamWinGift, false);
 		
 		if(nextStage == true)

@@ -98,26 +98,26 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
                 // Animation table offsets: 9 + i for prize, 13 + i for game over, 17 + i for the
                 // key/closed statue; i must stay within the statue count so these indices do not
                 // run into the next block.
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[17 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true);
                 m_bouns02_StatueControls[i].AnimeResetToBeginning();
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMinOfAnimeFrame);
             }
             else if(m_listOfResultNow[i] >= 33 && m_listOfResultNow[i] <= 35)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[9 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_FlowCoinIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
             else if (m_listOfResultNow[i] == 36)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[13 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_GasIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
             else if (m_listOfResultNow[i] == 32)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[17 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
@@ -271,13 +271,13 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
         {
             // A key pick keeps the current result list; only game over and prize picks adopt
             // m_listOfResultNext.
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[17 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + mIndexOfSelect];
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
         }
 
         else if(isGameOver)
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[13 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_GasIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsGameOver;
 
@@ -285,7 +285,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
 
         else 
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[9 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_FlowCoinIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
 

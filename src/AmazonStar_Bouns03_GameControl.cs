@@ -88,20 +88,20 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
         {
             if (m_listOfResultNow[i] == 31)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[22 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true);
                 m_bouns03_StatueControls[i].AnimeResetToBeginning();
                 m_bouns03_StatueControls[i].ChangeFrame(animeInfo.m_intOfMinOfAnimeFrame);
             }
             else if(m_listOfResultNow[i] == 36)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[24 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_GasIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true,false);
                 m_bouns03_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
             else if (m_listOfResultNow[i] == 32)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[22 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns03_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
@@ -142,18 +142,18 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
         AudioClip sound;
         if(nextStage)
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[22 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + mIndexOfSelect];
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
         }
         else if(isGameOver)
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[24 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_GasIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsGameOver;
         }
         else 
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[22 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
         }
