@@ -47,7 +47,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 			
 			if(needSetToZero == true)
 			{
-				m_listOfResultNow.Add(31);
+				m_listOfResultNow.Add((int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT);
 			}
 		}
 		
@@ -68,21 +68,21 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 			Awake();
 		}
 		
-		bool firstHas31	=	false;
+		bool hasFirstUnopened	=	false;
 		
 		for( int i=0; i<m_bouns01_TotamControls.Length; i++ )
 		{
             AmazonStar_AnimeInfo totamGlow = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns01_Totem_GlowIndex + i];
-			if( m_listOfResultNow[i] == 31 )
+			if( m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT )
 			{	
 				m_bouns01_TotamControls[i].PlaySymbolAnime(false, totamGlow, true, false);
-				if(firstHas31 == true)
+				if(hasFirstUnopened == true)
 				{
 					m_bouns01_TotamControls[i].ChangeFrame( totamGlow.m_intOfMinOfAnimeFrame );
 				}
 				else
 				{
-					firstHas31	=	true;
+					hasFirstUnopened	=	true;
 					mIndexOfNowAnimingTotam	=	i;
 					m_bouns01_TotamControls[i].JustPlaySymbolAnime();
 				}
@@ -120,21 +120,21 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 			mIndexOfNowAnimingTotam = 0;
 		}
 		
-		bool	needSet	= true;
+		bool	allOpened	= true;
 		int i = 0;
 		for( i=0; i<m_bouns01_TotamControls.Length; i++ )
 		{
-			if(m_listOfResultNow[i] == 31)
+			if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
 			{
-				needSet = false;
+				allOpened = false;
 			}
 		}
 		
-		if(needSet == false)
+		if(allOpened == false)
 		{
 			while(true)
 			{
-				if(m_listOfResultNow[mIndexOfNowAnimingTotam] == 31)
+				if(m_listOfResultNow[mIndexOfNowAnimingTotam] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
 				{
                     AmazonStar_AnimeInfo    totamGlow   =   AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns01_Totem_GlowIndex + mIndexOfNowAnimingTotam];
 					m_bouns01_TotamControls[mIndexOfNowAnimingTotam].PlaySymbolAnime(false, totamGlow, true);
@@ -159,7 +159,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 		{
 			m_bouns01_TotamControls[i].gameObject.GetComponent<UIButton>().enabled = false;
 			
-			if(m_listOfResultNow[i] == 31)
+			if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
 			{
 				m_bouns01_TotamControls[i].AnimeResetToBeginning(false);
 			}
@@ -172,7 +172,7 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
     {
 		for(int i=0;i<m_bouns01_TotamControls.Length; i++)
 		{
-			if(m_listOfResultNow[i] == 31)
+			if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
 			{
 				m_bouns01_TotamControls[i].gameObject.GetComponent<UIButton>().enabled = true;
 			}

@@ -80,7 +80,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
             if (needLoadDefault)
             {
                 // 31 marks an unopened statue; UnLockAllBtn only enables buttons for this value.
-                m_listOfResultNow.Add(31);
+                m_listOfResultNow.Add((int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT);
             }
         }
     }
@@ -93,7 +93,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns02_StatueControls.Length; i++)
         {
-            if (m_listOfResultNow[i] == 31)
+            if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 // Animation table offsets: 9 + i for prize, 13 + i for game over, 17 + i for the
                 // key/closed statue; i must stay within the statue count so these indices do not
@@ -103,19 +103,19 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
                 m_bouns02_StatueControls[i].AnimeResetToBeginning();
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMinOfAnimeFrame);
             }
-            else if(m_listOfResultNow[i] >= 33 && m_listOfResultNow[i] <= 35)
+            else if(m_listOfResultNow[i] >= (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_2_STAR1 && m_listOfResultNow[i] <= (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_4_STAR3)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_FlowCoinIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
-            else if (m_listOfResultNow[i] == 36)
+            else if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_5_EXIT)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_GasIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
-            else if (m_listOfResultNow[i] == 32)
+            else if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_1_SUN)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
@@ -137,7 +137,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns02_StatueControls.Length; i++)
         {
-            if(m_listOfResultNow[i] == 31)
+            if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 m_bouns02_StatueControls[i].m_Button.enabled = true;
             }

@@ -72,7 +72,7 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns03_StatueControls.Length; i++)
         {
-            if (m_listOfResultNow[i] == 31)
+            if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 m_bouns03_StatueControls[i].m_Button.enabled = true;
             }
@@ -86,20 +86,20 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns03_StatueControls.Length; i++)
         {
-            if (m_listOfResultNow[i] == 31)
+            if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true);
                 m_bouns03_StatueControls[i].AnimeResetToBeginning();
                 m_bouns03_StatueControls[i].ChangeFrame(animeInfo.m_intOfMinOfAnimeFrame);
             }
-            else if(m_listOfResultNow[i] == 36)
+            else if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_5_EXIT)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_GasIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true,false);
                 m_bouns03_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
-            else if (m_listOfResultNow[i] == 32)
+            else if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_1_SUN)
             {
                 AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns03_Statue_FlowCoinIndex + i];
                 m_bouns03_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
@@ -124,7 +124,7 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
             m_bouns03_StatueControls[i].bounsSCAnimeDone = new AmazonStar_Bouns_SymbolControlTemplate.bounsSCcallBack(AfterStatueAnimeDone);
             if(needLoadDefault)
             {
-                m_listOfResultNow.Add(31);
+                m_listOfResultNow.Add((int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT);
             }
         }
     }
