@@ -180,10 +180,10 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 		}
 
 		// Every wheel is stopped: glow and animate the winners only if the next game state is not
-		// 0, then stop the loop sound and notify.
+		// the main game, then stop the loop sound and notify.
 		if (indexOfWheelStop == m_wheels.Length)
 		{
-			if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState != 0)
+			if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState != (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN)
 			{
 				ShowSymbolGlowEffect(1);
 			

@@ -102,7 +102,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
         // In free-game state, symbol 7 spins using the look of symbol 0. The result symbol is left
         // unchanged.
-        if(nowSymbolID == 7 && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
+        if(nowSymbolID == (int)AmazonStar_Define.AmazonStar_SymbolID.M7_SUN && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
             symbolInfo = AmazonStar_Define.SlotGame_SymbolInfo[0];
         }

@@ -171,7 +171,7 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 					
                         AmazonStar_SymbolControl    sc  =   m_wheels[SymbolID].GetComponent<AmazonStar_SymbolControl>();
 
-                        if (sc.m_symbolOfNow.m_SymbolID > m_indexOfSymbolSoundShouldPlay && sc.m_symbolOfNow.m_SymbolID != 7 && sc.m_symbolOfNow.m_SymbolID != 6)
+                        if (sc.m_symbolOfNow.m_SymbolID > m_indexOfSymbolSoundShouldPlay && sc.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M7_SUN && sc.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M6_WILD)
                         {
                             m_indexOfSymbolSoundShouldPlay = sc.m_symbolOfNow.m_SymbolID;
                         }
@@ -261,7 +261,7 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 					
                     AmazonStar_SymbolControl    sc  =   m_wheels[  symbolIndex].GetComponent<AmazonStar_SymbolControl>();
 
-                    if (sc.m_symbolOfNow.m_SymbolID > m_indexOfSymbolSoundShouldPlay && sc.m_symbolOfNow.m_SymbolID != 6)
+                    if (sc.m_symbolOfNow.m_SymbolID > m_indexOfSymbolSoundShouldPlay && sc.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M6_WILD)
                     {
                         m_indexOfSymbolSoundShouldPlay = sc.m_symbolOfNow.m_SymbolID;
                     }
@@ -292,11 +292,11 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 		
         AmazonStar_SymbolControl symbolControl = m_wheels[symbolIndex].GetComponent<AmazonStar_SymbolControl>();
 
-        if (symbolControl.m_symbolOfNow.m_SymbolID == 6)//Wild
+        if (symbolControl.m_symbolOfNow.m_SymbolID == (int)AmazonStar_Define.AmazonStar_SymbolID.M6_WILD)
         {
             m_SunSymbolAnimeControl.StartEffect(false);
         }
-        else if (symbolControl.m_symbolOfNow.m_SymbolID != 7)//not the Sun
+        else if (symbolControl.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M7_SUN)
         {
             symbolControl.PlaySymbolAnime(true, symbolControl.m_symbolOfNow.m_AnimeNormal, false, 0, 0, 10, true);
         }
@@ -312,7 +312,7 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 		HideCircleEffect(symbolIndex);
 		
 		AmazonStar_SymbolControl symbolControl = m_wheels[symbolIndex].GetComponent<AmazonStar_SymbolControl>();
-		if(symbolControl.m_symbolOfNow.m_SymbolID == 6)//Wild
+		if(symbolControl.m_symbolOfNow.m_SymbolID == (int)AmazonStar_Define.AmazonStar_SymbolID.M6_WILD)
         {
             m_SunSymbolAnimeControl.StopEffect();
         }
