@@ -234,8 +234,8 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
         if (!isGameOverInStage2)
         {
             //播放金币增加的声音
-            AudioClip ss = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
-            PlaySound(ss);
+            AudioClip sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
+            PlaySound(sound);
         }
 
         // The total shown must be refreshed after the fly animation finishes, not when the result

@@ -110,8 +110,8 @@ public class AmazonStar_Bouns03_RewardEffectControl : MonoBehaviour {
         m_bouns03_GameControl.m_bounsManager.ShowTotalWin();
 
         //播放金币增加的声音
-        AudioClip ss = m_bouns03_GameControl.m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
-        m_bouns03_GameControl.m_bounsManager.m_GameManager.GlobalResource.SoundManager.Play(ss);
+        sound = m_bouns03_GameControl.m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
+        m_bouns03_GameControl.m_bounsManager.m_GameManager.GlobalResource.SoundManager.Play(sound);
 
         // Short pause so the count-up sound is heard before the bonus closes.
         yield return new WaitForSeconds(0.5f);

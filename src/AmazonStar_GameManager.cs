@@ -395,9 +395,9 @@ public class AmazonStar_GameManager : MonoBehaviour
                 else
                 {
                     bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow = new List<int>();
-                    var listTemp = AmazonStar_GameData.m_recoverData.m_vecSunTempleButton;
-                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[0]);
-                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[1]);
+                    var savedButtons = AmazonStar_GameData.m_recoverData.m_vecSunTempleButton;
+                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(savedButtons[0]);
+                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(savedButtons[1]);
                 }
                 StartCoroutine(transformEffectControl.ShowEffect(AmazonStar_TransformEffectControl.TransformTo.TRANSFORM_TO_BOUNS));
                 _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
@@ -470,16 +470,16 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         //如果SPIN數據中西服列全為PerWin代表此次輪迴為PerWin
         bool isPreWin = true;
-        int tempSymbol = -1;
+        int firstSymbol = -1;
         // Example: symbols 4,4,4,4,4,4,7 give pre-win true, and 4,4,2,4,4,4,7 give false. A
         // single-entry list is always pre-win.
         for (int i = 0; i < AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols.Count - 1; i++)
         {
-            if (tempSymbol == -1)
+            if (firstSymbol == -1)
             {
-                tempSymbol = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i];
+                firstSymbol = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i];
             }
-            else if (tempSymbol != AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i])
+            else if (firstSymbol != AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i])
             {
                 isPreWin = false;
                 break;
@@ -505,14 +505,14 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         //如果SPIN數據中西服列全為PerWin代表此次輪迴為PerWin
         bool isPreWin = true;
-        int tempSymbol = -1;
+        int firstSymbol = -1;
         for (int i = 0; i < AmazonStar_GameData.m_FreeGame.m_vecMainSymbols.Count - 1; i++)
         {
-            if (tempSymbol == -1)
+            if (firstSymbol == -1)
             {
-                tempSymbol = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i];
+                firstSymbol = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i];
             }
-            else if (tempSymbol != AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i])
+            else if (firstSymbol != AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i])
             {
                 isPreWin = false;
                 break;
@@ -539,7 +539,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         // -1 means no hold symbol. Any other value plays the hit sound and delays the line effect
         // by 1.5 seconds so the two do not overlap.
-        int indexOfSunSymbol = -1;            //檢查太陽動畫是否有播放
+        int holdSymbol = -1;            //檢查太陽動畫是否有播放
         float delayTime      = 0f;              //檢查是否有播放
         //轉輪動畫停止聲音
         GlobalResource.SoundManager.StopSound();
@@ -560,9 +560,9 @@ public class AmazonStar_GameManager : MonoBehaviour
             }
             else
             {
-                indexOfSunSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
+                holdSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
                 //執行動畫
-                if (indexOfSunSymbol != -1)
+                if (holdSymbol != -1)
                 {
                     delayTime = 1.5f;
                     GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);
@@ -573,9 +573,9 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         else if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
-            indexOfSunSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
+            holdSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
             //執行動畫
-            if (indexOfSunSymbol != -1)
+            if (holdSymbol != -1)
             {
                 delayTime = 1.5f;
                 GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);

@@ -9,8 +9,8 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 	public bool isLastWheel;
 
 	public int m_iRunTimeBeforeStop;
-	private int indexOfNowRunTimeToStop;
-	private int indexOfNowRunTimeToStopWhenPreWin;
+	private int intOfNowRunTimeToStop;
+	private int intOfNowRunTimeToStopWhenPreWin;
 	public int m_iIndexOfResultSymbol;
 
 	public delegate void scCallback();
@@ -51,7 +51,7 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 	/// </summary>
 	void CallBackWhenRunKeyFrame(AmazonStar_UISpriteAnimation i_animeControl)
 	{
-		bool isNotPlayingFast = true;
+		bool keepSpinning = true;
 
 		// Wraps past the last entry of m_fakeWheel.
 		if (indexOfNowAnime >= m_fakeWheel.Count)
@@ -59,7 +59,7 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 			indexOfNowAnime = 0;
 		}
 
-		AmazonStar_AnimeInfo animeInfi = AmazonStar_Define.ScatterGame_SymbolInfo[ m_fakeWheel[indexOfNowAnime] ].m_AnimeTrunFuzzy;
+		AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.ScatterGame_SymbolInfo[ m_fakeWheel[indexOfNowAnime] ].m_AnimeTrunFuzzy;
 
 		wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY;
 
@@ -67,33 +67,33 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 		// keeps cycling the fuzzy strip.
 		if (wheelsControl.m_bIsGetResult == true && wheelsControl.m_IsScatterDown == true)
 		{
-			if (indexOfNowRunTimeToStop <= 0)
+			if (intOfNowRunTimeToStop <= 0)
 			{
 				// Only the last wheel, on a near win, runs m_RunTimeInPreWin extra fast frames
 				// before it lands.
-				if (isLastWheel == true && wheelsControl.m_bIsPreWin == true && indexOfNowRunTimeToStopWhenPreWin > 0)
+				if (isLastWheel == true && wheelsControl.m_bIsPreWin == true && intOfNowRunTimeToStopWhenPreWin > 0)
 				{
 					// Equal to the starting count means this is the first fast frame, so the
 					// pre-win loop sound starts only once.
-					if (indexOfNowRunTimeToStopWhenPreWin == wheelsControl.m_RunTimeInPreWin)
+					if (intOfNowRunTimeToStopWhenPreWin == wheelsControl.m_RunTimeInPreWin)
 					{
 						AudioClip loopSound = wheelsControl.m_GameManager.GlobalResource.SoundManager._mainGameLastWheelPreWinSpining;
 						wheelsControl.m_GameManager.GlobalResource.SoundManager.Play(loopSound, false, -1);
 					}
 
-					animeInfi = AmazonStar_Define.ScatterGame_SymbolInfo[ m_fakeWheel[indexOfNowAnime] ].m_AnimeTrunFuzzyFast;
+					animeInfo = AmazonStar_Define.ScatterGame_SymbolInfo[ m_fakeWheel[indexOfNowAnime] ].m_AnimeTrunFuzzyFast;
 
 					m_symbolOfNow = AmazonStar_Define.ScatterGame_SymbolInfo[ m_fakeWheel[indexOfNowAnime] ];
 					wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY_FAST;
-					indexOfNowRunTimeToStopWhenPreWin--;
+					intOfNowRunTimeToStopWhenPreWin--;
 				}
 				else
 				{
 					// Landing frame: plays the result once with an end callback instead of
 					// looping.
-					isNotPlayingFast = false;
+					keepSpinning = false;
 
-					animeInfi = AmazonStar_Define.ScatterGame_SymbolInfo[ m_iIndexOfResultSymbol ].m_AnimeTrun;
+					animeInfo = AmazonStar_Define.ScatterGame_SymbolInfo[ m_iIndexOfResultSymbol ].m_AnimeTrun;
 
 					m_symbolOfNow = AmazonStar_Define.ScatterGame_SymbolInfo[ m_iIndexOfResultSymbol ];
 
@@ -102,14 +102,14 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 			}
 			else
 			{
-				indexOfNowRunTimeToStop--;
+				intOfNowRunTimeToStop--;
 			}
 		}
 
-		PlaySymbolAnime(isNotPlayingFast, animeInfi, isNotPlayingFast == false, animeInfi.m_spFrame, 2);
+		PlaySymbolAnime(keepSpinning, animeInfo, keepSpinning == false, animeInfo.m_spFrame, 2);
 		indexOfNowAnime++;
 
-		if (isNotPlayingFast == false)
+		if (keepSpinning == false)
 		{
 			// Restarts the strip so the next spin begins from its first entry.
 			indexOfNowAnime = 0;
@@ -130,8 +130,8 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 		}
 		else
 		{
-			AudioClip loopSound = wheelsControl.m_GameManager.GlobalResource.SoundManager._mainGameWheelsStop;
-			wheelsControl.m_GameManager.GlobalResource.SoundManager.Play(loopSound);
+			AudioClip stopSound = wheelsControl.m_GameManager.GlobalResource.SoundManager._mainGameWheelsStop;
+			wheelsControl.m_GameManager.GlobalResource.SoundManager.Play(stopSound);
 
 			if (dg_WhenWheelStop != null)
 			{
@@ -149,8 +149,8 @@ public class AmazonStar_ScatterSymbolControl : MonoBehaviour
 
 		// Both countdowns are reloaded for every spin, so each spin runs at least
 		// m_iRunTimeBeforeStop frames after the result arrives.
-		indexOfNowRunTimeToStop = m_iRunTimeBeforeStop;
-		indexOfNowRunTimeToStopWhenPreWin = wheelsControl.m_RunTimeInPreWin;
+		intOfNowRunTimeToStop = m_iRunTimeBeforeStop;
+		intOfNowRunTimeToStopWhenPreWin = wheelsControl.m_RunTimeInPreWin;
 
 		PlaySymbolAnime(true, m_animeOfPlaying, false, 0, 2);
 		wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING;

@@ -161,19 +161,19 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 	/// </summary>
 	void WhenWheelAnimeStop()
 	{
-		int indexOfWheelStop = 0;
+		int countOfWheelStop = 0;
 
 		for (int indexOfWheel = 0; indexOfWheel < m_wheels.Length; indexOfWheel++)
 		{
 			if (m_wheels[indexOfWheel].GetComponent<AmazonStar_ScatterSymbolControl>().wheelState == AmazonStar_Define.WheelState.WHEEL_STATE_STOP)
 			{
-				indexOfWheelStop++;
+				countOfWheelStop++;
 			}
 		}
 
 		// When all but one wheel are stopped on a near win, wheels 0 and 2 glow while the last one
 		// is still turning.
-		if (indexOfWheelStop == m_wheels.Length - 1 && m_bIsPreWin == true)
+		if (countOfWheelStop == m_wheels.Length - 1 && m_bIsPreWin == true)
 		{
 			ShowSymbolGlowEffect(0);
 			ShowSymbolGlowEffect(2);
@@ -181,7 +181,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		// Every wheel is stopped: glow and animate the winners only if the next game state is not
 		// the main game, then stop the loop sound and notify.
-		if (indexOfWheelStop == m_wheels.Length)
+		if (countOfWheelStop == m_wheels.Length)
 		{
 			if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState != (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN)
 			{

@@ -107,7 +107,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
             symbolInfo = AmazonStar_Define.SlotGame_SymbolInfo[0];
         }
 
-        AmazonStar_AnimeInfo tempAnime = symbolInfo.m_AnimeTrunFuzzy;
+        AmazonStar_AnimeInfo nextAnime = symbolInfo.m_AnimeTrunFuzzy;
         wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY;
 
 
@@ -128,7 +128,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
                     // Fast spins read m_fakeWheel directly, so in free games symbol 7 keeps its
                     // own look here.
-                    tempAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_AnimeTrunFuzzyFast;
+                    nextAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_AnimeTrunFuzzyFast;
                     m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]];
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY_FAST;
 
@@ -141,7 +141,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
                     // needPlayRunStopAnime set to false here gives: no looping, an end callback
                     // attached, and the strip index reset to 0 after the call below.
                     needPlayRunStopAnime = false;
-                    tempAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol].m_AnimeTrun;
+                    nextAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol].m_AnimeTrun;
                     m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol];
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING;
 
@@ -167,7 +167,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
         // The start frame is the sequence's special frame, so the next key-frame callback comes
         // after about one symbol's length instead of at frame 0.
-        PlaySymbolAnime(needPlayRunStopAnime, tempAnime, !needPlayRunStopAnime, tempAnime.m_spFrame, 2,30,false );
+        PlaySymbolAnime(needPlayRunStopAnime, nextAnime, !needPlayRunStopAnime, nextAnime.m_spFrame, 2,30,false );
 
 
         indexOfNowAnime += 1;

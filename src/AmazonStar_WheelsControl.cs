@@ -40,7 +40,7 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
 	public float		m_LineEffectSpeed	=	0.25f;
 	
 	public delegate void wcCallback();
-    public delegate void wcCallback1(int a);
+    public delegate void wcCallback1(int indexOfWinLine);
 
 	public wcCallback wc_WhenRunEffectStop;
     public wcCallback wc_WhenShowEffectStop;
@@ -167,9 +167,9 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
                 {
                     for (int j = 0; j < AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol.Length; j++)
                     {
-                        int SymbolID = AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol[j];
+                        int wheelId = AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol[j];
 					
-                        AmazonStar_SymbolControl    sc  =   m_wheels[SymbolID].GetComponent<AmazonStar_SymbolControl>();
+                        AmazonStar_SymbolControl    sc  =   m_wheels[wheelId].GetComponent<AmazonStar_SymbolControl>();
 
                         if (sc.m_symbolOfNow.m_SymbolID > m_indexOfSymbolSoundShouldPlay && sc.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M7_SUN && sc.m_symbolOfNow.m_SymbolID != (int)AmazonStar_Define.AmazonStar_SymbolID.M6_WILD)
                         {
@@ -183,10 +183,10 @@ public class AmazonStar_WheelsControl : MonoBehaviour {
                     m_Line[ mWinLineIndexArray[i] ].SetActive(true);
                     for (int j = 0; j < AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol.Length; j++)
                     {
-                        int SymbolID = AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol[j];
+                        int wheelId = AmazonStar_Define.LineInfo[mWinLineIndexArray[i]].iLineSymbol[j];
 
 
-                        ShowSymbolEffect(SymbolID);
+                        ShowSymbolEffect(wheelId);
                     }
                 }
             }else{
