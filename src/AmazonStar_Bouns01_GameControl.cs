@@ -284,7 +284,6 @@ public class AmazonStar_Bouns01_GameControl : AmazonStar_Bouns_GameControlTempla
 	
     void OpenGate()
     {
-		AmazonStar_AnimeInfo    gateOpen        =   AmazonStar_Define.BounsGame_SymbolAnime[8];
         
 		m_GateAnime.enabled = true;
 		m_GateAnime.Play(AfterOpenGate);

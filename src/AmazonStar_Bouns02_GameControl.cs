@@ -180,8 +180,6 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
             TweenAlpha taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             m_KeyObj.SetActive(true);
             m_KeyObj.transform.localPosition = labelPos[mIndexOfSelect];
-            // Reads the same component again; the value is unchanged.
-            taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             taOfKey.from = 0;
             taOfKey.to = 1;
             taOfKey.enabled = true;
@@ -305,8 +303,6 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     }
     void OpenGate()
     {
-        // This value is never passed on; the gate uses the sprites already on m_GateAnime.
-        AmazonStar_AnimeInfo animeInfoOfGateOpen = AmazonStar_Define.BounsGame_SymbolAnime[21];
         m_GateAnime.enabled = true;
         m_GateAnime.Play(AfterOpenGate);
         AudioClip sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsOpenGate;

@@ -197,7 +197,6 @@ public class AmazonStar_Bouns03_GameControl : AmazonStar_Bouns_GameControlTempla
             TweenAlpha taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             m_KeyObj.SetActive(true);
             m_KeyObj.transform.localPosition = labelPos[mIndexOfSelect];
-            taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             taOfKey.from = 0;
             taOfKey.to = 1;
             taOfKey.enabled = true;

@@ -650,8 +650,7 @@ public class AmazonStar_GameManager : MonoBehaviour
             wheelsControl.HideCircleEffect(6);
             // Wheel 6 is greyed to 144/255 once its sun ring is hidden, so the main reels need at
             // least 7 wheels.
-            UISprite tempUIsprite = wheelsControl.m_wheels[6].GetComponent<UISprite>();
-            tempUIsprite.color = new Color(144f / 255f, 144f / 255f, 144f / 255f);
+            wheelsControl.m_wheels[6].GetComponent<UISprite>().color = new Color(144f / 255f, 144f / 255f, 144f / 255f);
 
             //太陽關閉
             wheelsControl.m_SunSymbolAnimeControl.gameObject.SetActive(false);
@@ -801,19 +800,16 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         List<int> indexList = new List<int>();
         List<iG16_WinLine> _vecWinLines = new List<iG16_WinLine>();
-        List<int> _vecMainSymbols = new List<int>();
         int _iHoldSymbol = -1;
 
         if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN)
         {
             _vecWinLines = AmazonStar_GameData.m_MainGameSpin.m_vecWinLines;
-            _vecMainSymbols = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols;
             _iHoldSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
         }
         else if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
             _vecWinLines = AmazonStar_GameData.m_FreeGame.m_vecWinLines;
-            _vecMainSymbols = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols;
             _iHoldSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
         }
 
@@ -824,8 +820,6 @@ public class AmazonStar_GameManager : MonoBehaviour
         //輪軸Line有中，設定Index並且先排隊輪軸Line特效先
         bool isIndexSet = wheelsControl.SetWinLineIndexArray(indexList);
 
-        // Read here but not used further. It requires the symbol list to be non-empty.
-        int lastSymbol = _vecMainSymbols[_vecMainSymbols.Count - 1];
         // 最後一顆Sybmol是否要動畫
         if (isIndexSet && _iHoldSymbol == -1)
         {
@@ -863,12 +857,10 @@ public class AmazonStar_GameManager : MonoBehaviour
         {
             // Example: a win of 500 on a bet of 45 gives odds of about 11.1, which is a big win. A
             // win of 200 gives about 4.4 and plays the middle sound.
-            float winOdds = (float)(AmazonStar_GameData.m_MainGameSpin.m_iWin) / (float)mTotalBetThisTime;
+            float winOdds = (float)AmazonStar_GameData.m_MainGameSpin.m_iWin / mTotalBetThisTime;
             GlobalResource.SlotBar.SetWinMoneyNow(AmazonStar_GameData.m_MainGameSpin.m_iWin);
 
             _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
-            // Copied here but not used further.
-            bool tempAutoSpin = mbIsAutoSpin;
             //檢查可不可以進大獎遊戲
             if (winOdds >= 10f)
             {
@@ -907,7 +899,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     // 免遊戲結束
     public void ExitFromFreeGame()
     {
-        float winOdds = (float)(AmazonStar_GameData.m_FreeGame.m_iTotalWin) / (float)mTotalBetThisTime;
+        float winOdds = (float)AmazonStar_GameData.m_FreeGame.m_iTotalWin / mTotalBetThisTime;
         float delayTime = 2f;
         if (AmazonStar_GameData.m_FreeGame.m_iThisWin == 0)
         {
