@@ -136,7 +136,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         GlobalResource.SlotBar.SetSpinBtnClickedCB(new SpinBtnClickedCB(this.onSpinClick));
         GlobalResource.SlotBar.SetStartBtnClickedCB(new StartBtnClickedCB(this.onStartClick));
-        GlobalResource.SlotBar.SetChangeAutoSpinStateCB(new ChangeAutoSpinStateCB(this.IsAutoSpin));
+        GlobalResource.SlotBar.SetChangeAutoSpinStateCB(new ChangeAutoSpinStateCB(this.onAutoSpinStateChg));
         GlobalResource.SlotBar.SetTakeBtnClickedCB(new TakeBtnClickedCB(this.AfterClickTake));
         GlobalResource.SlotBar.SetNegativeBtnClickedCB(new NegativeBtnClickedCB(this.AfterClickSubOrPlusBtnOfBet));
         GlobalResource.SlotBar.SetPositiveBtnClickedCB(new PositiveBtnClickedCB(this.AfterClickSubOrPlusBtnOfBet));
@@ -1134,7 +1134,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     /// and the last result leads back to main. Otherwise the locked layout is reapplied. While a
     /// spin click is awaited, init() runs again to set the bar for the new mode.
     /// </summary>
-    public void IsAutoSpin(bool isAutoSpin)
+    public void onAutoSpinStateChg(bool isAutoSpin)
     {
         trace("(onAutoSpinStateChg) bInAutoSpin = " + mbIsAutoSpin);
         mbIsAutoSpin = isAutoSpin;

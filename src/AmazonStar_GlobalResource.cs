@@ -7,7 +7,6 @@ using UnityEngine;
 public class AmazonStar_GlobalResource : MonoBehaviour 
 {
 	private static AmazonStar_GlobalResource m_Instance;
-	public AmazonStar_GlobalResource() { }
 	public static AmazonStar_GlobalResource Instance { get{ return m_Instance; } }
 
 	public AmazonStar_SoundMgr SoundManager;

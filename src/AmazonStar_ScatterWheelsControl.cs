@@ -66,7 +66,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		// The spin starts before the slide-in ends, but a wheel cannot stop until m_IsScatterDown
 		// is set in AfterScatterWheelsIn.
-		PlayNoStopForTest();
+		PlayNoStop();
 
 		m_wheelsTweenScale.from = new Vector2(1.0f, 1.0f);
 		m_wheelsTweenScale.to = new Vector2(1.2f, 1.2f);
@@ -202,7 +202,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 		}
 	}
 
-	public void PlayNoStopForTest()
+	public void PlayNoStop()
 	{
 		HideAllLineEffect(Color.white);
 

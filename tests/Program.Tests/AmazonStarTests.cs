@@ -306,7 +306,7 @@ public class AmazonStarTests
 		// Spinning with no result coming: each wheel cycles its whole strip.
 		M.wheelsControl.PlayNoStop();
 		M.scatterWheelsControl.m_Group.SetActive(true);
-		M.scatterWheelsControl.PlayNoStopForTest();
+		M.scatterWheelsControl.PlayNoStop();
 		var wheel = M.wheelsControl.m_wheels[3].GetComponent<AmazonStar_SymbolControl>();
 		var scatter = M.scatterWheelsControl.m_wheels[0].GetComponent<AmazonStar_ScatterSymbolControl>();
 		FieldInfo wheelIndex = typeof(AmazonStar_SymbolControl).GetField("indexOfNowAnime", BindingFlags.NonPublic | BindingFlags.Instance);
