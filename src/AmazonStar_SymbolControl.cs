@@ -85,7 +85,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
     /// <param name="spriteAnime"></param>
     void CallBackWhenRunKeyFrame(AmazonStar_UISpriteAnimation spriteAnime)
     {
-        bool needPlayRunStopAnime = true;
+        bool keepSpinning = true;
 
         //無限旋轉輪帶控制
         if (indexOfNowAnime >= m_fakeWheel.Count)
@@ -138,9 +138,9 @@ public class AmazonStar_SymbolControl : MonoBehaviour
                 else
                 {
                     #region 否則停止
-                    // needPlayRunStopAnime set to false here gives: no looping, an end callback
+                    // keepSpinning set to false here gives: no looping, an end callback
                     // attached, and the strip index reset to 0 after the call below.
-                    needPlayRunStopAnime = false;
+                    keepSpinning = false;
                     nextAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol].m_AnimeTrun;
                     m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol];
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING;
@@ -167,12 +167,12 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
         // The start frame is the sequence's special frame, so the next key-frame callback comes
         // after about one symbol's length instead of at frame 0.
-        PlaySymbolAnime(needPlayRunStopAnime, nextAnime, !needPlayRunStopAnime, nextAnime.m_spFrame, 2,30,false );
+        PlaySymbolAnime(keepSpinning, nextAnime, !keepSpinning, nextAnime.m_spFrame, 2,30,false );
 
 
         indexOfNowAnime += 1;
 
-        if (!needPlayRunStopAnime) //第一次还是重头开始
+        if (!keepSpinning) //第一次还是重头开始
         {
             indexOfNowAnime = 0;
         }
