@@ -120,7 +120,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         AmazonStarClient.Instance.m_dgExitThemeCB = new AmazonStarClient.dgExitThemeCB(OnExitThemeCB);
         //註冊button事件
-        GlobalResource.TopBar.SetHomeBtnClickedCB(new HomeBtnClickedCB(this.SetHomeBtnClickedCB));
+        GlobalResource.TopBar.SetHomeBtnClickedCB(new HomeBtnClickedCB(this.onBtnHomeClick));
         GlobalResource.TopBar.SetInfoBtnClickedCB(new InfoBtnClickedCB(PressedInfoBtn));
 
 
@@ -657,14 +657,14 @@ public class AmazonStar_GameManager : MonoBehaviour
 
             AmazonStar_Join_Send.Instance.Send_MainGame_Spin_Settle();
         }
-        else if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)(AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
+        else if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE
             || AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_SUN_TEMPLE)
         {
             // The win field is cleared on entry to a feature, so the feature's running total
             // starts from zero.
             GlobalResource.SlotBar.SetWinMoneyNow(0);
             GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);
-            if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)(AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE))
+            if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
             {
                 //去Free遊戲前撥放音效 Into Free Games!!
                 StartCoroutine(DelayAndPlaySound(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin.length - 0.5f, GlobalResource.SoundManager._scatterIntoFreeGameTextSound));
@@ -1059,7 +1059,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     }
 
     //return to hal
-    public void SetHomeBtnClickedCB()
+    public void onBtnHomeClick()
     {
         GlobalResource.SoundManager.StopSound();
         GlobalResource.SoundManager.StopMusic();
