@@ -80,7 +80,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
             if (needLoadDefault)
             {
                 // 31 marks an unopened statue; UnLockAllBtn only enables buttons for this value.
-                m_listOfResultNow.Add(31);
+                m_listOfResultNow.Add((int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT);
             }
         }
     }
@@ -93,31 +93,31 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns02_StatueControls.Length; i++)
         {
-            if (m_listOfResultNow[i] == 31)
+            if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 // Animation table offsets: 9 + i for prize, 13 + i for game over, 17 + i for the
                 // key/closed statue; i must stay within the statue count so these indices do not
                 // run into the next block.
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[17 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true);
                 m_bouns02_StatueControls[i].AnimeResetToBeginning();
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMinOfAnimeFrame);
             }
-            else if(m_listOfResultNow[i] >= 33 && m_listOfResultNow[i] <= 35)
+            else if(m_listOfResultNow[i] >= (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_2_STAR1 && m_listOfResultNow[i] <= (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_4_STAR3)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[9 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_FlowCoinIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
-            else if (m_listOfResultNow[i] == 36)
+            else if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_5_EXIT)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[13 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_GasIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
-            else if (m_listOfResultNow[i] == 32)
+            else if (m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_1_SUN)
             {
-                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[17 + i];
+                AmazonStar_AnimeInfo animeInfo = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + i];
                 m_bouns02_StatueControls[i].PlaySymbolAnime(false, animeInfo, true, false);
                 m_bouns02_StatueControls[i].ChangeFrame(animeInfo.m_intOfMaxOfAnimeFrame);
             }
@@ -137,7 +137,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     {
         for (int i = 0; i < m_bouns02_StatueControls.Length; i++)
         {
-            if(m_listOfResultNow[i] == 31)
+            if(m_listOfResultNow[i] == (int)AmazonStar_Define.AmazonStar_BounsSymbolID.SYMBOL_SUNTEMPLE_0_UNSELECT)
             {
                 m_bouns02_StatueControls[i].m_Button.enabled = true;
             }
@@ -180,8 +180,6 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
             TweenAlpha taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             m_KeyObj.SetActive(true);
             m_KeyObj.transform.localPosition = labelPos[mIndexOfSelect];
-            // Reads the same component again; the value is unchanged.
-            taOfKey = m_KeyObj.GetComponent<TweenAlpha>();
             taOfKey.from = 0;
             taOfKey.to = 1;
             taOfKey.enabled = true;
@@ -234,8 +232,8 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
         if (!isGameOverInStage2)
         {
             //播放金币增加的声音
-            AudioClip ss = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
-            PlaySound(ss);
+            AudioClip sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsNumberAdd;
+            PlaySound(sound);
         }
 
         // The total shown must be refreshed after the fly animation finishes, not when the result
@@ -271,13 +269,13 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
         {
             // A key pick keeps the current result list; only game over and prize picks adopt
             // m_listOfResultNext.
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[17 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_OpenMouthIndex + mIndexOfSelect];
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
         }
 
         else if(isGameOver)
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[13 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_GasIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsGameOver;
 
@@ -285,7 +283,7 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
 
         else 
         {
-            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[9 + mIndexOfSelect];
+            animeInfoOfStatueOpen = AmazonStar_Define.BounsGame_SymbolAnime[AmazonStar_Define.bouns02_Statue_FlowCoinIndex + mIndexOfSelect];
             m_listOfResultNow = m_listOfResultNext;
             sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bouns02StatueOpenMonth;
 
@@ -305,8 +303,6 @@ public class AmazonStar_Bouns02_GameControl : AmazonStar_Bouns_GameControlTempla
     }
     void OpenGate()
     {
-        // This value is never passed on; the gate uses the sprites already on m_GateAnime.
-        AmazonStar_AnimeInfo animeInfoOfGateOpen = AmazonStar_Define.BounsGame_SymbolAnime[21];
         m_GateAnime.enabled = true;
         m_GateAnime.Play(AfterOpenGate);
         AudioClip sound = m_bounsManager.m_GameManager.GlobalResource.SoundManager._bounsOpenGate;

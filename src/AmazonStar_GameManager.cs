@@ -120,7 +120,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         AmazonStarClient.Instance.m_dgExitThemeCB = new AmazonStarClient.dgExitThemeCB(OnExitThemeCB);
         //註冊button事件
-        GlobalResource.TopBar.SetHomeBtnClickedCB(new HomeBtnClickedCB(this.SetHomeBtnClickedCB));
+        GlobalResource.TopBar.SetHomeBtnClickedCB(new HomeBtnClickedCB(this.onBtnHomeClick));
         GlobalResource.TopBar.SetInfoBtnClickedCB(new InfoBtnClickedCB(PressedInfoBtn));
 
 
@@ -136,7 +136,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         GlobalResource.SlotBar.SetSpinBtnClickedCB(new SpinBtnClickedCB(this.onSpinClick));
         GlobalResource.SlotBar.SetStartBtnClickedCB(new StartBtnClickedCB(this.onStartClick));
-        GlobalResource.SlotBar.SetChangeAutoSpinStateCB(new ChangeAutoSpinStateCB(this.IsAutoSpin));
+        GlobalResource.SlotBar.SetChangeAutoSpinStateCB(new ChangeAutoSpinStateCB(this.onAutoSpinStateChg));
         GlobalResource.SlotBar.SetTakeBtnClickedCB(new TakeBtnClickedCB(this.AfterClickTake));
         GlobalResource.SlotBar.SetNegativeBtnClickedCB(new NegativeBtnClickedCB(this.AfterClickSubOrPlusBtnOfBet));
         GlobalResource.SlotBar.SetPositiveBtnClickedCB(new PositiveBtnClickedCB(this.AfterClickSubOrPlusBtnOfBet));
@@ -395,9 +395,9 @@ public class AmazonStar_GameManager : MonoBehaviour
                 else
                 {
                     bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow = new List<int>();
-                    var listTemp = AmazonStar_GameData.m_recoverData.m_vecSunTempleButton;
-                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[0]);
-                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(listTemp[1]);
+                    var savedButtons = AmazonStar_GameData.m_recoverData.m_vecSunTempleButton;
+                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(savedButtons[0]);
+                    bounsManager.m_bounsLvControl[levelOfBouns].m_listOfResultNow.Add(savedButtons[1]);
                 }
                 StartCoroutine(transformEffectControl.ShowEffect(AmazonStar_TransformEffectControl.TransformTo.TRANSFORM_TO_BOUNS));
                 _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
@@ -470,16 +470,16 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         //如果SPIN數據中西服列全為PerWin代表此次輪迴為PerWin
         bool isPreWin = true;
-        int tempSymbol = -1;
+        int firstSymbol = -1;
         // Example: symbols 4,4,4,4,4,4,7 give pre-win true, and 4,4,2,4,4,4,7 give false. A
         // single-entry list is always pre-win.
         for (int i = 0; i < AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols.Count - 1; i++)
         {
-            if (tempSymbol == -1)
+            if (firstSymbol == -1)
             {
-                tempSymbol = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i];
+                firstSymbol = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i];
             }
-            else if (tempSymbol != AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i])
+            else if (firstSymbol != AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols[i])
             {
                 isPreWin = false;
                 break;
@@ -505,14 +505,14 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         //如果SPIN數據中西服列全為PerWin代表此次輪迴為PerWin
         bool isPreWin = true;
-        int tempSymbol = -1;
+        int firstSymbol = -1;
         for (int i = 0; i < AmazonStar_GameData.m_FreeGame.m_vecMainSymbols.Count - 1; i++)
         {
-            if (tempSymbol == -1)
+            if (firstSymbol == -1)
             {
-                tempSymbol = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i];
+                firstSymbol = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i];
             }
-            else if (tempSymbol != AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i])
+            else if (firstSymbol != AmazonStar_GameData.m_FreeGame.m_vecMainSymbols[i])
             {
                 isPreWin = false;
                 break;
@@ -539,7 +539,7 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         // -1 means no hold symbol. Any other value plays the hit sound and delays the line effect
         // by 1.5 seconds so the two do not overlap.
-        int indexOfSunSymbol = -1;            //檢查太陽動畫是否有播放
+        int holdSymbol = -1;            //檢查太陽動畫是否有播放
         float delayTime      = 0f;              //檢查是否有播放
         //轉輪動畫停止聲音
         GlobalResource.SoundManager.StopSound();
@@ -560,9 +560,9 @@ public class AmazonStar_GameManager : MonoBehaviour
             }
             else
             {
-                indexOfSunSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
+                holdSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
                 //執行動畫
-                if (indexOfSunSymbol != -1)
+                if (holdSymbol != -1)
                 {
                     delayTime = 1.5f;
                     GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);
@@ -573,9 +573,9 @@ public class AmazonStar_GameManager : MonoBehaviour
         }
         else if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
-            indexOfSunSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
+            holdSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
             //執行動畫
-            if (indexOfSunSymbol != -1)
+            if (holdSymbol != -1)
             {
                 delayTime = 1.5f;
                 GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);
@@ -650,22 +650,21 @@ public class AmazonStar_GameManager : MonoBehaviour
             wheelsControl.HideCircleEffect(6);
             // Wheel 6 is greyed to 144/255 once its sun ring is hidden, so the main reels need at
             // least 7 wheels.
-            UISprite tempUIsprite = wheelsControl.m_wheels[6].GetComponent<UISprite>();
-            tempUIsprite.color = new Color(144f / 255f, 144f / 255f, 144f / 255f);
+            wheelsControl.m_wheels[6].GetComponent<UISprite>().color = new Color(144f / 255f, 144f / 255f, 144f / 255f);
 
             //太陽關閉
             wheelsControl.m_SunSymbolAnimeControl.gameObject.SetActive(false);
 
             AmazonStar_Join_Send.Instance.Send_MainGame_Spin_Settle();
         }
-        else if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)(AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
+        else if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE
             || AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_SUN_TEMPLE)
         {
             // The win field is cleared on entry to a feature, so the feature's running total
             // starts from zero.
             GlobalResource.SlotBar.SetWinMoneyNow(0);
             GlobalResource.SoundManager.Play(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin, false);
-            if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)(AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE))
+            if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState == (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
             {
                 //去Free遊戲前撥放音效 Into Free Games!!
                 StartCoroutine(DelayAndPlaySound(GlobalResource.SoundManager._mainGameLastWheelPreWinHitWin.length - 0.5f, GlobalResource.SoundManager._scatterIntoFreeGameTextSound));
@@ -801,19 +800,16 @@ public class AmazonStar_GameManager : MonoBehaviour
 
         List<int> indexList = new List<int>();
         List<iG16_WinLine> _vecWinLines = new List<iG16_WinLine>();
-        List<int> _vecMainSymbols = new List<int>();
         int _iHoldSymbol = -1;
 
         if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN)
         {
             _vecWinLines = AmazonStar_GameData.m_MainGameSpin.m_vecWinLines;
-            _vecMainSymbols = AmazonStar_GameData.m_MainGameSpin.m_vecMainSymbols;
             _iHoldSymbol = AmazonStar_GameData.m_MainGameSpin.m_iHoldSymbol;
         }
         else if (m_gameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
             _vecWinLines = AmazonStar_GameData.m_FreeGame.m_vecWinLines;
-            _vecMainSymbols = AmazonStar_GameData.m_FreeGame.m_vecMainSymbols;
             _iHoldSymbol = AmazonStar_GameData.m_FreeGame.m_iHoldSymbol;
         }
 
@@ -824,8 +820,6 @@ public class AmazonStar_GameManager : MonoBehaviour
         //輪軸Line有中，設定Index並且先排隊輪軸Line特效先
         bool isIndexSet = wheelsControl.SetWinLineIndexArray(indexList);
 
-        // Read here but not used further. It requires the symbol list to be non-empty.
-        int lastSymbol = _vecMainSymbols[_vecMainSymbols.Count - 1];
         // 最後一顆Sybmol是否要動畫
         if (isIndexSet && _iHoldSymbol == -1)
         {
@@ -863,12 +857,10 @@ public class AmazonStar_GameManager : MonoBehaviour
         {
             // Example: a win of 500 on a bet of 45 gives odds of about 11.1, which is a big win. A
             // win of 200 gives about 4.4 and plays the middle sound.
-            float winOdds = (float)(AmazonStar_GameData.m_MainGameSpin.m_iWin) / (float)mTotalBetThisTime;
+            float winOdds = (float)AmazonStar_GameData.m_MainGameSpin.m_iWin / mTotalBetThisTime;
             GlobalResource.SlotBar.SetWinMoneyNow(AmazonStar_GameData.m_MainGameSpin.m_iWin);
 
             _setSlotBtnStu(BtnState.DISABLE_AUTONOT);
-            // Copied here but not used further.
-            bool tempAutoSpin = mbIsAutoSpin;
             //檢查可不可以進大獎遊戲
             if (winOdds >= 10f)
             {
@@ -907,7 +899,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     // 免遊戲結束
     public void ExitFromFreeGame()
     {
-        float winOdds = (float)(AmazonStar_GameData.m_FreeGame.m_iTotalWin) / (float)mTotalBetThisTime;
+        float winOdds = (float)AmazonStar_GameData.m_FreeGame.m_iTotalWin / mTotalBetThisTime;
         float delayTime = 2f;
         if (AmazonStar_GameData.m_FreeGame.m_iThisWin == 0)
         {
@@ -1067,7 +1059,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     }
 
     //return to hal
-    public void SetHomeBtnClickedCB()
+    public void onBtnHomeClick()
     {
         GlobalResource.SoundManager.StopSound();
         GlobalResource.SoundManager.StopMusic();
@@ -1142,7 +1134,7 @@ public class AmazonStar_GameManager : MonoBehaviour
     /// and the last result leads back to main. Otherwise the locked layout is reapplied. While a
     /// spin click is awaited, init() runs again to set the bar for the new mode.
     /// </summary>
-    public void IsAutoSpin(bool isAutoSpin)
+    public void onAutoSpinStateChg(bool isAutoSpin)
     {
         trace("(onAutoSpinStateChg) bInAutoSpin = " + mbIsAutoSpin);
         mbIsAutoSpin = isAutoSpin;

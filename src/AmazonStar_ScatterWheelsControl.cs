@@ -66,7 +66,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 
 		// The spin starts before the slide-in ends, but a wheel cannot stop until m_IsScatterDown
 		// is set in AfterScatterWheelsIn.
-		PlayNoStopForTest();
+		PlayNoStop();
 
 		m_wheelsTweenScale.from = new Vector2(1.0f, 1.0f);
 		m_wheelsTweenScale.to = new Vector2(1.2f, 1.2f);
@@ -161,29 +161,29 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 	/// </summary>
 	void WhenWheelAnimeStop()
 	{
-		int indexOfWheelStop = 0;
+		int countOfWheelStop = 0;
 
 		for (int indexOfWheel = 0; indexOfWheel < m_wheels.Length; indexOfWheel++)
 		{
 			if (m_wheels[indexOfWheel].GetComponent<AmazonStar_ScatterSymbolControl>().wheelState == AmazonStar_Define.WheelState.WHEEL_STATE_STOP)
 			{
-				indexOfWheelStop++;
+				countOfWheelStop++;
 			}
 		}
 
 		// When all but one wheel are stopped on a near win, wheels 0 and 2 glow while the last one
 		// is still turning.
-		if (indexOfWheelStop == m_wheels.Length - 1 && m_bIsPreWin == true)
+		if (countOfWheelStop == m_wheels.Length - 1 && m_bIsPreWin == true)
 		{
 			ShowSymbolGlowEffect(0);
 			ShowSymbolGlowEffect(2);
 		}
 
 		// Every wheel is stopped: glow and animate the winners only if the next game state is not
-		// 0, then stop the loop sound and notify.
-		if (indexOfWheelStop == m_wheels.Length)
+		// the main game, then stop the loop sound and notify.
+		if (countOfWheelStop == m_wheels.Length)
 		{
-			if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState != 0)
+			if (AmazonStar_GameData.m_MainGameSpin.m_iNextGameState != (int)AmazonStar_Define.AS_GameState.AS_GAME_STATE_MAIN)
 			{
 				ShowSymbolGlowEffect(1);
 			
@@ -202,7 +202,7 @@ public class AmazonStar_ScatterWheelsControl : MonoBehaviour
 		}
 	}
 
-	public void PlayNoStopForTest()
+	public void PlayNoStop()
 	{
 		HideAllLineEffect(Color.white);
 

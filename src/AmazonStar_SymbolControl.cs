@@ -85,7 +85,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
     /// <param name="spriteAnime"></param>
     void CallBackWhenRunKeyFrame(AmazonStar_UISpriteAnimation spriteAnime)
     {
-        bool needPlayRunStopAnime = true;
+        bool keepSpinning = true;
 
         //無限旋轉輪帶控制
         if (indexOfNowAnime >= m_fakeWheel.Count)
@@ -102,12 +102,12 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
         // In free-game state, symbol 7 spins using the look of symbol 0. The result symbol is left
         // unchanged.
-        if(nowSymbolID == 7 && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
+        if(nowSymbolID == (int)AmazonStar_Define.AmazonStar_SymbolID.M7_SUN && wheelsControl.m_GameManager.GetGameStateNow == AmazonStar_Define.AS_GameState.AS_GAME_STATE_FREE)
         {
             symbolInfo = AmazonStar_Define.SlotGame_SymbolInfo[0];
         }
 
-        AmazonStar_AnimeInfo tempAnime = symbolInfo.m_AnimeTrunFuzzy;
+        AmazonStar_AnimeInfo nextAnime = symbolInfo.m_AnimeTrunFuzzy;
         wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY;
 
 
@@ -128,7 +128,7 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
                     // Fast spins read m_fakeWheel directly, so in free games symbol 7 keeps its
                     // own look here.
-                    tempAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_AnimeTrunFuzzyFast;
+                    nextAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]].m_AnimeTrunFuzzyFast;
                     m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_fakeWheel[indexOfNowAnime]];
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING_FUZZY_FAST;
 
@@ -138,10 +138,10 @@ public class AmazonStar_SymbolControl : MonoBehaviour
                 else
                 {
                     #region 否則停止
-                    // needPlayRunStopAnime set to false here gives: no looping, an end callback
+                    // keepSpinning set to false here gives: no looping, an end callback
                     // attached, and the strip index reset to 0 after the call below.
-                    needPlayRunStopAnime = false;
-                    tempAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol].m_AnimeTrun;
+                    keepSpinning = false;
+                    nextAnime = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol].m_AnimeTrun;
                     m_symbolOfNow = AmazonStar_Define.SlotGame_SymbolInfo[m_iIndexOfResultSymbol];
                     wheelState = AmazonStar_Define.WheelState.WHEEL_STATE_SPING;
 
@@ -167,12 +167,12 @@ public class AmazonStar_SymbolControl : MonoBehaviour
 
         // The start frame is the sequence's special frame, so the next key-frame callback comes
         // after about one symbol's length instead of at frame 0.
-        PlaySymbolAnime(needPlayRunStopAnime, tempAnime, !needPlayRunStopAnime, tempAnime.m_spFrame, 2,30,false );
+        PlaySymbolAnime(keepSpinning, nextAnime, !keepSpinning, nextAnime.m_spFrame, 2,30,false );
 
 
         indexOfNowAnime += 1;
 
-        if (!needPlayRunStopAnime) //第一次还是重头开始
+        if (!keepSpinning) //第一次还是重头开始
         {
             indexOfNowAnime = 0;
         }
