@@ -231,12 +231,12 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			// While autospin is on, the top bar stays disabled so home and info cannot interrupt
 			// the loop.
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(true);
 		}
 		else
 		{
-			SlotBtnMgr.setSlotBtnStu(10011, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_SPIN, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(false);
 		}
 
@@ -278,7 +278,7 @@ public class Aladdin_MainGame : MonoBehaviour
             // Funds are not checked against the bet while the spin is in flight, because the
             // balance is debited only when the spin reply arrives.
             m_bIgnoreCheckBtn = true;
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(true);
 			GlobalResource.ShowResultMgr.clear();
 			// The reels start scrolling before the request is sent so the spin feels instant; the
@@ -298,7 +298,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			// The reels stop on the face before wilds are applied; DoStop later compares it with
 			// the final face to find which cells became wild.
 			ReelCtrl.setSymbolReelPreData(Aladdin_GameData.m_BeforemainReelFace.ToArray());
-			SlotBtnMgr.setSlotBtnStu(10012, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_STOP, m_bAutoSpin);
 
 			m_preStu = m_stu;
 			m_stu = State.DO_STOP;
@@ -313,7 +313,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			// Cleared at once so one stop press stops the reels a single time, even though DoStop
 			// runs every frame until the reels finish.
 			m_bSpinStopClick = false;
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 
 			ReelCtrl.setSymbolReelPreData(Aladdin_GameData.m_BeforemainReelFace.ToArray());
 			ReelCtrl.StopScroll();
@@ -323,7 +323,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			SoundMgr.StopSoundByOrder(1);
 			SoundMgr.StopSoundByOrder(2);
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 
 			// One entry per cell, 1 where the final face differs from the pre-wild face. For
 			// example, if only cell 7 changed, only wildArr[7] is 1 and the wild feature plays.
@@ -611,7 +611,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			if(bShowMsg)
 			{
-				SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+				SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 				TopViewModel.Instance().ShowMessageUI(	TopViewModel.MessageUI_Priority.Critical,
 	                                              	TopViewModel.MessageUI_BtnType.OnlyConfirm,
 	                                              	GameErrorCode.instance.GetMsg(GameErrorCode.JOINGAME_MONEY_IS_BELOW_MINIMUM),
@@ -626,7 +626,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			if(bShowMsg)
 			{
-				SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+				SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 				TopViewModel.Instance().ShowMessageUI(	TopViewModel.MessageUI_Priority.Critical,
                                               	TopViewModel.MessageUI_BtnType.OnlyConfirm,
                                               	GameErrorCode.instance.GetMsg(GameErrorCode.JOINGAME_MONEY_IS_ABOVE_MAXIMUM),
@@ -639,7 +639,7 @@ public class Aladdin_MainGame : MonoBehaviour
 
 	private void _onMsgBoxEnd()
 	{
-		SlotBtnMgr.setSlotBtnStu(10011, m_bAutoSpin);
+		SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_SPIN, m_bAutoSpin);
 	}
 
 	IEnumerator _WaitShowLine ()
