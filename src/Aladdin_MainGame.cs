@@ -170,8 +170,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			SoundMgr.StopSoundByOrder(2);
 			SoundMgr.StopMusic();
 
-			List< int > reelFac = Aladdin_GameData.m_mainReelFace;
-			ReelCtrl.setSymbolReelGroupData(reelFac.ToArray());
+			ReelCtrl.setSymbolReelGroupData(Aladdin_GameData.m_mainReelFace.ToArray());
 
 			List< int > lineBetRange = Aladdin_GameData.m_themeSetting.m_vecLineBetRange;
 			int iRangeCount = lineBetRange.Count;
@@ -195,8 +194,7 @@ public class Aladdin_MainGame : MonoBehaviour
 				// running total and line bet are restored before going straight to SHOW_FREEGAME.
 				if(Aladdin_GameData.m_recoverData.m_NextStatus == 1)
 				{
-					List< int > reelFace = recover.m_specialReelFace;
-					ReelCtrl.setSymbolReelGroupData(reelFace.ToArray());
+					ReelCtrl.setSymbolReelGroupData(recover.m_specialReelFace.ToArray());
 					m_iTotalBet = recover.m_NowBet;
 					Aladdin_GameData.m_totalWin = Aladdin_GameData.m_recoverData.m_NowTotalWin;
 					m_TempMainReel = Aladdin_GameData.m_recoverData.m_mainReelFace;
@@ -647,8 +645,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 
 		// Darkens all 5 reels so that the highlighted winning lines stand out.
-		int len = 5;
-		for(int i=0 ; i<len ;++i)
+		for(int i=0 ; i<WHEEL_NUM ;++i)
 		{
 			ReelCtrl.setReelDarkSymbol(i, true);
 		}
