@@ -65,7 +65,7 @@ public class Aladdin_MainGame : MonoBehaviour
 	private bool m_bFeatureShow = false;
 	private bool m_bWildFeature = false;
 	private bool m_bWildFeatureShow = false;
-	private bool m_bMoneyRolling = false;
+	private bool m_bMoneyRollingDone = false;
 	private bool m_bCanSpinNext = false;
 	private int  m_iAddMoney = 0;
 	private bool m_bIgnoreCheckBtn = false;
@@ -252,7 +252,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		m_bShowYouWinOK = false;			//把你贏錢的控制flag初始化
 		m_bFeatureShow = false;
 		m_bWildFeatureShow = false;
-		m_bMoneyRolling	   = false;
+		m_bMoneyRollingDone = false;
 		m_bWildFeature = false;
 	}
 
@@ -490,9 +490,8 @@ public class Aladdin_MainGame : MonoBehaviour
 
 	void WaitMoneyRolling()
 	{
-		// Despite its name, this flag is set when the top bar finishes rolling the balance, and
-		// only then is the next round allowed.
-		if(m_bMoneyRolling == true)
+		// Set when the top bar finishes rolling the balance; only then is the next round allowed.
+		if(m_bMoneyRollingDone == true)
 		{
 			m_preStu = m_stu;
 			m_stu = State.INIT;
@@ -755,7 +754,7 @@ public class Aladdin_MainGame : MonoBehaviour
 	
 	public void onMoneyAniOK()
 	{
-		m_bMoneyRolling = true;
+		m_bMoneyRollingDone = true;
 	}
 	
 	public void onReconnectNotify()		//reconnect連線成功後會回撥的函數

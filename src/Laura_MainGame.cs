@@ -41,7 +41,7 @@ public class Laura_MainGame : MonoBehaviour
 	private bool m_bSpinStopClick = false;
 	private bool m_bSpinAck = false;
 	private bool m_bSettleAck = false;
-	private bool m_bMoneyRolling = false;
+	private bool m_bMoneyRollingDone = false;
 	private bool m_bCanSpinNext = false;
 	private bool m_bIgnoreCheckBtn = false;
 	/*** gameObject ***/
@@ -114,7 +114,7 @@ public class Laura_MainGame : MonoBehaviour
 		m_bSpinStopClick = false;
 		m_bSpinAck = false;
 		m_bSettleAck = false;
-		m_bMoneyRolling = false;
+		m_bMoneyRollingDone = false;
 		m_lblFreeCount.text = "FREE GAMES " + Laura_GameData.m_iFreeCount;
 		m_lblFreeCount.gameObject.SetActive(m_bFreeGame);
 
@@ -277,7 +277,7 @@ public class Laura_MainGame : MonoBehaviour
 
 	void WaitMoneyRolling()
 	{
-		if (m_bMoneyRolling)
+		if (m_bMoneyRollingDone)
 		{
 			m_stu = State.INIT;
 			m_bIgnoreCheckBtn = m_bAutoSpin;
@@ -388,7 +388,7 @@ public class Laura_MainGame : MonoBehaviour
 
 	public void onMoneyAniOK()
 	{
-		m_bMoneyRolling = true;
+		m_bMoneyRollingDone = true;
 	}
 
 	public void onRecvSpinAck()
