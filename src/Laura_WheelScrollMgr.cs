@@ -13,10 +13,10 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 
 	public bool m_bNowStop = false;
 	public bool m_bSlowStop = false;
-	int[] FreeGameLine = new int[5];
-	int WhichLine = 0; 
-	int LastLine = 0;
-	System.Collections.IEnumerator Temp;
+	int[] FreeSymbolReel = new int[5];
+	int FirstSuspenseReel = 0; 
+	int LastSuspenseReel = 0;
+	System.Collections.IEnumerator SlowStopRoutine;
 
 
 	public static int m_iTop;
@@ -44,7 +44,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 		// Immediate stop cancels the staggered coroutine and marks every reel finished at once.
 		if (m_bNowStop)
 		{
-			StopCoroutine(Temp);
+			StopCoroutine(SlowStopRoutine);
 
 			for (int i = 0; i < 5; i++)
 			{
@@ -69,11 +69,11 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 				WheelScroll[i].m_bEnd = false;
 			}
 			
-			WhichLine = 0;
-			LastLine = 0;
+			FirstSuspenseReel = 0;
+			LastSuspenseReel = 0;
 			for(int i = 0;i < 5; i++)
 			{
-				FreeGameLine[i] = 0;
+				FreeSymbolReel[i] = 0;
 			}
 
 			for(int i = 0;i < 15; i++)
@@ -81,7 +81,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 				if (Laura_GameData.m_sMWinInfo.m_cFreeScattorIs[i] != 0)
 				{
 					// Marks a reel (column) holding at least one scatter.
-					FreeGameLine[i % 5] = 1;
+					FreeSymbolReel[i % 5] = 1;
 				}
 			}
 
@@ -89,50 +89,50 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					// WhichLine becomes the reel after the second scatter reel. Example: scatters
-					// on reels 0 and 2 give 3.
-					if (FreeGameLine[i] == 1)
+					// FirstSuspenseReel becomes the reel after the second scatter reel. Example:
+					// scatters on reels 0 and 2 give 3.
+					if (FreeSymbolReel[i] == 1)
 					{
-						WhichLine += 1;
+						FirstSuspenseReel += 1;
 					}
-					if (WhichLine == 2)
+					if (FirstSuspenseReel == 2)
 					{
-						WhichLine = i + 1;
+						FirstSuspenseReel = i + 1;
 						break;
 					}
 				}
 
 				for (int i = 0; i < 5; i++)
 				{
-					// LastLine becomes the reel of the third scatter, or 5 if only two are found
-					// by reel 4. Suspense runs on reels WhichLine..LastLine.
-					if (FreeGameLine[i] == 1)
+					// LastSuspenseReel becomes the reel of the third scatter, or 5 if only two are
+					// found by reel 4. Suspense runs on reels FirstSuspenseReel..LastSuspenseReel.
+					if (FreeSymbolReel[i] == 1)
 					{
-						LastLine += 1;
+						LastSuspenseReel += 1;
 					}
-					if (LastLine == 3)
+					if (LastSuspenseReel == 3)
 					{
-						LastLine = i;
+						LastSuspenseReel = i;
 						break;
 					}
-					if (LastLine == 2 && i == 4)
+					if (LastSuspenseReel == 2 && i == 4)
 					{
-						LastLine = 5;
+						LastSuspenseReel = 5;
 					}
 				}
 
 
 			}
 
-			Temp = _delay();
+			SlowStopRoutine = _slowStop();
 
-			StartCoroutine(Temp);
+			StartCoroutine(SlowStopRoutine);
 			m_bSlowStop = false;
 		}
 	} 
 	
 	
-	System.Collections.IEnumerator _delay()
+	System.Collections.IEnumerator _slowStop()
 	{
 		int freecount = 0;
 		yield return new WaitForSeconds(1.0f);
@@ -140,7 +140,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 		for(int i = 0;i < 5; i++)
 		{
 			
-			if (i >= WhichLine && Laura_GameData.m_sMWinInfo.m_iFreeScattorOdds > 0 && i <= LastLine)
+			if (i >= FirstSuspenseReel && Laura_GameData.m_sMWinInfo.m_iFreeScattorOdds > 0 && i <= LastSuspenseReel)
 			{
 				// Suspense can start no earlier than reel 2, so i-2 indexes the three suspense
 				// boxes.
@@ -163,14 +163,14 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 			WheelScroll[i].m_bSlowStopState = true;
 			WheelScroll[i].m_stu = Laura_WheelScroll.State.NONE;
 			
-			if (FreeGameLine[i] == 1)
+			if (FreeSymbolReel[i] == 1)
 			{
 				// Each scatter reel plays the next numbered free-symbol sound, up to the fifth.
 				StartCoroutine(_delayFreeSymSound(freecount, m_iTop));
 				freecount += 1;
 			}
 
-			if (i >= WhichLine && Laura_GameData.m_sMWinInfo.m_iFreeScattorOdds > 0 && i <= LastLine)
+			if (i >= FirstSuspenseReel && Laura_GameData.m_sMWinInfo.m_iFreeScattorOdds > 0 && i <= LastSuspenseReel)
 			{
 				yield return new WaitForSeconds(1.2f);
 				box[i-2].gameObject.SetActive(false);
@@ -306,7 +306,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 	/// </summary>
 	public bool getAllReelIsFinishSpin()
 	{
-		bool m_bTF = false;
+		bool isFinish = false;
 
 		if (!WheelScroll[4].m_bEnd)
 		{
@@ -318,15 +318,15 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 			{
 				box[i].gameObject.SetActive(false);
 			}
-			m_bTF = true;
+			isFinish = true;
 		}
 
-		return m_bTF;
+		return isFinish;
 	}
 
-	public void setSymbolActive(bool TF)
+	public void setSymbolActive(bool bShowWin)
 	{
-		if (TF)
+		if (bShowWin)
 		{
 			for (int i = 0; i < 15; i++)
 			{
@@ -351,53 +351,53 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 	public System.Collections.IEnumerator setDinosaurWild()
 	{
 		// Marks cells whose symbol changed from the pre-wild to the final layout.
-		int[] temp = new int[15];
+		int[] bombed = new int[15];
 		int count = 0;
 
 		for (int i = 0; i < 15; i++)
 		{
 			if (Laura_GameData.m_sMWinInfo.m_iSymPreWild[i] != Laura_GameData.m_sMWinInfo.m_iSymFinalWild[i])
 			{
-				temp[i] = 1;
+				bombed[i] = 1;
 			}
 			else
 			{
-				temp[i] = 0;
+				bombed[i] = 0;
 			}
 		}
 
 		for (int i = 0; i < 15; i++)
 		{
-			if (temp[i] == 1)
+			if (bombed[i] == 1)
 			{
 				count += 1;
 			}
 		}
 
-		int num = 0;
+		int bombIndex = 0;
 		// Walks reel by reel, top to bottom, so bombs fall left to right.
 		for (int i = 0; i < 5; i++)
 		{
 			for (int j = 0; j < 3; j++)
 			{
-				if (temp[i+5*j] == 1)
+				if (bombed[i+5*j] == 1)
 				{
-					if (num == 0)
+					if (bombIndex == 0)
 					{
 						yield return new WaitForSeconds(2.25f);
 						Shake.ShakeSwitch = true;
 						Animate.BombAnimation(i+5*j);
 						yield return new WaitForSeconds(0.125f);
-						num += 1;
+						bombIndex += 1;
 					}
-					else if (num == count/2)
+					else if (bombIndex == count/2)
 					{
 						// The middle bomb waits longer and shakes again; only the first and middle
 						// bombs shake.
-						yield return new WaitForSeconds(4.625f - (0.25f*num));
+						yield return new WaitForSeconds(4.625f - (0.25f*bombIndex));
 						Shake.ShakeSwitch = true;
 						Animate.BombAnimation(i+5*j);
-						num += 1;
+						bombIndex += 1;
 						yield return new WaitForSeconds(0.125f);
 					}
 					else
@@ -405,7 +405,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 						yield return new WaitForSeconds(0.125f);
 						Animate.BombAnimation(i+5*j);
 						yield return new WaitForSeconds(0.125f);
-						num += 1;
+						bombIndex += 1;
 					}
 
 					// Symbol 1 replaces the cell, then shrinks in.
