@@ -296,8 +296,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 		for (int i = 0; i < 5; i++)
 		{
 			// Fills slot 3 of each reel with a random symbol id 0-18.
-			int temp = Random.Range(0, 19);
-			WheelScroll[i].MainGame(WheelScroll[i].ctrlFakeSprite[3], temp);
+			WheelScroll[i].MainGame(WheelScroll[i].ctrlFakeSprite[3], Random.Range(0, 19));
 		}
 	}
 
@@ -423,8 +422,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 		// Scale goes from 1.8 to 1.0 in 41 steps of 0.02, about one per frame.
 		for (int i = 0; i < 41; i++)
 		{
-			Vector3 Temp = new Vector3(1.8f-i*0.02f, 1.8f-i*0.02f, 1.0f);
-			WheelScroll[x].ctrlRealSprite[y].gameObject.transform.localScale = Temp;
+			WheelScroll[x].ctrlRealSprite[y].gameObject.transform.localScale = new Vector3(1.8f-i*0.02f, 1.8f-i*0.02f, 1.0f);
 			yield return new WaitForSeconds(0.008f);
 		}
 		
