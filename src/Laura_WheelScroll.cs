@@ -43,7 +43,7 @@ public class Laura_WheelScroll : MonoBehaviour
 		m_stu = State.SCROLL;
 	}
 
-	public void MainGame(UISprite slot, int symbolId)
+	public void SetSymbol(UISprite slot, int symbolId)
 	{
 		slot.spriteName = m_szSymbolPrefix + symbolId;
 	}
@@ -76,7 +76,7 @@ public class Laura_WheelScroll : MonoBehaviour
 			if (m_bStartScroll)
 			{
 				m_iStripPos = (m_iStripPos + 1) % m_aryStrip.Length;
-				MainGame(ctrlRealSprite[2], m_aryStrip[m_iStripPos]);
+				SetSymbol(ctrlRealSprite[2], m_aryStrip[m_iStripPos]);
 			}
 			else
 			{

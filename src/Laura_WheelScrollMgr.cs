@@ -282,7 +282,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 	{
 		for (int i = 0; i < list.Length; i++)
 		{
-			WheelScroll[i%5].MainGame(WheelScroll[i%5].ctrlRealSprite[2-(i-i%5)/5], list[i]);
+			WheelScroll[i%5].SetSymbol(WheelScroll[i%5].ctrlRealSprite[2-(i-i%5)/5], list[i]);
 		}
 	}
 
@@ -290,13 +290,13 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 	{
 		for (int i = 0; i < Final.Length; i++)
 		{
-			WheelScroll[i%5].MainGame(WheelScroll[i%5].ctrlFakeSprite[2-(i-i%5)/5], Final[i]);
+			WheelScroll[i%5].SetSymbol(WheelScroll[i%5].ctrlFakeSprite[2-(i-i%5)/5], Final[i]);
 		}
 
 		for (int i = 0; i < 5; i++)
 		{
 			// Fills slot 3 of each reel with a random symbol id 0-18.
-			WheelScroll[i].MainGame(WheelScroll[i].ctrlFakeSprite[3], Random.Range(0, 19));
+			WheelScroll[i].SetSymbol(WheelScroll[i].ctrlFakeSprite[3], Random.Range(0, 19));
 		}
 	}
 
@@ -408,7 +408,7 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 					}
 
 					// Symbol 1 replaces the cell, then shrinks in.
-					WheelScroll[i].MainGame(WheelScroll[i].ctrlRealSprite[2-j], 1);
+					WheelScroll[i].SetSymbol(WheelScroll[i].ctrlRealSprite[2-j], 1);
 					StartCoroutine(setWildScale(i, 2-j));
 
 				}
