@@ -9,11 +9,11 @@ public class Laura_HitBoxShow : MonoBehaviour
 	public iG_UISpriteAnimation[] boxAnimation;
 	public UISprite[] boxSprite;
 
-	public void ContinueShow(bool TF)
+	public void ContinueShow(bool bShowWin)
 	{
 		for (int i = 0; i < 15; i++)
 		{
-			if (!TF)
+			if (!bShowWin)
 			{
 				this.transform.GetChild(i).gameObject.SetActive(false);
 			}

@@ -11,14 +11,14 @@ public class Laura_SetSymbolDark : MonoBehaviour
 {
 	public UISprite[] ctrlReelScript;
 
-	int temp;
+	int LastShownLine;
 	Laura_HitBoxShow HitBox;
 
 	/// <summary>
 	/// Each row lists the five cell indices of one of 15 paylines, one per reel; row 0 is the
 	/// middle row.
 	/// </summary>
-	int[,] Box = 
+	int[,] LineCells = 
 		new int[,]{{5, 6, 7, 8, 9},
 				   {0, 1, 2, 3, 4},
 				   {10, 11, 12, 13, 14},
@@ -64,9 +64,9 @@ public class Laura_SetSymbolDark : MonoBehaviour
 			{
 				for (int j = 0; j < 5; j++)
 				{
-					// Re-dims the previously shown line before lighting the next; temp starts at
-					// 0, so the first pass dims line 0.
-					ctrlReelScript[Box[temp, j]].color = Color.gray;
+					// Re-dims the previously shown line before lighting the next; LastShownLine
+					// starts at 0, so the first pass dims line 0.
+					ctrlReelScript[LineCells[LastShownLine, j]].color = Color.gray;
 				}
 
 				for (int j = 0; j < 5; j++)
@@ -75,14 +75,14 @@ public class Laura_SetSymbolDark : MonoBehaviour
 					{
 						// Only the cells flagged as winning on this line are relit, not the whole
 						// line.
-						ctrlReelScript[Box[i, j]].color = new Color(255f, 255f, 255f);
+						ctrlReelScript[LineCells[i, j]].color = new Color(255f, 255f, 255f);
 					}
 				}
 
 				yield return new WaitForSeconds(0.5f);
 
 				// Remembered so the next winning line or the scatter pass can dim it again.
-				temp = i;
+				LastShownLine = i;
 			}
 		}
 
@@ -90,7 +90,7 @@ public class Laura_SetSymbolDark : MonoBehaviour
 		{
 			for (int j = 0; j < 5; j++)
 			{
-				ctrlReelScript[Box[temp, j]].color = Color.gray;
+				ctrlReelScript[LineCells[LastShownLine, j]].color = Color.gray;
 			}
 
 			for (int i = 0; i < 15; i++)
@@ -109,9 +109,9 @@ public class Laura_SetSymbolDark : MonoBehaviour
 	/// <summary>
 	/// True relights every winning cell at once; false restores full colour to all 15 cells.
 	/// </summary>
-	public void ContinueShow(bool TF)
+	public void ContinueShow(bool bShowWin)
 	{
-		if (TF)
+		if (bShowWin)
 		{
 			for (int i = 0; i < 15; i++)
 			{
