@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class Laura_BombHitBox : MonoBehaviour
 {
-	public void SetActiveTrue(int Num)
+	public void SetActiveTrue(int cell)
 	{
-		this.transform.GetChild(Num).gameObject.SetActive(true);
+		this.transform.GetChild(cell).gameObject.SetActive(true);
 	}
 
 	public void SetActiveFalse()

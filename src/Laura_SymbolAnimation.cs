@@ -22,9 +22,9 @@ public class Laura_SymbolAnimation : MonoBehaviour
 	{
 	}
 
-	public System.Collections.IEnumerator ContinueShow(bool m_bContinue)
+	public System.Collections.IEnumerator ContinueShow(bool bContinue)
 	{
-		if (m_bContinue)
+		if (bContinue)
 		{
 			for (int i = 0; i < 15; i++)
 			{
@@ -75,27 +75,27 @@ public class Laura_SymbolAnimation : MonoBehaviour
 	/// <summary>
 	/// One-shot animation at double frame rate from atlas 1 with an empty name prefix.
 	/// </summary>
-	public void BombAnimation(int Num)
+	public void BombAnimation(int cell)
 	{
-		Animation[Num].ResetToBeginning(false);
-		Animation[Num].enabled = true;
-		Sprite[Num].atlas = Atlas[1];
-		Sprite[Num].spriteName = string.Empty;
-		Sprite[Num].MakePixelPerfect();
-		Animation[Num].namePrefix = string.Empty;
+		Animation[cell].ResetToBeginning(false);
+		Animation[cell].enabled = true;
+		Sprite[cell].atlas = Atlas[1];
+		Sprite[cell].spriteName = string.Empty;
+		Sprite[cell].MakePixelPerfect();
+		Animation[cell].namePrefix = string.Empty;
 
-		Animation[Num].loop = false;
-		Animation[Num].m_FPS = 16;
-		this.transform.GetChild(Num).gameObject.SetActive(true);
+		Animation[cell].loop = false;
+		Animation[cell].m_FPS = 16;
+		this.transform.GetChild(cell).gameObject.SetActive(true);
 	}
 
 	/// <summary>
 	/// Plays the non-looping "A" jackpot intro for one second, then switches the same cells to the
 	/// looping "B" animation.
 	/// </summary>
-	public System.Collections.IEnumerator JpAnimate(bool m_bContinue)
+	public System.Collections.IEnumerator JpAnimate(bool bContinue)
 	{
-		if (m_bContinue)
+		if (bContinue)
 		{
 			for (int i = 0; i < 15; i++)
 			{
