@@ -6,8 +6,8 @@ using UnityEngine;
 public class Laura_Shake : MonoBehaviour {
 
 	public bool ShakeSwitch = false;
-	Vector3 temp;
-	float Shake = 20f;
+	Vector3 offset;
+	float amplitude = 20f;
 
 	// Use this for initialization
 	void Start () {
@@ -18,19 +18,19 @@ public class Laura_Shake : MonoBehaviour {
 	void Update () {
 		if (ShakeSwitch)
 		{
-			temp.x = Random.Range(0, Shake * 2) - Shake;
-			temp.y = Random.Range(0, Shake * 2) - Shake;
+			offset.x = Random.Range(0, amplitude * 2) - amplitude;
+			offset.y = Random.Range(0, amplitude * 2) - amplitude;
 
-			this.transform.localPosition = temp;
+			this.transform.localPosition = offset;
 
 			// Amplitude shrinks by 1/1.05 per frame; from 20 it drops below 0.05 after about 123
 			// frames.
-			Shake /= 1.05f;
+			amplitude /= 1.05f;
 
-			if (Shake < 0.05f)
+			if (amplitude < 0.05f)
 			{
 				// Resets amplitude so the next ShakeSwitch starts at full strength.
-				Shake = 20f;
+				amplitude = 20f;
 				ShakeSwitch = false;
 			}
 		}
