@@ -71,7 +71,7 @@ public class Laura_SlotBtnMgr
 			isSpinBtnActive					= true;
 			isStartBtnDisable				= true;
 			isStartBtnActive				= false;
-			isAutoSpinBtnActive				= isAutoSpin;;
+			isAutoSpinBtnActive				= isAutoSpin;
 
 			break;
 
