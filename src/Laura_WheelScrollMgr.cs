@@ -182,9 +182,9 @@ public class Laura_WheelScrollMgr : MonoBehaviour
 	/// <summary>
 	/// Picks the free-game or main-game set of free-symbol sounds by game mode.
 	/// </summary>
-	System.Collections.IEnumerator _delayFreeSymSound(int freecount, int delay)
+	System.Collections.IEnumerator _delayFreeSymSound(int freecount, int afterSuspense)
 	{
-		if (delay == 0)
+		if (afterSuspense == 0)
 		{
 			yield return new WaitForSeconds(0.2f);
 		}
