@@ -65,7 +65,7 @@ public class Aladdin_MainGame : MonoBehaviour
 	private bool m_bFeatureShow = false;
 	private bool m_bWildFeature = false;
 	private bool m_bWildFeatureShow = false;
-	private bool m_bMoneyRolling = false;
+	private bool m_bMoneyRollingDone = false;
 	private bool m_bCanSpinNext = false;
 	private int  m_iAddMoney = 0;
 	private bool m_bIgnoreCheckBtn = false;
@@ -170,8 +170,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			SoundMgr.StopSoundByOrder(2);
 			SoundMgr.StopMusic();
 
-			List< int > reelFac = Aladdin_GameData.m_mainReelFace;
-			ReelCtrl.setSymbolReelGroupData(reelFac.ToArray());
+			ReelCtrl.setSymbolReelGroupData(Aladdin_GameData.m_mainReelFace.ToArray());
 
 			List< int > lineBetRange = Aladdin_GameData.m_themeSetting.m_vecLineBetRange;
 			int iRangeCount = lineBetRange.Count;
@@ -195,8 +194,7 @@ public class Aladdin_MainGame : MonoBehaviour
 				// running total and line bet are restored before going straight to SHOW_FREEGAME.
 				if(Aladdin_GameData.m_recoverData.m_NextStatus == 1)
 				{
-					List< int > reelFace = recover.m_specialReelFace;
-					ReelCtrl.setSymbolReelGroupData(reelFace.ToArray());
+					ReelCtrl.setSymbolReelGroupData(recover.m_specialReelFace.ToArray());
 					m_iTotalBet = recover.m_NowBet;
 					Aladdin_GameData.m_totalWin = Aladdin_GameData.m_recoverData.m_NowTotalWin;
 					m_TempMainReel = Aladdin_GameData.m_recoverData.m_mainReelFace;
@@ -231,12 +229,12 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			// While autospin is on, the top bar stays disabled so home and info cannot interrupt
 			// the loop.
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(true);
 		}
 		else
 		{
-			SlotBtnMgr.setSlotBtnStu(10011, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_SPIN, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(false);
 		}
 
@@ -254,7 +252,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		m_bShowYouWinOK = false;			//把你贏錢的控制flag初始化
 		m_bFeatureShow = false;
 		m_bWildFeatureShow = false;
-		m_bMoneyRolling	   = false;
+		m_bMoneyRollingDone = false;
 		m_bWildFeature = false;
 	}
 
@@ -278,7 +276,7 @@ public class Aladdin_MainGame : MonoBehaviour
             // Funds are not checked against the bet while the spin is in flight, because the
             // balance is debited only when the spin reply arrives.
             m_bIgnoreCheckBtn = true;
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 			GlobalResource.TopBar.SetAllBtnsDisable(true);
 			GlobalResource.ShowResultMgr.clear();
 			// The reels start scrolling before the request is sent so the spin feels instant; the
@@ -298,7 +296,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			// The reels stop on the face before wilds are applied; DoStop later compares it with
 			// the final face to find which cells became wild.
 			ReelCtrl.setSymbolReelPreData(Aladdin_GameData.m_BeforemainReelFace.ToArray());
-			SlotBtnMgr.setSlotBtnStu(10012, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_STOP, m_bAutoSpin);
 
 			m_preStu = m_stu;
 			m_stu = State.DO_STOP;
@@ -313,7 +311,7 @@ public class Aladdin_MainGame : MonoBehaviour
 			// Cleared at once so one stop press stops the reels a single time, even though DoStop
 			// runs every frame until the reels finish.
 			m_bSpinStopClick = false;
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 
 			ReelCtrl.setSymbolReelPreData(Aladdin_GameData.m_BeforemainReelFace.ToArray());
 			ReelCtrl.StopScroll();
@@ -323,7 +321,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			SoundMgr.StopSoundByOrder(1);
 			SoundMgr.StopSoundByOrder(2);
-			SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+			SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 
 			// One entry per cell, 1 where the final face differs from the pre-wild face. For
 			// example, if only cell 7 changed, only wildArr[7] is 1 and the wild feature plays.
@@ -492,9 +490,8 @@ public class Aladdin_MainGame : MonoBehaviour
 
 	void WaitMoneyRolling()
 	{
-		// Despite its name, this flag is set when the top bar finishes rolling the balance, and
-		// only then is the next round allowed.
-		if(m_bMoneyRolling == true)
+		// Set when the top bar finishes rolling the balance; only then is the next round allowed.
+		if(m_bMoneyRollingDone == true)
 		{
 			m_preStu = m_stu;
 			m_stu = State.INIT;
@@ -611,7 +608,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			if(bShowMsg)
 			{
-				SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+				SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 				TopViewModel.Instance().ShowMessageUI(	TopViewModel.MessageUI_Priority.Critical,
 	                                              	TopViewModel.MessageUI_BtnType.OnlyConfirm,
 	                                              	GameErrorCode.instance.GetMsg(GameErrorCode.JOINGAME_MONEY_IS_BELOW_MINIMUM),
@@ -626,7 +623,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		{
 			if(bShowMsg)
 			{
-				SlotBtnMgr.setSlotBtnStu(10000, m_bAutoSpin);
+				SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.DISABLE, m_bAutoSpin);
 				TopViewModel.Instance().ShowMessageUI(	TopViewModel.MessageUI_Priority.Critical,
                                               	TopViewModel.MessageUI_BtnType.OnlyConfirm,
                                               	GameErrorCode.instance.GetMsg(GameErrorCode.JOINGAME_MONEY_IS_ABOVE_MAXIMUM),
@@ -639,7 +636,7 @@ public class Aladdin_MainGame : MonoBehaviour
 
 	private void _onMsgBoxEnd()
 	{
-		SlotBtnMgr.setSlotBtnStu(10011, m_bAutoSpin);
+		SlotBtnMgr.setSlotBtnStu(Laura_SlotBtnMgr.WAIT_TO_SPIN, m_bAutoSpin);
 	}
 
 	IEnumerator _WaitShowLine ()
@@ -647,8 +644,7 @@ public class Aladdin_MainGame : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 
 		// Darkens all 5 reels so that the highlighted winning lines stand out.
-		int len = 5;
-		for(int i=0 ; i<len ;++i)
+		for(int i=0 ; i<WHEEL_NUM ;++i)
 		{
 			ReelCtrl.setReelDarkSymbol(i, true);
 		}
@@ -758,7 +754,7 @@ public class Aladdin_MainGame : MonoBehaviour
 	
 	public void onMoneyAniOK()
 	{
-		m_bMoneyRolling = true;
+		m_bMoneyRollingDone = true;
 	}
 	
 	public void onReconnectNotify()		//reconnect連線成功後會回撥的函數
