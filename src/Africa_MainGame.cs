@@ -63,7 +63,7 @@ public class Africa_MainGame : MonoBehaviour
     /// </summary>
     private int m_iTotalBet;                     //玩家總共下注金額 (ex：line=1, playbet = 10, totalbet = 10)
     private bool m_bAutoSpin = false;            //決定是否使用自動繼續轉的功能
-    private bool m_bMoneyRolling = false;        //拉桿表演結束後，金錢數數字向上加到使用者的金額
+    private bool m_bMoneyRollingDone = false;        //拉桿表演結束後，金錢數數字向上加到使用者的金額
     private bool m_bCanSpinNext = false;         //使用者下注金額是否滿足下一場遊戲
     private bool m_bSpinStartClick;              //轉輪下，玩家按下開始鍵
     private bool m_bSpinStopClick;               //轉輪下，玩家按下停止轉輪
@@ -1123,7 +1123,7 @@ public class Africa_MainGame : MonoBehaviour
         m_bLineResultShow = false;
         m_bLoopResultShow = false;
         m_bShowYouWinOK = false;
-        m_bMoneyRolling = false;
+        m_bMoneyRollingDone = false;
         m_iBonusStartReel = 0;
         m_bShowFrame = false;
         m_bBonusAniIsShow = false;
@@ -1528,7 +1528,7 @@ public class Africa_MainGame : MonoBehaviour
 
     public void onMoneyAniOK()
     {
-        m_bMoneyRolling = true;
+        m_bMoneyRollingDone = true;
     }
 
     #endregion
