@@ -33,7 +33,7 @@ namespace SeasonsGreetings {
             Call.instance.Remove(_NoPlayScriptCb);
         }
 
-        public void Play(List<CMD_LineInfo> playScript, System.Action cb, int scapeTime) {
+        public void Play(List<CMD_LineInfo> playScript, System.Action cb, int intervalMs) {
             m_beEnableCb = true;
             m_playFinishCb = cb;
 
@@ -70,9 +70,9 @@ namespace SeasonsGreetings {
             }
             m_playScript = playScript;
             m_showIndex = 0;
-            // The first line is shown at once. After that, each line is shown scapeTime later than
+            // The first line is shown at once. After that, each line is shown intervalMs later than
             // the one before.
-            Call.instance.AddTimeUpdate(_Show, 0, scapeTime, null);
+            Call.instance.AddTimeUpdate(_Show, 0, intervalMs, null);
             _Show(null);
         }
         public bool IsSymbolEffectPlaying() {
